@@ -1,0 +1,7 @@
+namespace scene {
+	using UnityEngine;
+ 
+	public class IPhoneXCameraFixer : MonoBehaviour {
+		public Camera camera;
+	}
+}

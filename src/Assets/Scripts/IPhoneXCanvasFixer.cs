@@ -1,0 +1,7 @@
+namespace scene {
+	using UnityEngine;
+ 
+	public class IPhoneXCanvasFixer : MonoBehaviour {
+		public RectTransform panel;
+	}
+}

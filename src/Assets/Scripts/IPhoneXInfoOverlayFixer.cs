@@ -1,0 +1,8 @@
+namespace scene {
+	using UnityEngine;
+ 
+	public class IPhoneXInfoOverlayFixer : MonoBehaviour {
+		public RectTransform infoTransform;
+		public Animator infoAnimator;
+	}
+}

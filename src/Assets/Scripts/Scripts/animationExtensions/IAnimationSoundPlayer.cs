@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace animationExtensions
+{
+    public interface IAnimationSoundPlayer
+    {
+        void PlayVocalSound(AnimationEvent e);
+        void PlaySfxSound(AnimationEvent e);
+    }
+}

@@ -1,0 +1,11 @@
+using List = System.Collections.Generic.List<int>;
+
+namespace battle
+{
+    public enum CameraContext
+    {
+        Town,
+        Map,
+        Battle
+    }
+}

@@ -1,0 +1,7 @@
+namespace drataVio.core.serverEvent
+{
+	public interface IServerEvent
+	{
+		void Fire();
+	}
+}

@@ -1,0 +1,7 @@
+namespace drataVio.models.types.AvatarItem
+{
+    public enum Sex
+    {
+        male = 0
+    }
+}

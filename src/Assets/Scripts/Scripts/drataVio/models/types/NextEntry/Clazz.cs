@@ -1,0 +1,7 @@
+namespace drataVio.models.types.NextEntry {
+    public enum Clazz {
+        building,
+        unitBattle,
+        unitDefense
+    }
+}

@@ -1,0 +1,7 @@
+namespace drataVio.models.types.Reports {
+    public enum BattleResult {
+        active, 
+        lose,
+        win
+    }
+}

@@ -1,0 +1,6 @@
+namespace drataVio.models.types.Reports {
+    public enum BattleRole {
+        attacker,
+        defender
+    } 
+}

@@ -1,0 +1,5 @@
+namespace prefabs {
+	public interface INavigationChangeListener {
+		void OnNavigationChange(NavigationEvent evt);		
+	}
+}

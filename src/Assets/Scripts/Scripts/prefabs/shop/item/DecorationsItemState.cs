@@ -1,0 +1,16 @@
+using RSG;
+using drataVio.scene;
+using prefabs.shop.state;
+using drataVio.core;
+using drataVio.models;
+using prefabs.shop;
+using drataVio.models.types;
+
+namespace prefabs.shop.page {
+    public enum DecorationsItemState {
+        NOT_BOUGHT,
+        BOUGHT, 
+        ACTIVE,
+        REWARD
+    }
+}

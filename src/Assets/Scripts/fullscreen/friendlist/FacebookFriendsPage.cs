@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Assets.prefabs.ui.fullscreenWindow.friendlist {
+    class FacebookFriendsPage : MonoBehaviour {
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace prefabs
+{
+    using drataVio.core;
+    using drataVio.i18n;
+    using drataVio.models;
+    using drataVio.threading;
+
+    public class LiberationRewardItem : MonoBehaviour
+    {
+        public Text amount;
+        public string type;
+
+        public void Init(int newAmount)
+        {
+            if (newAmount == 0)
+            {
+                gameObject.SetActive(false);
+                return;
+            }
+
+            amount.text = newAmount.ToString("N0");
+            gameObject.SetActive(true);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using drataVio.models.User;
+
+namespace prefabs
+{
+    public class QuestScroller : InfiniteScroller<UserQuest>
+    {
+    }
+}

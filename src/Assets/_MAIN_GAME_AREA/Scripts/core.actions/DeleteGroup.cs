@@ -1,0 +1,9 @@
+namespace drataVio.core.actions
+{
+    public sealed class DeleteGroup : AbstractUserAction<DefaultResult>
+    {
+        public DeleteGroup(ActionButton button) : base("deleteGroup", button)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace scene {
+    [ExecuteInEditMode]
+    public class SceneEditorController : MonoBehaviour {
+
+        private void Awake() {
+            gameObject.SetActive(!Application.isPlaying);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace drataVio.core.serverEvent
+{
+	public class RequestStoreReferrerEvent : IServerEvent
+	{
+		public void Fire()
+		{
+			StoreReferrerHelper.HandleExperimentalReferrer(false);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace drataVio.town
+{
+    public class NavMeshArea : MonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,25 @@
+using drataVio.models;
+
+namespace drataVio.core.serverEvent
+{
+	public class DeleteGroupEvent : IServerEvent
+	{
+		public string tag;
+		public string name;
+
+		public string groupText
+		{
+			get { return string.Format("[{0}] {1}", tag, name); }
+		}
+
+		public void Fire()
+		{
+			if (On != null)
+				On(this);
+		}
+
+		public delegate void OnDeleteGroupEventDelegate(DeleteGroupEvent e);
+
+		public static event OnDeleteGroupEventDelegate On;
+	}
+}

@@ -1,0 +1,22 @@
+using drataVio.models;
+using drataVio.models.types;
+
+namespace drataVio.core.serverEvent
+{
+	public class HalloweenRewardEvent : IServerEvent
+	{
+		public SpecialEventReward.Clazz clazz;
+		public string type;
+		public int num;
+
+		public void Fire()
+		{
+			if (On != null)
+				On(this);
+		}
+
+		public delegate void OnHalloweenRewardEventDelegate(HalloweenRewardEvent e);
+
+		public static event OnHalloweenRewardEventDelegate On;
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace scene {
+    public sealed class CameraState {
+        public readonly Vector3 position;
+        public readonly Quaternion rotation;
+        public readonly float fieldOfView;
+        public readonly float animationSpeed;
+        public readonly bool locked;
+
+        public CameraState(Camera camera, CameraState cameraState) {
+            position = camera.transform.localPosition;
+            rotation = camera.transform.localRotation;
+            fieldOfView = camera.fieldOfView;
+            animationSpeed = cameraState.animationSpeed;
+            locked = cameraState.locked;
+        }
+
+        public CameraState(Vector3 position, Quaternion rotation, float fieldOfView, float animationSpeed,
+            bool locked = true) {
+            this.position = position;
+            this.rotation = rotation;
+            this.fieldOfView = fieldOfView;
+            this.animationSpeed = animationSpeed;
+            this.locked = locked;
+        }
+
+        public override string ToString() {
+            return position + " / " + rotation + " / " + fieldOfView;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using drataVio.models.types;
+
+namespace prefabs
+{
+    public class ChatNavItem : FullscreenNavItem
+    {
+        public Chat.Channel channel;
+    }
+}

@@ -1,0 +1,26 @@
+using drataVio;
+using drataVio.core;
+using drataVio.core.serverEvent;
+using drataVio.models;
+using drataVio.models.basic;
+using models;
+using scene;
+using scene.audio;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace prefabs
+{
+    public sealed class UnlockChallengeFeedback : AbstractFeedback<UnlockChallengeEvent>
+    {
+        private void OnEnable()
+        {
+                Sound.VICTORY.Play();
+        }
+
+        public override AbstractFeedback InitFromEvent(UnlockChallengeEvent e)
+        {
+            return this;
+        }
+    }
+}

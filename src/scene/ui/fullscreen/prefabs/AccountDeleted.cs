@@ -1,0 +1,7 @@
+using scene;
+using scene.audio;
+using UnityEngine;
+
+public class AccountDeleted : FullscreenWindow
+{
+}
