@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+namespace UnityEngine
+{
+    public class Mesh : Object
+    {
+    }
+}
