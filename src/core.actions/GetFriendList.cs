@@ -12,7 +12,7 @@ namespace drataVio.core.actions
         public sealed class Friend : UserProfile
         {
             public bool online;
-            public drataVio.models.types.UserProfile.FriendStatus friendStatus;
+            public drataVio.models.profiles.UserProfile.FriendStatus friendStatus;
             public int iteration;
 
             public Friend UpdateWithProfile(IUserProfileable profile)

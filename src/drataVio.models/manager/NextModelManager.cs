@@ -2,6 +2,7 @@ using Models = drataVio.models.Models;
 using NextEntry = drataVio.models.Town.NextEntry;
 using drataVio.core;
 using drataVio.models.types;
+using Debug = UnityEngine.Debug;
 
 namespace drataVio.models.manager
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using drataVio.models.profiles;
 using drataVio.models.types;
+using NextEntry = drataVio.models.types.NextEntry;
 
 namespace drataVio.models {
     public sealed class UnitClass {

@@ -25,6 +25,9 @@ namespace scene {
             this.locked = locked;
         }
 
+        public CameraState(Vector3 position, Quaternion rotation, float fieldOfView, bool locked = true, float moveTime = 1f)
+            : this(position, rotation, fieldOfView, 1f / moveTime, locked) { }
+
         public override string ToString() {
             return position + " / " + rotation + " / " + fieldOfView;
         }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityEngine;
 using prefabs.group;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using Slot = drataVio.models.types.Slot;
 using drataVio.core;
 using drataVio;

@@ -369,6 +369,7 @@ namespace drataVio.models
 		public class AvatarItem
 		{
 			public int id;
+			public const types.AvatarItem.Sex MALE = types.AvatarItem.Sex.male;
 			public types.AvatarItem.Sex sex;
 			public types.Slot slot;
 			public int slotID;

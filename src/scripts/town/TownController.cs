@@ -303,7 +303,7 @@ namespace drataVio.town
 	        cameraController.UnignoreLayers(TownCameraController.IGNORE_DURING_VISIT_LAYER, TownCameraController.IGNORE_DURING_VISIT_AND_INTRO_LAYER);
 	        Array.ForEach(buildingControllers, e => e.Register());
 	        environment.Register();
-	        scene.Controllers.specialEvents.Refresh();
+	        global::scene.Controllers.specialEvents.Refresh();
         }
         #endregion
 
@@ -329,7 +329,7 @@ namespace drataVio.town
 	        _currentBattleController = bc;
 	        
 	        if (bc == battleController)
-		        scene.Controllers.specialEvents.Refresh();
+		        global::scene.Controllers.specialEvents.Refresh();
         }
 
         private ABattleController GetBattleController()

@@ -9,7 +9,6 @@ using drataVio.models.profiles;
 using models;
 using UnityEngine;
 using UnityEngine.UI;
-using Graphic = scene.ui.Graphic;
 
 namespace prefabs.messaging
 {

@@ -1,6 +1,6 @@
 using System;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 
 namespace battle
 {

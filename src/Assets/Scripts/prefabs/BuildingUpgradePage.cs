@@ -5,7 +5,7 @@ using drataVio.core;
 using core.unityAds;
 using drataVio.map;
 using drataVio.models;
-using drataVio.models.Town;
+using static drataVio.models.Town;
 using drataVio.scene;
 using drataVio.town;
 using prefabs.group;
@@ -16,7 +16,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using scene.ui;
 using scene.audio;
-using scene.animations;
 using prefabs;
 using drataVio.core.actions;
 

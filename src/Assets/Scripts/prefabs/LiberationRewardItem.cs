@@ -4,9 +4,7 @@ using UnityEngine.UI;
 namespace prefabs
 {
     using drataVio.core;
-    using drataVio.i18n;
     using drataVio.models;
-    using drataVio.threading;
 
     public class LiberationRewardItem : MonoBehaviour
     {

@@ -4,9 +4,7 @@ using UnityEngine.UI;
 namespace prefabs
 {
     using drataVio.core;
-    using drataVio.core.localMessages;
     using drataVio.core.serverEvent;
-    using drataVio.i18n;
     using drataVio.models;
     using scene.audio;
 

@@ -1,4 +1,5 @@
 using drataVio.models.types;
+using SpecialEventReward = drataVio.models.types.SpecialEventReward;
 
 namespace drataVio.core.serverEvent
 {

@@ -89,7 +89,7 @@ namespace drataVio.core
                 var promise = new RSG.Promise<FacebookMe.FacebookCurrency>();
                 var param = new Dictionary<string, string>
                 {{"accessToken", accessToken}};
-                FB.API("/me?fields=currency", HttpMethod.GET,
+                FB.API("/me?fields=currency", Facebook.Unity.HttpMethod.GET,
                     result => {
                         var settings = new JsonSerializerSettings {
                             NullValueHandling = NullValueHandling.Ignore, 
@@ -226,7 +226,7 @@ namespace drataVio.core
         }
 
         static void LoadProfileImageWithApi(string portalUserID, Image outImage, Vector2 size) {
-            FB.API("https://graph.facebook.com/" + portalUserID + "/picture?width=" + size.x + "&height=" + size.y, HttpMethod.GET, result => {
+            FB.API("https://graph.facebook.com/" + portalUserID + "/picture?width=" + size.x + "&height=" + size.y, Facebook.Unity.HttpMethod.GET, result => {
                 outImage.overrideSprite = Sprite.Create(result.Texture, new Rect(0, 0, size.x, size.y), new Vector2(0.5f, 0.5f));
             });
         }

@@ -56,7 +56,7 @@ namespace drataVio.core
 
         private static readonly string VALID_EMAIL_REGEX = "^(?(\")(\".+?(?<!\\\\)\"@)|(([0-9a-z]((\\.(?!\\.))|[-!#\\$%&'\\*\\+/=\\?\\^`\\{\\}\\|~\\w])*)(?<=[0-9a-z])@))(?(\\[)(\\[(\\d{1,3}\\.){3}\\d{1,3}\\])|(([0-9a-z][-\\w]*[0-9a-z]*\\.)+[a-z0-9][\\-a-z0-9]{0,22}[a-z0-9]))$";
 
-        public static string FormatTime(TimeSpan ts)
+        public static string FormatTime(this TimeSpan ts)
         {
             if (ts.TotalSeconds <= 0)
                 return "00m 00s";
@@ -70,7 +70,7 @@ namespace drataVio.core
                 return string.Format("{0:00}m {1:00}s", ts.Minutes, ts.Seconds);
         }
 
-        public static string FormatTime(double seconds)
+        public static string FormatTime(this double seconds)
         {
             if (seconds <= 0)
                 return "00m 00s";
@@ -93,7 +93,7 @@ namespace drataVio.core
             return dt.ToString("t");
         }
 
-        public static string GetNaturalTime(DateTime dt, bool twoLined = false)
+        public static string GetNaturalTime(this DateTime dt, bool twoLined = false)
         {
             if (dt.Kind != DateTimeKind.Local)
             {
@@ -200,7 +200,7 @@ namespace drataVio.core
             }
         }
 
-        public static string Unzip(byte[] bytes)
+        public static string Unzip(this byte[] bytes)
         {
             using (var msi = new Unity.IO.Compression.GZipStream(new MemoryStream(bytes), Unity.IO.Compression.CompressionMode.Decompress))
             {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using battle;
 using battle.defense;
 using drataVio.models;
-using drataVio.models.All;
+using static drataVio.models.All;
 using drataVio.core;
 
 namespace prefabs {

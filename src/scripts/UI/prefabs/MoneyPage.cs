@@ -1,7 +1,7 @@
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
-using drataVio.models.Town;
+using static drataVio.models.Town;
 using prefabs;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using drataVio.core.actions;
-using drataVio.core.services;
 
 namespace drataVio.models {
     public sealed class User : ChangeEventSource<User>, IUserProfileable {
@@ -310,8 +309,8 @@ namespace drataVio.models {
             return durationItems.ContainsKey("transportSpeed") ? Models.con.game.transportSpeedFactor : 1.0; 
         }
 
-        public AvatarItem.Sex GetCurrentSex() {
-            return AvatarItem.Sex.male;
+        public types.AvatarItem.Sex GetCurrentSex() {
+            return types.AvatarItem.Sex.male;
         }
 
         #endregion

@@ -5,9 +5,8 @@ using drataVio.models;
 using models;
 using prefabs.ui.overlay.animated;
 using prefabs.group;
-using prefabs.message;
 using scene.audio;
-using scene.Controllers;
+using static scene.Controllers;
 using drataVio.core;
 using drataVio;
 using drataVio.tutorial;
@@ -113,7 +112,7 @@ namespace prefabs
         }
 
         private bool IsFeedbackPaused() {
-            return battle.IsActive() || AnimatedOverlay.IsVisible() || Fullscreen.IsNoFeedback();
+            return scene.Controllers.battle.IsActive() || AnimatedOverlay.IsVisible() || Fullscreen.IsNoFeedback();
         }
 
         public void Show() {

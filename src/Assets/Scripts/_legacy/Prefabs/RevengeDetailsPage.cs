@@ -1,7 +1,7 @@
 using drataVio;
 using drataVio.core.actions;
 using drataVio.models;
-using drataVio.models.Town;
+using static drataVio.models.Town;
 using scene.audio;
 using scene.transitions;
 using Assets.scripts.models;

@@ -1,4 +1,3 @@
-using drataVio.objects.unit;
 using RSG;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using drataVio.objects.unit;
 using RSG;
 using UnityEngine;
 

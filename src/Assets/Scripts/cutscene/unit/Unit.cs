@@ -1,4 +1,3 @@
-using drataVio.artil;
 using RSG;
 using System;
 using System.Collections;
@@ -253,7 +252,7 @@ namespace drataVio.cutscene.unit
             }
             if (groupPatch == null)
             {
-                group_patch.mainTexture = scene.ResourceHolder.emptyTexture2D;
+                group_patch.mainTexture = global::scene.ResourceHolder.emptyTexture2D;
                 Debug.LogWarning("cutscene unit group patch not set");
                 return;
             }

@@ -1,6 +1,5 @@
 using drataVio.core;
 using drataVio.core.actions;
-using drataVio.core.types;
 using drataVio.models;
 using drataVio.models.profiles;
 using drataVio.models.types;

@@ -3,7 +3,6 @@ using drataVio.core.actions;
 using drataVio.models;
 using drataVio.models.profiles;
 using drataVio.models.types;
-using drataVio.scene.lobby;
 using scene.audio;
 using System;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using drataVio.core.actions;
-using drataVio.core.types;
+using drataVio.core;
 using prefabs;
 
 

@@ -1,5 +1,5 @@
 using System.Linq;
-using battle.prefabs;
+using prefabs;
 using drataVio.core;
 using RSG;
 using RSG.Promises;
@@ -48,7 +48,7 @@ namespace battle.start
 		{
 			var anim = cmStateCam.GetComponent<UnityEngine.Animator>();
 			anim.Play(CM_STATE_START);
-			anim.SetInteger(CM_CAM_MODE, (int)CameraMode.BATTLE_START);
+			anim.SetInteger(CM_CAM_MODE, (int)CameraMode.Start);
 			drataVio.models.Models.AddListener(drataVio.models.Models.Types.town, OnTownChanged);
 		}
 

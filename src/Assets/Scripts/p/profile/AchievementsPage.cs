@@ -1,9 +1,9 @@
 using System.Linq;
 using drataVio.core;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using drataVio.core.actions;
-using drataVio.core.PlayPlatformHelper;
+using static drataVio.core.PlayPlatformHelper;
 using scene.audio;
 using prefabs;
 

@@ -1,6 +1,6 @@
 using drataVio.core;
 using models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using prefabs;
 using scene.audio;
 using UnityEngine.UI;

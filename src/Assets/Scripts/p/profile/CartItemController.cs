@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine;
 using prefabs.group;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using drataVio.core;
 using drataVio;
 using scene.audio;

@@ -3,7 +3,7 @@ using drataVio.core.actions;
 using UnityEngine.UI;
 using UnityEngine;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using Slot = drataVio.models.types.Slot;
 using drataVio.core;
 using drataVio;

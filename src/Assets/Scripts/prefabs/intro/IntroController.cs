@@ -1,36 +1,25 @@
 using scene;
-using scene.battle;
-using scene.town;
 using drataVio;
 using drataVio.models.types;
-using drataVio.models.Map;
+using static drataVio.models.Map;
 using drataVio.map;
 using System.Collections.Generic;
 using System;
 using System.Linq;
 using scene.audio;
 using drataVio.core;
-using battle.survival;
-using i18n;
 using UnityEngine;
 using RSG;
 using UnityEngine.Events;
-using scene.stores;
-using scene.buildings;
 using drataVio.town;
 using battle;
 using battle.start;
 using battle.play;
 using town.environment;
-using i18n.lang_en;
 using drataVio.models;
 using scene.ui;
 using scene.transitions;
 using drataVio.models.profiles;
-using scene.quests;
-using Hospital = scene.buildings.Hospital;
-using Junkshop = scene.buildings.Junkshop;
-using Science = scene.buildings.Science;
 using prefabs.ui.hud;
 
 namespace prefabs.intro

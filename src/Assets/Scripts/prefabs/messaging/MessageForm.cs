@@ -4,7 +4,6 @@ using System.Linq;
 using drataVio;
 using drataVio.core;
 using drataVio.core.actions;
-using drataVio.i18n;
 using drataVio.models;
 using drataVio.models.profiles;
 using prefabs;

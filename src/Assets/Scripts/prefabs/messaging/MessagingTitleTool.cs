@@ -1,4 +1,3 @@
-using drataVio.i18n;
 using drataVio.models;
 using drataVio.models.profiles;
 using System;

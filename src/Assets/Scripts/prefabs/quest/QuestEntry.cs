@@ -1,9 +1,10 @@
 using System;
+using drataVio;
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
-using drataVio.models.Constants;
-using drataVio.models.User;
+using static drataVio.models.Constants;
+using static drataVio.models.User;
 using models;
 using prefabs.ui.overlay.animated;
 using UnityEngine;

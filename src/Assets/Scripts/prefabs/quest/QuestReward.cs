@@ -1,7 +1,7 @@
 using drataVio.core;
 using drataVio.models;
-using drataVio.models.Constants;
-using drataVio.models.User;
+using static drataVio.models.Constants;
+using static drataVio.models.User;
 using prefabs.ui.overlay.animated;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,7 @@ using System.Linq;
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
-using drataVio.models.User;
+using static drataVio.models.User;
 using UnityEngine;
 
 namespace prefabs

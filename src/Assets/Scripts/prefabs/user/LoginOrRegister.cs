@@ -2,7 +2,6 @@ using System;
 using drataVio;
 using drataVio.core;
 using drataVio.core.actions;
-using drataVio.i18n;
 using drataVio.models;
 using prefabs;
 using UnityEngine;
@@ -106,7 +105,7 @@ namespace prefabs
                         Fullscreen.Show<EnterPin>();
                     });
             else
-                new AddCredentials(new ActionButton(loginOrRegisterButton), email).Run();
+                new drataVio.core.actions.AddCredentials(new ActionButton(loginOrRegisterButton), email).Run();
         }
 
         public void OnFacebookLoginClick()

@@ -1,7 +1,6 @@
 using drataVio;
 using drataVio.core;
 using drataVio.core.actions;
-using drataVio.i18n;
 using drataVio.models;
 using prefabs;
 using UnityEngine;

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using gameObjects.effects.script;
-using drataVio.common.scripts;
-using drataVio.core.utils;
 using RSG;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
@@ -125,8 +122,14 @@ namespace drataVio.core
             return AddInstance<T>(parent.gameObject, prefab);
         }
 
-        public static void SetActive(this Component comp, bool active) {
+        public static void SetActive(this Component comp, bool active = true) {
             comp.gameObject.SetActive(active);
+        }
+
+        public static void AddAllKVPFrom<K, V>(this Dictionary<K, V> dict, Dictionary<K, V> other) {
+            foreach (var kvp in other) {
+                dict[kvp.Key] = kvp.Value;
+            }
         }
 
         public static string GetPath(this GameObject go) {

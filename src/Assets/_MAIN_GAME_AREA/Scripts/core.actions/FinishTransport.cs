@@ -1,5 +1,5 @@
 using drataVio.models;
-using drataVio.models.Map;
+using static drataVio.models.Map;
 
 namespace drataVio.core.actions
 {

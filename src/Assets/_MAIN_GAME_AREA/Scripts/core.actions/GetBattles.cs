@@ -1,9 +1,9 @@
 using System;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using drataVio.models.profiles;
 using drataVio.models.types;
-using static drataVio.models.types.Reports;
+using drataVio.models.types.Reports;
 
 namespace drataVio.core.actions
 {

@@ -1,6 +1,6 @@
 using drataVio.models.types;
 using drataVio.models;
-using static drataVio.models.types.Reports;
+using drataVio.models.types.Reports;
 
 namespace drataVio.core.actions
 {

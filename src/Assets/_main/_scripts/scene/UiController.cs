@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using drataVio.battle;
 using prefabs;
 using scene.ui;
 using UnityEngine;
@@ -47,7 +46,7 @@ namespace scene.ui {
             }
         }
 
-        public static void EnableRenderUnits(Boolean enable) => instance.renderUnitsContainer.SetActive(enable);
+        public static void EnableRenderUnits(Boolean enable = true) => instance.renderUnitsContainer.SetActive(enable);
 
         public static Dictionary<String, RenderUnit> GetRenderUnits() => instance._renderUnitAnimators;
     }

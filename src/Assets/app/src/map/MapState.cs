@@ -13,7 +13,7 @@ namespace drataVio.map
             protected readonly MapController map;
 
 
-            protected BaseState(CameraState cameraState) : base(scene.Controllers.map, cameraState)
+            protected BaseState(CameraState cameraState) : base(global::scene.Controllers.map, cameraState)
             {
                 map = view as MapController;
             }

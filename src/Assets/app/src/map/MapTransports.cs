@@ -1,4 +1,5 @@
 using drataVio.core;
+using drataVio.models;
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
 using drataVio.models.types;
+using Happening = drataVio.models.types.Happening;
 
 namespace prefabs.rankings
 {

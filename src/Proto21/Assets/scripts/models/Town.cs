@@ -7,9 +7,6 @@ using UnityEngine;
 
 using drataVio.core;
 using drataVio.core.actions;
-using drataVio.core.connection;
-using drataVio.core.datamanager;
-using drataVio.core.interfaces;
 using drataVio.models.manager;
 using drataVio.models.types;
 

@@ -1,4 +1,5 @@
 using drataVio.models.types;
+using Chat = drataVio.models.types.Chat;
 
 namespace prefabs
 {

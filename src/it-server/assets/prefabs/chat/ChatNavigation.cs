@@ -4,6 +4,7 @@ using scene.audio;
 using drataVio.core;
 using drataVio.models;
 using drataVio.models.types;
+using Chat = drataVio.models.types.Chat;
 using UnityEngine;
 
 namespace prefabs.chat

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Firebase;
 using Firebase.Analytics;
 using RSG;
-using drataVio.core.extensions;
 using drataVio.models;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using drataVio.core.actions;
 using drataVio.models;
-using drataVio.models.battle;
 using drataVio.models.profiles;
 using prefabs;
 using prefabs.battleReports;

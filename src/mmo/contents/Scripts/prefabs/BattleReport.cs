@@ -8,7 +8,6 @@ using core.unityAds;
 using drataVio.models;
 using drataVio.models.profiles;
 using drataVio.models.types;
-using scene.animation.clips.factories;
 using scene.audio;
 using scene;
 using scene.transitions;

@@ -1,7 +1,7 @@
 using drataVio.core;
 using drataVio.core.serverEvent;
 using drataVio.models;
-using drataVio.models.User;
+using static drataVio.models.User;
 using scene;
 using scene.audio;
 using UnityEngine;

@@ -1,11 +1,9 @@
 using drataVio.core.serverEvent;
 using drataVio.models;
-using drataVio.models.transports;
 using models;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
-using Cargo = scene.ui.transports.Cargo;
 
 namespace prefabs
 {

@@ -1,7 +1,6 @@
 using drataVio;
 using drataVio.core.serverEvent;
 using drataVio.models;
-using drataVio.models.sectors;
 using models;
 using scene;
 using scene.audio;

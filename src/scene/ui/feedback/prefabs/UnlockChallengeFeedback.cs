@@ -2,7 +2,6 @@ using drataVio;
 using drataVio.core;
 using drataVio.core.serverEvent;
 using drataVio.models;
-using drataVio.models.basic;
 using models;
 using scene;
 using scene.audio;

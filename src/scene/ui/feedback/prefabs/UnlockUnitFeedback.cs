@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using drataVio.core;
 using drataVio.core.serverEvent;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using models;
 using scene;
 using scene.audio;

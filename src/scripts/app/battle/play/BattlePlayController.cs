@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using battle.ground;
 using battle.visualization;
-using battle.visualization.Transitions;
 using Cinemachine;
 using Facebook.Unity;
 using drataVio;
@@ -12,7 +10,6 @@ using drataVio.core.serverEvent;
 using drataVio.models;
 using drataVio.models.profiles;
 using prefabs;
-using prefabs.Managers;
 using RSG;
 using RSG.Promises;
 using scene;
@@ -185,7 +182,7 @@ namespace battle.play
 
         private void SetupAttacker()
         {
-            BattlePartyType partyType = _isAttacker ? BattlePartyType.USER : BattlePartyType.OPPONENT;
+            BattlePartyType partyType = _isAttacker ? BattlePartyType.OWN : BattlePartyType.OPPONENT;
             ABattleController.UnitPrefabType prefabType = battleController.GetUnitPrefabType(_bi.attacker);
 
             foreach (KeyValuePair<string, int> unit in _bi.battle.attacker.startUnits)
@@ -202,7 +199,7 @@ namespace battle.play
 
         private void SetupDefender()
         {
-            BattlePartyType partyType = _isAttacker ? BattlePartyType.OPPONENT : BattlePartyType.USER;
+            BattlePartyType partyType = _isAttacker ? BattlePartyType.OPPONENT : BattlePartyType.OWN;
             ABattleController.UnitPrefabType prefabType = battleController.GetUnitPrefabType(_bi.defender);
 
             if (_bi.defender is IUserProfile)
@@ -390,7 +387,7 @@ namespace battle.play
 
                 return () =>
                 {
-                    UnitController player = shooter.model.partyType == BattlePartyType.USER ? shooter : target;
+                    UnitController player = shooter.model.partyType == BattlePartyType.OWN ? shooter : target;
                     UnitController opponent = target.model.partyType == BattlePartyType.OPPONENT ? target : shooter;
 
                     _controller.SetCamera(player, opponent, finalBlow);

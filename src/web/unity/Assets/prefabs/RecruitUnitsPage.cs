@@ -4,6 +4,7 @@ using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
 using drataVio.models.types;
+using NextEntry = drataVio.models.types.NextEntry;
 using models;
 using scene;
 using scene.audio;

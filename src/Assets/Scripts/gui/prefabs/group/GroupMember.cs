@@ -1,6 +1,5 @@
 using UnityEngine;
 using drataVio.models;
-using prefabs.friends;
 using UnityEngine.UI;
 using drataVio.core.actions;
 using UnityEngine.Events;

@@ -4,7 +4,6 @@ using drataVio.core.actions;
 using drataVio.models;
 using drataVio.models.types;
 using drataVio.models.profiles;
-using scene.gui;
 using scene.audio;
 using UnityEngine.UI;
 

@@ -2,7 +2,7 @@
 
 using System.Collections.Generic;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using drataVio.models.types;
 using UnityEngine;
 using UnityEngine.UI;

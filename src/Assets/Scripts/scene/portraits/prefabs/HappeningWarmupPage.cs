@@ -2,7 +2,7 @@ using UnityEngine.UI;
 using drataVio;
 using drataVio.core;
 using drataVio.models;
-using drataVio.models.All;
+using static drataVio.models.All;
 
 namespace prefabs {
     public class HappeningWarmupPage : Page {

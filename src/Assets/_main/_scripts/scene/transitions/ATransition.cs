@@ -1,5 +1,4 @@
 using RSG;
-using scene.transitions.internals;
 using UnityEngine;
 
 namespace scene.transitions {

@@ -1,5 +1,4 @@
 using RSG;
-using scene.transitions.internals;
 
 namespace scene.transitions {
     public sealed class InstantTransition : ATransition {

@@ -1,5 +1,4 @@
 using System;
-using scene.transitions.internals;
 
 namespace scene.transitions {
     public static class Transitions {

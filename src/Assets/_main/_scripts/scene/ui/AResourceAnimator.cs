@@ -9,11 +9,11 @@ namespace drataVio.scene.ui {
         
         protected void AnimateResourceFlyer(ResourceFlyer flyer, int value) {
             if(value == 0) return;
-            SetActive(flyer, false);
+            flyer.SetActive(false);
             var t = flyer.flyerText;
             t.text = ShortNum(value, true);
             t.color = value > 0 ? BraretiaColor.GREEN : BraretiaColor.RED;
-            SetActive(flyer, true);
+            flyer.SetActive(true);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace scene.ui {
         public Animator animator;
         public ParticleSystem glow;
 
-        public void Enable(Boolean enable, Boolean enableGlow) {
+        public void Enable(Boolean enable, Boolean enableGlow = true) {
             animator.speed = enable ? 1 : 0;
             glow.SetActive(enable && enableGlow);
         }

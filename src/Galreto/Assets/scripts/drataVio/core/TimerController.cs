@@ -35,6 +35,16 @@ namespace drataVio.core
 			return RegisterTimer(end, null, 1, doneDelegate);
 		}
 
+		public static Timer RegisterTimer(DateTime end, Timer.TickDelegate tickDelegate)
+		{
+			return RegisterTimer(end, tickDelegate, 1, null);
+		}
+
+		public static Timer RegisterTimer(DateTime end, Timer.TickDelegate tickDelegate, Timer.CountType countType, Timer.DoneDelegate doneDelegate)
+		{
+			return RegisterTimer(end, tickDelegate, (int) countType, doneDelegate);
+		}
+
 		public static Timer RegisterTimer(DateTime end, Timer.TickDelegate tickDelegate, int interval)
 		{
 			return RegisterTimer(end, tickDelegate, interval, null);
@@ -107,6 +117,9 @@ namespace drataVio.core
 			public delegate void TickDelegate(double remainingSeconds);
 
 			public delegate void DoneDelegate();
+
+			// Which seconds tick: Passed ticks on every passed second (its value is the interval).
+			public enum CountType { Passed = 1 }
 
 			private readonly DateTime _end;
 			private readonly TickDelegate _tick;

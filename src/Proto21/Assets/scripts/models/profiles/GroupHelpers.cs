@@ -2,7 +2,6 @@ using System.Linq;
 
 using drataVio.core;
 using drataVio.core.actions;
-using drataVio.core.connection;
 using scene;
 
 using prefabs;

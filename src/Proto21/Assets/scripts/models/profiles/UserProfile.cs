@@ -1,6 +1,6 @@
 namespace drataVio.models.profiles {
 
-    public class UserProfile : IUserProfile {
+    public partial class UserProfile : IUserProfile {
         /* view accepting */
         public void Accept(IProfileView view) { view.Visit(this); }
 

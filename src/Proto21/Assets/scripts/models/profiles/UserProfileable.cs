@@ -8,7 +8,7 @@ namespace drataVio.models.profiles {
     public class UserProfileable : UserProfile, IUserProfileable {
         // user stuff
         public Achievement[] latestAchievements { get; set; }
-        public types.UserProfile.FriendStatus friendStatus { get; set; }
+        public UserProfile.FriendStatus friendStatus { get; set; }
         public int iteration { get; set; }
         public int[] townDecorations { get; set; }
         public Dictionary<string, int> builtBuildings { get; set; }

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using drataVio.core;
-using drataVio.core.connection;
 using scene;
-using drataVio.core.json;
 
 
 /* Ranking type enum + additional configuration */

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using drataVio.core;
 using drataVio.core.actions;
-using drataVio.core.datamanager;
 
 
 namespace drataVio.models.types {

@@ -9,7 +9,7 @@ namespace drataVio.map
     {
         public Sector[] sectors;
 
-        public scene.CameraState GetZoomState()
+        public global::scene.CameraState GetZoomState()
         {
             return MapCameraStates.REGION_ZOOM[regionID];
         }

@@ -32,7 +32,7 @@ namespace drataVio.map
 
       shieldImage.sprite = regionID >= Models.user.iteration
         ? npc.shieldSprite
-        : scene.ResourceHolder.npcShieldNamed[0];
+        : global::scene.ResourceHolder.npcShieldNamed[0];
 
       if (regionID < Models.user.iteration)
       {
@@ -57,17 +57,17 @@ namespace drataVio.map
       switch (clazz)
       {
         case "coins":
-          return scene.ResourceHolder.resourcesNamed["coin"];
+          return global::scene.ResourceHolder.resourcesNamed["coin"];
         case "healthOffensive":
         case "healthDefensive":
         case "powerOffensive":
         case "powerDefensive":
         case "medEvac":
         case "lootBonus":
-          return scene.ResourceHolder.questRewardsNamed[clazz];
+          return global::scene.ResourceHolder.questRewardsNamed[clazz];
         default:
           Debug.LogError("clazz = " + clazz + " isn't currenctly supported as map reward");
-          return scene.ResourceHolder.emptySprite;
+          return global::scene.ResourceHolder.emptySprite;
       }
     }
   }

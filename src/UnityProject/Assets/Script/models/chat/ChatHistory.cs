@@ -28,7 +28,7 @@ namespace drataVio.models.chat
 
     public IEnumerable<Message> GetLastMessages(int num)
     {
-      return messages.TakeLast(num);
+      return Extensions.TakeLast(messages, num);
     }
 
     public Message GetFirstMessageAfterDt(DateTime dt)

@@ -1,4 +1,4 @@
-using drataVio.models.User;
+using static drataVio.models.User;
 
 namespace drataVio.core.serverEvent
 {

@@ -1,5 +1,6 @@
 using drataVio.models;
 using drataVio.models.types;
+using SpecialEventReward = drataVio.models.types.SpecialEventReward;
 
 namespace drataVio.core.serverEvent
 {

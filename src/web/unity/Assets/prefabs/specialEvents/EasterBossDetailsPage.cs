@@ -5,7 +5,7 @@ using drataVio.models;
 using drataVio.models.types;
 using scene;
 using scene.audio;
-using scene.Controllers;
+using static scene.Controllers;
 using UnityEngine.UI;
 
 namespace prefabs.specialEvents
@@ -48,7 +48,7 @@ namespace prefabs.specialEvents
             
             if (_sector.IsBattleActive())
             {
-                battle.ShowBattlePlay(_sector.GetActiveBattle().battleID);
+                scene.Controllers.battle.ShowBattlePlay(_sector.GetActiveBattle().battleID);
                 return;
             }
             

@@ -1,6 +1,5 @@
 using RSG;
 using drataVio.scene;
-using prefabs.shop.state;
 using drataVio.core;
 using drataVio.models;
 using prefabs.shop;
@@ -11,6 +10,7 @@ namespace prefabs.shop.page {
         NOT_BOUGHT,
         BOUGHT, 
         ACTIVE,
-        REWARD
+        REWARD,
+        NOT_VALID
     }
 }

@@ -1,6 +1,5 @@
 using RSG;
 using drataVio.scene;
-using prefabs.shop.state;
 using drataVio.core;
 using drataVio.models;
 using prefabs.shop;

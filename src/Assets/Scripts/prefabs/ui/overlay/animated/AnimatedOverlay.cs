@@ -1,7 +1,7 @@
 #region
 
 using drataVio.core.actions;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 
 #endregion
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using battle.animations;
 using battle.play;
 using battle.start;
 using drataVio.core;

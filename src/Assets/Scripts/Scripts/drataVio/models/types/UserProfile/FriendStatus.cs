@@ -1,6 +1,8 @@
-namespace drataVio.models.types.UserProfile {
+namespace drataVio.models.profiles {
+    public partial class UserProfile {
     public enum FriendStatus {
         none, disabled, pending,
         confirmed, active, self
+    }
     }
 }

@@ -1,12 +1,11 @@
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
-using drataVio.models.Map;
-using drataVio.models.User;
+using static drataVio.models.Map;
+using static drataVio.models.User;
 using scene;
 using scene.audio;
 using scene.ui;
-using scene.ui.panel;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

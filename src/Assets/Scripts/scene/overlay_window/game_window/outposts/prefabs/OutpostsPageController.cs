@@ -5,7 +5,7 @@ using Constants = drataVio.models.Constants;
 
 namespace prefabs {
     using drataVio.models;
-    using drataVio.models.Constants;
+    using static drataVio.models.Constants;
     using scene.audio;
     using UnityEngine.UI;
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using drataVio.models;
-using drataVio.models.Constants;
-using drataVio.models.User;
+using static drataVio.models.Constants;
+using static drataVio.models.User;
 
 namespace prefabs.profile {
     public class AchievementEntity : MonoBehaviour {

@@ -1,4 +1,4 @@
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 
 namespace prefabs.profile {
     public class AchievementScroller : InfiniteScroller<AchievementScroller.Row> {

@@ -5,6 +5,7 @@ using System.Text;
 using drataVio.core.caching;
 using drataVio.core.serverEvent;
 using drataVio.models;
+using Debug = UnityEngine.Debug;
 
 namespace drataVio.core.actions
 {

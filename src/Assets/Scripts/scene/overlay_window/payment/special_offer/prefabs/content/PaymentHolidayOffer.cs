@@ -1,8 +1,8 @@
 using drataVio.core;
 using drataVio.models;
-using drataVio.models.Constants;
-using drataVio.models.Payment;
-using drataVio.models.User;
+using static drataVio.models.Constants;
+using static drataVio.models.Payment;
+using static drataVio.models.User;
 using UnityEngine;
 using UnityEngine.UI;
 

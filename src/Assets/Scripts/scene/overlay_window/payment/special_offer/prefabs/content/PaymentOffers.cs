@@ -1,6 +1,6 @@
 using drataVio;
 using drataVio.models;
-using drataVio.models.Payment;
+using static drataVio.models.Payment;
 using scene.ui;
 using UnityEngine;
 using drataVio.core;

@@ -1,7 +1,7 @@
 using System.Linq;
 using drataVio.models;
-using drataVio.models.Constants;
-using drataVio.models.Payment;
+using static drataVio.models.Constants;
+using static drataVio.models.Payment;
 using UnityEngine;
 using UnityEngine.UI;
 

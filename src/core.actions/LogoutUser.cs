@@ -1,0 +1,9 @@
+namespace drataVio.core.actions
+{
+    public sealed class LogoutUser : AbstractUserAction<DefaultResult>
+    {
+        public LogoutUser(ActionButton button) : base("logoutUser", button)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace drataVio.core.actions
+{
+    public sealed class MarkAchievementsRead : AbstractAction<DefaultResult>
+    {
+        public MarkAchievementsRead() : base("markAchievementsRead")
+        {
+        }
+    }
+}

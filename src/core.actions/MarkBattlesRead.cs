@@ -1,0 +1,9 @@
+namespace drataVio.core.actions
+{
+    public sealed class MarkBattlesRead : AbstractAction<DefaultResult>
+    {
+        public MarkBattlesRead() : base("markBattlesRead")
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace drataVio.core.actions
+{
+    public sealed class MarkNewsRead : AbstractAction<DefaultResult>
+    {
+        public MarkNewsRead() : base("markNewsRead")
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace drataVio.core.actions
+{
+    public sealed class MarkQuestsRead : AbstractAction<DefaultResult>
+    {
+        public MarkQuestsRead() : base("markQuestsRead")
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace drataVio.core.actions
+{
+    public sealed class UnregisterFromGroupWar : AbstractUserAction<DefaultResult>
+    {
+        public UnregisterFromGroupWar(ActionButton button) : base("unregisterFromGroupWar", button)
+        {
+        }
+    }
+}
