@@ -3,5 +3,9 @@ namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
     {
+        public bool isDone { get; internal set; }
+        public float progress { get; internal set; }
+
+        internal override bool Ready => isDone;
     }
 }

@@ -3,5 +3,7 @@ namespace UnityEngine
 {
     public class Behaviour : Component
     {
+        public bool enabled { get; set; } = true;
+        public bool isActiveAndEnabled => enabled && gameObject != null && gameObject.activeInHierarchy;
     }
 }

@@ -3,5 +3,12 @@ namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
+        private float m_Alpha = 1f;
+
+        public float alpha
+        {
+            get => m_Alpha;
+            set => m_Alpha = Mathf.Clamp01(value);
+        }
     }
 }

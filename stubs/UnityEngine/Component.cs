@@ -1,7 +1,29 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+using System;
+
 namespace UnityEngine
 {
     public class Component : Object
     {
+        [NonSerialized] internal GameObject _gameObject;
+
+        public GameObject gameObject { get => _gameObject; internal set => _gameObject = value; }
+        public Transform transform => _gameObject?.transform;
+
+        public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
+        public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
+
+        public T GetComponent<T>() => _gameObject.GetComponent<T>();
+        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
+        public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>(bool includeInactive = false) => _gameObject.GetComponentInParent<T>(includeInactive);
+
+        internal override void DestroyNow()
+        {
+            _gameObject?.components.Remove(this);
+            base.DestroyNow();
+        }
     }
 }

@@ -1,7 +1,34 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
 namespace UnityEngine
 {
+    // The editor's scene-view drawing: keeps colour and matrix; there is no scene view to draw into.
     public static class Gizmos
     {
+        public static Color color { get; set; } = Color.white;
+        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+
+        public static void DrawLine(Vector3 from, Vector3 to)
+        {
+        }
+
+        public static void DrawIcon(Vector3 center, string name)
+        {
+        }
+
+        public static void DrawSphere(Vector3 center, float radius)
+        {
+        }
+
+        public static void DrawWireSphere(Vector3 center, float radius)
+        {
+        }
+
+        public static void DrawCube(Vector3 center, Vector3 size)
+        {
+        }
+
+        public static void DrawWireCube(Vector3 center, Vector3 size)
+        {
+        }
     }
 }

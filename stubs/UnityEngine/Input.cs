@@ -1,7 +1,20 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+using System;
+
 namespace UnityEngine
 {
+    // The host has no keyboard, mouse or touch screen of the game's: the player drives it by calls instead.
     public static class Input
     {
+        public static Vector3 mousePosition;
+        public static string inputString = "";
+        public static int touchCount => 0;
+
+        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+        public static bool GetKeyDown(KeyCode key) => false;
+        public static bool GetKeyUp(KeyCode key) => false;
+        public static bool GetMouseButtonDown(int button) => false;
     }
+
+    public enum KeyCode { None = 0, Escape = 27 }
 }

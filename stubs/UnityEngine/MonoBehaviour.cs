@@ -1,7 +1,49 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
 namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
+        class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
+        static readonly List<Invocation> invocations = new List<Invocation>();
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (gameObject != null && !gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            return new Coroutine(this, routine);
+        }
+
+        public void StopCoroutine(Coroutine routine) => routine?.Stop();
+        public void StopAllCoroutines() => Coroutine.StopAll(this);
+
+        public void Invoke(string methodName, float time) => invocations.Add(new Invocation { target = this, method = methodName, at = Time.time + time, repeat = -1f });
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate) =>
+            invocations.Add(new Invocation { target = this, method = methodName, at = Time.time + time, repeat = repeatRate });
+
+        public void CancelInvoke() => invocations.RemoveAll(i => i.target == this);
+        public bool IsInvoking(string methodName) => invocations.Exists(i => i.target == this && i.method == methodName);
+
+        // The frame loop's step: calls the invocations that are due, by reflection as Unity does.
+        internal static void RunInvokes()
+        {
+            invocations.RemoveAll(i => i.target == null);
+            foreach (var i in invocations.ToArray())
+            {
+                if (i.at > Time.time || i.target == null || !invocations.Contains(i)) continue;
+                if (i.repeat > 0f) i.at += i.repeat; else invocations.Remove(i);
+                var m = i.target.GetType().GetMethod(i.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+                if (m == null) { Debug.LogError("Trying to Invoke method: " + i.target.GetType().Name + "." + i.method + " couldn't be called."); continue; }
+                try { m.Invoke(i.target, null); }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            }
+        }
     }
 }

@@ -3,5 +3,6 @@ namespace UnityEngine
 {
     public struct RaycastHit
     {
+        public Transform transform { get; set; }
     }
 }

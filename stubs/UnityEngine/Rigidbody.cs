@@ -3,5 +3,6 @@ namespace UnityEngine
 {
     public class Rigidbody : Component
     {
+        public Vector3 velocity { get; set; }
     }
 }

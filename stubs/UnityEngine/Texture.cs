@@ -3,5 +3,7 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
     }
 }

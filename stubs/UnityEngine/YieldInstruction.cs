@@ -3,5 +3,7 @@ namespace UnityEngine
 {
     public class YieldInstruction
     {
+        // Whether a coroutine that yielded this may go on.
+        internal virtual bool Ready => true;
     }
 }

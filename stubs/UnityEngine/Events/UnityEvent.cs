@@ -1,7 +1,25 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
 namespace UnityEngine.Events
 {
-    public class UnityEvent
+    public class UnityEvent : UnityEventBase
     {
+        public void AddListener(UnityAction call) => AddCall(call);
+        public void RemoveListener(UnityAction call) => RemoveCall(call);
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in Calls()) call();
+        }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) => AddCall(call);
+        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in Calls()) call(arg0);
+        }
     }
 }

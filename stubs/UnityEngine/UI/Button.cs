@@ -1,7 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+using UnityEngine.Events;
+
 namespace UnityEngine.UI
 {
     public class Button : Selectable
     {
+        public UnityEvent onClick { get; set; } = new UnityEvent();
     }
 }

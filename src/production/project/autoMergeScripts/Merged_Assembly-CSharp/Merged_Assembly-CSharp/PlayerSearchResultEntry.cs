@@ -31,7 +31,11 @@ namespace prefabs {
 		private int _index;
 		private IUserProfileable _profile;
 
-		public override void SetData(IUserProfileable[] data, int index) {
+		public override void SetData(IUserProfileable profile) {
+			SetData(new[] { profile }, 0);
+		}
+
+		private void SetData(IUserProfileable[] data, int index) {
 			_data = data;
 			_index = index;
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
 namespace UnityEngine
 {
-    public struct Vector2Int
+    public class AudioListener : Behaviour
     {
+        public static bool pause { get; set; }
     }
 }

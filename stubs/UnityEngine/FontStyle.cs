@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
-namespace UnityEngine.UI
+namespace UnityEngine
 {
-    public class Scrollbar : Selectable
-    {
-    }
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
 namespace UnityEngine
 {
-    public struct Vector3Int
+    public class BoxCollider : Collider
     {
+        public Vector3 size { get; set; } = Vector3.one;
     }
 }

@@ -1,0 +1,7 @@
+namespace animationExtensions
+{
+    public interface IAnimationCameraShaker
+    {
+        void ShakeCam(string name);
+    }
+}

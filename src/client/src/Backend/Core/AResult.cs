@@ -1,0 +1,6 @@
+namespace drataVio.core
+{
+	public abstract class AResult
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace drataVio.core.actions
+{
+    public sealed class DefaultResult : AResult
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Firebase for Unity (Firebase): dependencies are available, analytics calls are written to the console, no dynamic link ever arrives.
+using System;
+
+namespace Firebase.DynamicLinks
+{
+    public sealed class ReceivedDynamicLink
+    {
+        public Uri Url { get; }
+    }
+}

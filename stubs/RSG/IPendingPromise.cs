@@ -1,0 +1,8 @@
+// Stand-in for the C-Sharp-Promise library (RSG): a working replacement of what the game calls. See ../README.md.
+namespace RSG
+{
+    public interface IPendingPromise : IRejectable
+    {
+        void Resolve();
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the C-Sharp-Promise library (RSG): a working replacement of what the game calls. See ../README.md.
+namespace RSG
+{
+    public struct TimeData
+    {
+        public float elapsedTime;
+        public float deltaTime;
+        public int elapsedUpdates;
+    }
+}

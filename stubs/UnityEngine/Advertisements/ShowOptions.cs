@@ -1,0 +1,11 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): only what the game calls. See ../../README.md.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public class ShowOptions
+    {
+        public string gamerSid { get; set; }
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+}

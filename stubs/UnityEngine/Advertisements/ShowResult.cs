@@ -1,0 +1,10 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): only what the game calls. See ../../README.md.
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult
+    {
+        Failed,
+        Skipped,
+        Finished
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+namespace UnityEngine
+{
+    public class Animation : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+
+        public bool Play()
+        {
+            isPlaying = true;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine (UnityEngine.Assertions): only what the game calls. See ../../README.md.
+namespace UnityEngine.Assertions
+{
+    public static class Assert
+    {
+        public static void IsTrue(bool condition, string message = null)
+        {
+            if (!condition) Debug.LogError("Assertion failed. " + message);
+        }
+    }
+}

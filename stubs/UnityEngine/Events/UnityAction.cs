@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): only what the game calls. See ../../README.md.
+namespace UnityEngine.Purchasing
+{
+    public static class MacAppStore
+    {
+        public const string Name = "MacAppStore";
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): only what the game calls. See ../../README.md.
+using System.Linq;
+
+namespace UnityEngine.Purchasing
+{
+    public class ProductCollection
+    {
+        internal ProductCollection(Product[] all)
+        {
+            this.all = all;
+        }
+
+        public Product[] all { get; }
+
+        public Product WithID(string id) => all.FirstOrDefault(p => p.definition.id == id);
+    }
+}

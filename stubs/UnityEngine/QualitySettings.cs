@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+namespace UnityEngine
+{
+    public static class QualitySettings
+    {
+        private static int _level;
+
+        public static int GetQualityLevel() => _level;
+        public static void SetQualityLevel(int index) => _level = index;
+    }
+}

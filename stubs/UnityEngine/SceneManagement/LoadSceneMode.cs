@@ -1,0 +1,5 @@
+// Stand-in for the Unity engine (UnityEngine.SceneManagement): only what the game calls. See ../../README.md.
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine (UnityEngine.SocialPlatforms): only what the game calls. See ../../README.md.
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface ILocalUser
+    {
+        string id { get; }
+        bool authenticated { get; }
+        void Authenticate(Action<bool> callback);
+    }
+}

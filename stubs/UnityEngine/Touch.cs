@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+namespace UnityEngine
+{
+    public struct Touch
+    {
+        public TouchPhase phase;
+        public int tapCount;
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class LayoutElement : UIBehaviour
+    {
+        public float preferredHeight { get; set; } = -1f;
+    }
+}

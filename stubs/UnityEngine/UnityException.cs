@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+namespace UnityEngine
+{
+    public class UnityException : System.Exception
+    {
+        public UnityException(string message) : base(message)
+        {
+        }
+    }
+}

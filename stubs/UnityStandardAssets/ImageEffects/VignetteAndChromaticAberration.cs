@@ -1,0 +1,9 @@
+// Stand-in for Unity's Standard Assets (UnityStandardAssets): components that keep the values set on them; nothing is rendered here.
+using UnityEngine;
+
+namespace UnityStandardAssets.ImageEffects
+{
+    public class VignetteAndChromaticAberration : MonoBehaviour
+    {
+    }
+}
