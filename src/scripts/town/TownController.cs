@@ -51,7 +51,7 @@ namespace drataVio.town
 
 			protected override void DoEnter(IViewState origin)
 			{
-				UiController.headUpDisplay.Show(scene.ui.HUDView.MAIN);
+				UiController.headUpDisplay.Show(global::scene.ui.HUDView.MAIN);
 				UiController.headUpDisplay.SetToggleMapButton(prefabs.ui.hud.ToggleMapButtonTarget.MAP);
 			}
 
@@ -94,7 +94,7 @@ namespace drataVio.town
 				town.cameraController.Invoke("EnableHandheldCam", 1f / cameraState.animationSpeed);
 				town.cameraController.IgnoreLayers(TownCameraController.IGNORE_DURING_VISIT_LAYER, TownCameraController.IGNORE_DURING_VISIT_AND_INTRO_LAYER);
 				Array.ForEach(town.buildingControllers, e => e.SetSimple(Models.user));
-				UiController.headUpDisplay.Show(scene.ui.HUDView.DEFENSE);
+				UiController.headUpDisplay.Show(global::scene.ui.HUDView.DEFENSE);
 				town.battleController.ShowDefense();
 			}
 
@@ -134,7 +134,7 @@ namespace drataVio.town
 				town.cmBrain.SetActive(true);
 				PrepareBattle();
 				town.VisitTown(_target.profile as IUserProfileable ?? Models.user, false);
-				UiController.headUpDisplay.Show(scene.ui.HUDView.START);
+				UiController.headUpDisplay.Show(global::scene.ui.HUDView.START);
 				town.GetBattleController().ShowStart().SetData(_target);
 			}
 
@@ -182,7 +182,7 @@ namespace drataVio.town
 				}
 				GameController.instance.GetComponent<PerformanceController>().GetFeature(PerformanceController.FeatureType.Water).OverrideWith(false);
 				town.VisitTown(_result.defender as IUserProfileable ?? Models.user, false);
-				UiController.headUpDisplay.Show(scene.ui.HUDView.PLAY);
+				UiController.headUpDisplay.Show(global::scene.ui.HUDView.PLAY);
 				town.GetBattleController().ShowPlay().SetData(_result);
 			}
 
@@ -211,7 +211,7 @@ namespace drataVio.town
 				Window.HideSilently();
 				Fullscreen.HideIgnoringHistory();
 				town.VisitTown(_owner as IUserProfileable, true);
-				UiController.headUpDisplay.Show(scene.ui.HUDView.EXIT_TOWN);
+				UiController.headUpDisplay.Show(global::scene.ui.HUDView.EXIT_TOWN);
 			}
 
 			protected override void DoLeave(IViewState target)

@@ -44,7 +44,7 @@ namespace prefabs {
 		}
 
 		private void OnEnable() {
-			Models.group.Changed += OnGroupChanged;
+			Group.Changed += OnGroupChanged;
 		}
 
 		private void OnDisable() {
@@ -56,7 +56,7 @@ namespace prefabs {
 				TimerController.DeregisterTimer(_conquerTimer);
 				_conquerTimer = null;
 			}
-			Models.group.Changed -= OnGroupChanged;
+			Group.Changed -= OnGroupChanged;
 		}
 
 		public void OnGroupChanged() {

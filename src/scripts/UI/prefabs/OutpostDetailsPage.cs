@@ -31,11 +31,11 @@ namespace prefabs {
         }
 
         void OnEnable() {
-            Models.map.Changed += OnMapChanged;
+            Map.Changed += OnMapChanged;
         }
 
         void OnDisable() {
-            Models.map.Changed -= OnMapChanged;
+            Map.Changed -= OnMapChanged;
 
             if (_timer != null) {
                 TimerController.DeregisterTimer(_timer);

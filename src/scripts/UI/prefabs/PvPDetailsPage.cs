@@ -64,11 +64,11 @@ namespace prefabs {
 
         void OnEnable() {
             Feedback.AddTutorialStep(Tutorial.PVPStep()).Show();
-            Models.user.Changed += OnUserChanged;
+            User.Changed += OnUserChanged;
         }
 
         void OnDisable() {
-            Models.user.Changed -= OnUserChanged;
+            User.Changed -= OnUserChanged;
         }
 
         #endregion

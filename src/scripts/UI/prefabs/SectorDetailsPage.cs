@@ -53,11 +53,11 @@ namespace prefabs {
         }
 
         void OnEnable() {
-            Models.map.Changed += OnMapChanged;
+            Map.Changed += OnMapChanged;
         }
 
         void OnDisable() {
-            Models.map.Changed -= OnMapChanged;
+            Map.Changed -= OnMapChanged;
         }
 
         #endregion

@@ -6,6 +6,7 @@ using drataVio.core.serverEvent;
 using drataVio.models;
 using drataVio.models.profiles;
 using drataVio.models.types;
+using Reports = drataVio.models.types.Reports;
 using models;
 using prefabs.battleReports;
 using scene.audio;
@@ -52,7 +53,7 @@ namespace prefabs
 				loot = _playerIsAttacker ? bi.battle.attacker.loot : bi.battle.defender.loot,
 				sectorID = bi.sectorID,
 				role = _playerIsAttacker ? Reports.BattleRole.attacker : Reports.BattleRole.defender,
-				result = _playerIsWinner ? Reports.BattleResult.won : Reports.BattleResult.lost,
+				result = _playerIsWinner ? Reports.BattleResult.win : Reports.BattleResult.lose,
 				rankPoints = _playerIsAttacker ? bi.battle.attacker.rankPoints : bi.battle.defender.rankPoints,
 				dtEnd = bi.dtEnd,
 				revengeID = bi.revengeID

@@ -1,3 +1,4 @@
+using drataVio;
 using drataVio.core;
 using drataVio.core.serverEvent;
 using drataVio.models;

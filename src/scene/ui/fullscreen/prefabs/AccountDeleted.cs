@@ -1,3 +1,4 @@
+using prefabs;
 using scene;
 using scene.audio;
 using UnityEngine;

@@ -1,6 +1,7 @@
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
+using prefabs;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,7 @@ namespace drataVio.attribute {
     /// <summary>
     /// Annotation which marks action properties to be ignored on sanity check
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
     public class IgnoreOnCheck : Attribute {
     }
 }

@@ -1,3 +1,4 @@
+using drataVio;
 using drataVio.core;
 using drataVio.models;
 using drataVio.models.profiles;
