@@ -4,11 +4,8 @@ namespace UnityEngine
     // There is no Java VM here: where an object is asked for, a blank AndroidJavaObject answers; else the type's default.
     public class AndroidJavaObject
     {
-        public string className { get; }
-
         public AndroidJavaObject(string className, params object[] args)
         {
-            this.className = className;
         }
 
         protected static T Blank<T>()

@@ -8,6 +8,8 @@ namespace UnityEngine
         private Material[] _materials = new Material[0];
         private readonly HashSet<Material> _instances = new HashSet<Material>();
 
+        public bool enabled { get; set; } = true;
+
         public Material[] sharedMaterials
         {
             get => (Material[])_materials.Clone();

@@ -99,6 +99,16 @@ namespace UnityEngine
 
         public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
 
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                var s = lossyScale;
+                return Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(Div(1f, s.x), Div(1f, s.y), Div(1f, s.z)))
+                    * Matrix4x4.TRS(Vector3.zero, Quaternion.Inverse(rotation), Vector3.one) * Matrix4x4.TRS(-position, Quaternion.identity, Vector3.one);
+            }
+        }
+
         public Vector3 TransformPoint(Vector3 p)
         {
             var v = localPosition + localRotation * Vector3.Scale(localScale, p);

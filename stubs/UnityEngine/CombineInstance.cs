@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
 namespace UnityEngine
 {
-    public class LineRenderer : Renderer
+    public struct CombineInstance
     {
+        public Mesh mesh { get; set; }
+        public Matrix4x4 transform { get; set; }
     }
 }

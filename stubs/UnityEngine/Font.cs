@@ -1,7 +1,0 @@
-// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
-namespace UnityEngine
-{
-    public class Font : Object
-    {
-    }
-}
