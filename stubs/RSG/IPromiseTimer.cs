@@ -1,4 +1,4 @@
-// Stand-in for the C-Sharp-Promise library (RSG): a working replacement of what the game calls. See ../README.md.
+// Stand-in for the C-Sharp-Promise library (RSG): a working replacement of what the game calls. See the README.
 using System;
 
 namespace RSG

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See the README.
 namespace UnityEngine
 {
     // There is no Java VM here: where an object is asked for, a blank AndroidJavaObject answers; else the type's default.

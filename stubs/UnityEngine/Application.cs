@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See the README.
 using System;
 using System.Globalization;
 using System.IO;
@@ -55,12 +55,14 @@ namespace UnityEngine
 
         public static void OpenURL(string url) => Console.WriteLine("Application.OpenURL: " + url);
 
-        // The player ends on the quitting event.
+        // As in Unity, the application quits at the end of the frame (EngineLoop.Quit); the player ends then.
         public static void Quit()
         {
             Console.WriteLine("Application.Quit");
-            quitting?.Invoke();
+            EngineLoop.quitRequested = true;
         }
+
+        internal static void RaiseQuitting() => quitting?.Invoke();
 
         // There is no advertising identifier on this host.
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod)

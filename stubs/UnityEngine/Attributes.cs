@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): the attributes the game's scripts carry. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): the attributes the game's scripts carry. See the README.
 using System;
 
 namespace UnityEngine

@@ -1,9 +1,21 @@
-// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See the README.
 namespace UnityEngine
 {
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
+        bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get => m_Enabled;
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                if (this is MonoBehaviour b) LifeCycle.Reconcile(b);
+            }
+        }
+
         public bool isActiveAndEnabled => enabled && gameObject != null && gameObject.activeInHierarchy;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See the README.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,7 +56,13 @@ namespace UnityEngine
             steppedFrame = Time.frameCount;
             try
             {
-                if (!routine.MoveNext()) { Stop(); return; }
+                if (!routine.MoveNext())
+                {
+                    // As in Unity, a coroutine waiting for this one goes on at once.
+                    Stop();
+                    foreach (var c in running.ToArray()) if (c.waitingFor == this && !c.done) c.Advance();
+                    return;
+                }
             }
             catch (Exception e)
             {

@@ -1,18 +1,84 @@
-// Stand-in for the Unity engine (UnityEngine): not a Unity type, the host's hook into the engine's frame. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): not a Unity type, the host's hook into the engine's frame. See the README.
+using System;
+using System.Linq;
+using System.Text;
+using BestHTTP.SocketIO;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
 namespace UnityEngine
 {
     public static class EngineLoop
     {
-        // One frame: time advances, due Invokes run, coroutines resume, then what Destroy asked for is destroyed.
+        internal static bool quitRequested;
+
+        public static bool HasQuit { get; private set; }
+
+        // One frame, in Unity's order: time advances, socket callbacks run, Start, Update, due Invokes, coroutines resume,
+        // LateUpdate, then what Destroy asked for is destroyed (and, if Application.Quit was called, the application quits).
         public static void RunFrame(float unscaledDeltaTime)
         {
+            if (HasQuit) return;
             Time.frameCount++;
             Time.deltaTime = unscaledDeltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.unscaledTime += unscaledDeltaTime;
+            SocketManager.DispatchQueued();
+            LifeCycle.RunStarts();
+            LifeCycle.RunEnabled(LifeCycle.Msg.Update);
             MonoBehaviour.RunInvokes();
             Coroutine.StepAll();
+            LifeCycle.RunEnabled(LifeCycle.Msg.LateUpdate);
             Object.FlushDestroyed();
+            if (quitRequested) Quit();
         }
+
+        // A root GameObject as a scene holds it: all components added, then filled, then (if active) awoken.
+        public static GameObject Build(string name, bool active, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            go.AddComponents(0, components);
+            go.SetActive(active);
+            return go;
+        }
+
+        public static void Pause(bool paused) => LifeCycle.Broadcast(LifeCycle.Msg.OnApplicationPause, paused);
+
+        // OnApplicationQuit to every behaviour, Application.quitting, then every scene is unloaded (OnDisable, OnDestroy).
+        public static void Quit()
+        {
+            if (HasQuit) return;
+            HasQuit = true;
+            LifeCycle.Broadcast(LifeCycle.Msg.OnApplicationQuit);
+            Application.RaiseQuitting();
+            foreach (var root in Roots().ToArray()) Object.DestroyImmediate(root);
+        }
+
+        // The active hierarchy as text: each active GameObject's path, then the text of its active Text and InputField components.
+        public static string DumpHierarchy()
+        {
+            var sb = new StringBuilder();
+            foreach (var root in Roots()) Dump(root, "", sb);
+            return sb.ToString();
+        }
+
+        static System.Collections.Generic.IEnumerable<GameObject> Roots() =>
+            SceneManager.loaded.Append(SceneManager.dontDestroyOnLoad).SelectMany(s => s.GetRootGameObjects());
+
+        static void Dump(GameObject go, string parent, StringBuilder sb)
+        {
+            if (!go.activeSelf) return;
+            var path = parent + go.name;
+            sb.Append(path);
+            foreach (var c in go.components)
+                if (c is Text t && t.isActiveAndEnabled) Quote(t.text, sb);
+                else if (c is InputField f && f.isActiveAndEnabled) Quote(f.text, sb);
+            sb.Append('\n');
+            foreach (var child in go.transform.children) Dump(child.gameObject, path + "/", sb);
+        }
+
+        static void Quote(string text, StringBuilder sb) =>
+            sb.Append(" \"").Append(text.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n")).Append('"');
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See the README.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal Scene _scene;
+        internal bool dying;
         bool _active = true;
 
         public Transform transform { get; private set; }
@@ -20,10 +21,8 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, new Transform()) { }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
+        // As a scene or prefab holds them: every component is added, then filled, then awoken.
+        public GameObject(string name, params Type[] components) : this(name) => AddComponents(0, components);
 
         GameObject(string name, Transform transform)
         {
@@ -38,7 +37,12 @@ namespace UnityEngine
         public bool activeSelf => _active;
         public bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public void SetActive(bool value) => _active = value;
+        public void SetActive(bool value)
+        {
+            if (_active == value) return;
+            _active = value;
+            LifeCycle.Refresh(this);
+        }
 
         public bool CompareTag(string tag) => this.tag == tag;
 
@@ -62,10 +66,28 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) => AddComponents(0, type)[0];
+
+        // The filler's depth of what is added: 0 for what the game or the player adds.
+        internal Component[] AddComponents(int depth, params Type[] types)
+        {
+            LifeCycle.Begin();
+            try
+            {
+                var added = new List<Component>();
+                var result = Array.ConvertAll(types, t => AddRaw(t, added));
+                foreach (var c in added) FieldFiller.Fill(c, depth);
+                LifeCycle.Refresh(this);
+                return result;
+            }
+            finally { LifeCycle.End(); }
+        }
+
+        // Adds type (and what it requires) without filling or waking; each new component is appended to added.
+        internal Component AddRaw(Type type, List<Component> added)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
+                if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddRaw(r.m_Type0, added);
             if (type == typeof(RectTransform))
             {
                 if (transform is RectTransform rt) return rt;
@@ -80,6 +102,7 @@ namespace UnityEngine
             }
             var c = (Component)NewInstance(type);
             Attach(c);
+            added.Add(c);
             return c;
         }
 
@@ -122,12 +145,29 @@ namespace UnityEngine
             return g;
         }
 
+        // As in Unity: the whole tree is disabled (OnDisable), then each awoken behaviour gets OnDestroy, then all is gone.
         internal override void DestroyNow()
         {
-            foreach (var child in transform.children.ToArray()) child.gameObject.DestroyNow();
+            if (destroyed) return;
+            var tree = new List<GameObject>();
+            Collect(tree);
+            foreach (var g in tree) g.dying = true;
+            foreach (var g in tree)
+                foreach (var c in g.components.ToArray())
+                    if (c is MonoBehaviour b) LifeCycle.Reconcile(b);
             transform.SetParent(null, false);
-            foreach (var c in components.ToArray()) c.DestroyNow();
-            base.DestroyNow();
+            foreach (var g in tree)
+            {
+                foreach (var c in g.components.ToArray()) c.DestroyNow();
+                g.destroyed = true;
+                live.Remove(g);
+            }
+        }
+
+        void Collect(List<GameObject> tree)
+        {
+            tree.Add(this);
+            foreach (var child in transform.children) child.gameObject.Collect(tree);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See the README.
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -9,6 +9,8 @@ namespace UnityEngine
     {
         class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
         static readonly List<Invocation> invocations = new List<Invocation>();
+
+        [System.NonSerialized] internal bool awoken, started, enabledState, dying;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -21,6 +23,16 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
+
+        internal override void DestroyNow()
+        {
+            if (destroyed) return;
+            dying = true;
+            LifeCycle.Reconcile(this);
+            if (awoken) LifeCycle.Send(this, LifeCycle.Msg.OnDestroy);
+            Coroutine.StopAll(this);
+            base.DestroyNow();
+        }
         public void StopAllCoroutines() => Coroutine.StopAll(this);
 
         public void Invoke(string methodName, float time) => invocations.Add(new Invocation { target = this, method = methodName, at = Time.time + time, repeat = -1f });

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See the README.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -99,17 +99,26 @@ namespace UnityEngine
                 c._name = original._name + "(Clone)";
                 return (T)c;
             }
-            var map = new Dictionary<Object, Object>();
-            var copy = go.CloneTree(map);
-            foreach (var pair in map)
-                if (pair.Key is Component c) CopyFields(c, pair.Value, c.GetType(), map, 0);
-            copy._name = go._name + "(Clone)";
-            copy._scene = SceneManager.GetActiveScene();
-            var wasPos = go.transform.position;
-            var wasRot = go.transform.rotation;
-            copy.transform.SetParent(parent, false);
-            if (instantiateInWorldSpace) { copy.transform.position = wasPos; copy.transform.rotation = wasRot; }
-            return (T)map[original];
+            // The copies are filled (only what is still null) and then awoken, if active, before Instantiate returns.
+            LifeCycle.Begin();
+            try
+            {
+                var map = new Dictionary<Object, Object>();
+                var copy = go.CloneTree(map);
+                foreach (var pair in map)
+                    if (pair.Key is Component c) CopyFields(c, pair.Value, c.GetType(), map, 0);
+                copy._name = go._name + "(Clone)";
+                copy._scene = SceneManager.GetActiveScene();
+                var wasPos = go.transform.position;
+                var wasRot = go.transform.rotation;
+                copy.transform.SetParent(parent, false);
+                if (instantiateInWorldSpace) { copy.transform.position = wasPos; copy.transform.rotation = wasRot; }
+                foreach (var o in map.Values)
+                    if (o is Component c && !(o is Transform)) FieldFiller.Fill(c, 0);
+                LifeCycle.Refresh(copy);
+                return (T)map[original];
+            }
+            finally { LifeCycle.End(); }
         }
 
         // Unity's copy of serialized data: references into the copied tree point at the copies; arrays, lists and

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): only what the game calls. See ../README.md.
+// Stand-in for the Unity engine (UnityEngine): only what the game calls. See the README.
 namespace UnityEngine
 {
     // Anchors are a point at the parent's pivot: anchoredPosition is localPosition's x and y, the size is sizeDelta.

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.AI): only what the game calls. See ../../README.md.
+// Stand-in for the Unity engine (UnityEngine.AI): only what the game calls. See the README.
 namespace UnityEngine.AI
 {
     // There is no nav mesh: a destination gives a straight path, and the agent moves only when warped.

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): only what the game calls. See ../../README.md.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): only what the game calls. See the README.
 namespace UnityEngine.Advertisements
 {
     // No ad is shown: an ad ends at once with the result a test or the player sets (Finished by default).

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): only what the game calls. See ../../README.md.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): only what the game calls. See the README.
 using System;
 
 namespace UnityEngine.Advertisements

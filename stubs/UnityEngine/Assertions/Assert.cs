@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Assertions): only what the game calls. See ../../README.md.
+// Stand-in for the Unity engine (UnityEngine.Assertions): only what the game calls. See the README.
 namespace UnityEngine.Assertions
 {
     public static class Assert

@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): only what the game calls. See ../../README.md.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): only what the game calls. See the README.
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing

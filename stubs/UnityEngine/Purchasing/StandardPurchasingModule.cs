@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): only what the game calls. See ../../README.md.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): only what the game calls. See the README.
 namespace UnityEngine.Purchasing
 {
     public class StandardPurchasingModule

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.SceneManagement): only what the game calls. See ../../README.md.
+// Stand-in for the Unity engine (UnityEngine.SceneManagement): only what the game calls. See the README.
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +12,7 @@ namespace UnityEngine.SceneManagement
         static Scene active;
 
         internal static readonly Scene dontDestroyOnLoad = new Scene(1);
+        internal static readonly List<Scene> loaded = new List<Scene>();
         internal static string NameOf(int handle) => handle > 0 && handle < names.Count ? names[handle] : null;
 
         // The host's part: what LoadSceneAsync(name) builds, with the new scene active while it runs.
@@ -40,10 +41,13 @@ namespace UnityEngine.SceneManagement
                 return null;
             }
             if (mode == LoadSceneMode.Single)
-                foreach (var go in Object.live.ToArray())
-                    if (go is GameObject g && g.transform.parent == null && g._scene.IsValid() && g._scene != dontDestroyOnLoad) Object.DestroyImmediate(g);
+            {
+                foreach (var s in loaded) foreach (var g in s.GetRootGameObjects()) Object.DestroyImmediate(g);
+                loaded.Clear();
+            }
             names.Add(sceneName);
             var scene = new Scene(names.Count - 1);
+            loaded.Add(scene);
             var wasActive = active;
             active = scene;
             try { build(); }

@@ -1,0 +1,121 @@
+// Stand-in for the Unity engine (UnityEngine): not a Unity type, what a scene or prefab would hold. See the README.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    // Supplies, when a component is created, what Unity's deserializer would give its serialized fields (public or
+    // [SerializeField]; not static, readonly, [NonSerialized] or [HideInInspector]) that are still null: "" for a string,
+    // an empty array or List, a new [Serializable] object, a blank asset; a component or GameObject reference becomes the
+    // component of that type on the owner's object or its nearest ancestor, else a new child named after the field carrying
+    // it (a GameObject or Transform is always a new child; a field named *prefab* gets an object outside the scenes, as a
+    // prefab asset is); an array or List of an abstract component type gets one child of each concrete subtype in the game's
+    // assembly (the one already on the owner's object or below, if any: lists are filled after single references).
+    // New children are filled alike, down to MaxDepth levels.
+    internal static class FieldFiller
+    {
+        const int MaxDepth = 3, MaxNesting = 6;
+        static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
+        static readonly Dictionary<Type, Type[]> subtypes = new Dictionary<Type, Type[]>();
+
+        internal static void Fill(Component c, int depth) => Fill(c, c.GetType(), c, depth, 0);
+
+        static void Fill(object target, Type type, Component owner, int depth, int nesting)
+        {
+            foreach (var f in Fields(type))
+                if (f.GetValue(target) == null)
+                {
+                    var v = Make(f.FieldType, f.Name, owner, depth, nesting);
+                    if (v != null) f.SetValue(target, v);
+                }
+        }
+
+        static FieldInfo[] Fields(Type type)
+        {
+            if (fields.TryGetValue(type, out var fs)) return fs;
+            var list = new List<FieldInfo>();
+            for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component)
+                && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                list.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized
+                        && !f.IsDefined(typeof(HideInInspector)) && !f.FieldType.IsValueType));
+            return fields[type] = list.OrderBy(f => f.FieldType.IsArray || f.FieldType.IsGenericType).ToArray();
+        }
+
+        static object Make(Type t, string name, Component owner, int depth, int nesting)
+        {
+            if (t == typeof(string)) return "";
+            var element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+            if (element != null)
+            {
+                var items = new List<object>();
+                if (element.IsAbstract && typeof(Component).IsAssignableFrom(element) && owner != null && depth < MaxDepth)
+                    foreach (var sub in Subtypes(element))
+                        items.Add(owner.gameObject.GetComponentsInChildren<Component>(true).FirstOrDefault(c => c.GetType() == sub)
+                            ?? NewChild(owner, sub.Name).AddComponents(depth + 1, sub)[0]);
+                if (!t.IsArray)
+                {
+                    var list = (IList)Activator.CreateInstance(t);
+                    foreach (var i in items) list.Add(i);
+                    return list;
+                }
+                if (t.GetArrayRank() != 1) return null;
+                var array = Array.CreateInstance(element, items.Count);
+                for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
+                return array;
+            }
+            if (t == typeof(GameObject) || typeof(Transform).IsAssignableFrom(t))
+            {
+                if (owner == null || depth >= MaxDepth) return null;
+                var go = NewChild(owner, name);
+                if (t == typeof(GameObject)) return go;
+                return t == typeof(RectTransform) ? go.AddComponents(depth + 1, t)[0] : go.transform;
+            }
+            if (typeof(Component).IsAssignableFrom(t))
+            {
+                if (t.IsAbstract || owner == null) return null;
+                for (var p = IsPrefab(name) ? null : owner.transform; p != null; p = p.parent)
+                    foreach (var c in p.gameObject.components)
+                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c)) return c;
+                return depth < MaxDepth ? NewChild(owner, name).AddComponents(depth + 1, t)[0] : null;
+            }
+            if (t.IsAbstract || t.IsInterface || nesting >= MaxNesting || typeof(Delegate).IsAssignableFrom(t) || typeof(YieldInstruction).IsAssignableFrom(t)) return null;
+            object made;
+            if (typeof(Object).IsAssignableFrom(t)) made = Object.NewInstance(t);
+            else if (t.Namespace != null && t.Namespace.StartsWith("UnityEngine") ? t.GetConstructor(Type.EmptyTypes) != null
+                : t.IsSerializable && !t.IsGenericType && t.Namespace?.StartsWith("System") != true) made = Object.NewInstance(t);
+            else return null;
+            Fill(made, t, owner, depth, nesting + 1);
+            return made;
+        }
+
+        static GameObject NewChild(Component owner, string name)
+        {
+            var go = new GameObject(name);
+            if (IsPrefab(name))
+            {
+                go._scene = default;
+                return go;
+            }
+            if (owner.transform is RectTransform) go.AddRaw(typeof(RectTransform), new List<Component>());
+            go.transform.SetParent(owner.transform, false);
+            return go;
+        }
+
+        static bool IsPrefab(string name) => name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+
+        static Type[] Subtypes(Type baseType)
+        {
+            if (subtypes.TryGetValue(baseType, out var found)) return found;
+            var game = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "Assembly-CSharp") ?? baseType.Assembly;
+            Type[] types;
+            try { types = game.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
+            return subtypes[baseType] = types.Where(x => baseType.IsAssignableFrom(x) && !x.IsAbstract && !x.ContainsGenericParameters)
+                .OrderBy(x => x.FullName, StringComparer.Ordinal).ToArray();
+        }
+    }
+}
