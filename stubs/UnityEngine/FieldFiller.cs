@@ -17,7 +17,7 @@ namespace UnityEngine
     // New children are filled alike, down to MaxDepth levels.
     internal static class FieldFiller
     {
-        const int MaxDepth = 3, MaxNesting = 6;
+        const int MaxDepth = 4, MaxNesting = 6;
         static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
         static readonly Dictionary<Type, Type[]> subtypes = new Dictionary<Type, Type[]>();
 
@@ -69,7 +69,7 @@ namespace UnityEngine
             }
             if (t == typeof(GameObject) || typeof(Transform).IsAssignableFrom(t))
             {
-                if (owner == null || depth >= MaxDepth) return null;
+                if (owner == null) return null;
                 var go = NewChild(owner, name);
                 if (t == typeof(GameObject)) return go;
                 return t == typeof(RectTransform) ? go.AddComponents(depth + 1, t)[0] : go.transform;
@@ -79,6 +79,9 @@ namespace UnityEngine
                 if (t.IsAbstract || owner == null) return null;
                 for (var p = IsPrefab(name) ? null : owner.transform; p != null; p = p.parent)
                     foreach (var c in p.gameObject.components)
+                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c)) return c;
+                if (!IsPrefab(name) && t.Assembly != typeof(Component).Assembly)
+                    foreach (var c in owner.transform.root.gameObject.GetComponentsInChildren<Component>(true))
                         if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c)) return c;
                 return depth < MaxDepth ? NewChild(owner, name).AddComponents(depth + 1, t)[0] : null;
             }

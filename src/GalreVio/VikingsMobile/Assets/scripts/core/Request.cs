@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace drataVio {
     public class Request : MonoBehaviour {
-        public static readonly Uri BASE_URL = new Uri("https://backend.example");
+        public static readonly Uri BASE_URL = new Uri(Environment.GetEnvironmentVariable("BACKEND_URL") ?? "https://backend.example");
         public static readonly Uri PAYMENT_BASE_URL = new Uri("https://pay.example");
 
         private delegate void WaitForNetworkDelegate();

@@ -1,0 +1,52 @@
+// The scenes, as the host's part builds them: the root objects and the components the code reaches through a static
+// instance, shown or hidden as the scene holds them; the engine's filler supplies what their serialized fields reference.
+using battle;
+using drataVio;
+using drataVio.scene.ui;
+using prefabs;
+using prefabs.ui;
+using scene;
+using scene.ui;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+static class Scenes
+{
+    public static void Register()
+    {
+        SceneManager.Register("App", () =>
+        {
+            var app = EngineLoop.Build("App", false, typeof(Request), typeof(SceneController), typeof(App)).GetComponent<App>();
+            foreach (var popup in new Component[] { app.dialog, app.feedback, app.updateWarning, app.userBlocked }) popup.gameObject.SetActive(false);
+            app.lowMemoryWarning.SetActive(false);
+            app.gameObject.SetActive(true);
+        });
+        // Loaded by SceneController, its root inactive until SceneController.StartGameScene. Window and Fullscreen, which
+        // hide their own object on Awake, stand in the UI's content beside each other.
+        SceneManager.Register("Game", () =>
+        {
+            var game = EngineLoop.Build("Game", false, typeof(UiController), typeof(GameController), typeof(Switcher), typeof(ResourceHolder));
+            var gc = game.GetComponent<GameController>();
+            var ui = game.GetComponent<UiController>();
+            var hud = ui._headUpDisplay;
+            var content = ui._content;
+            var fullscreen = new GameObject("fullscreen");
+            fullscreen.transform.SetParent(content.transform, false);
+            var fs = fullscreen.AddComponent<Fullscreen>();
+            if (fs.windows != content.window)
+            {
+                Object.DestroyImmediate(fs.windows.gameObject);
+                fs.windows = content.window;
+            }
+            // As the scene is saved: the town in view under the main HUD; the other views, battles and overlays hidden.
+            foreach (var view in gc.views) view.SetActive(view == gc.town);
+            foreach (var battle in game.GetComponentsInChildren<ABattleController>(true)) battle.HideViews();
+            foreach (var page in content.window.pages) page.gameObject.SetActive(false);
+            foreach (var page in fs.pages) page.gameObject.SetActive(false);
+            foreach (var hidden in new Component[] { ui._battleStart, ui._battlePlay, ui._battleDefense, ui._fader, gc.animatedOverlay }) hidden.gameObject.SetActive(false);
+            hud.Show(HUDView.MAIN);
+            hud.main.Show(MainHUD.STANDARD_VIEW);
+        });
+        SceneManager.LoadSceneAsync("App", LoadSceneMode.Single);
+    }
+}
