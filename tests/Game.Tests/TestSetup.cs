@@ -1,14 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Xunit;
+using Xunit.Abstractions;
 
-// Models, App, PlayerPrefs and the engine's frame are static: the tests run one after another.
+// Models, App, PlayerPrefs and the engine's frame are static: the tests run one after another, the started program's
+// first (in a fresh process, as the player starts it), then the others by name.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("Game.Tests.TestSetup", "Game.Tests")]
 
 namespace Game.Tests
 {
-    static class TestSetup
+    sealed class TestSetup : ITestCollectionOrderer
     {
         // PlayerPrefs and FileSerializer fix their folder on first use: point it at a fresh temp folder before any test.
         [ModuleInitializer]
@@ -16,7 +21,12 @@ namespace Game.Tests
         {
             var path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", path);
+            // Request.BASE_URL is read once, maybe by another test's App: the port of GameFixture's server stand-in.
+            Environment.SetEnvironmentVariable("BACKEND_URL", GameFixture.FreeUrl());
             AppDomain.CurrentDomain.ProcessExit += (_, _) => { try { Directory.Delete(path, true); } catch (IOException) { } };
         }
+
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections) =>
+            collections.OrderBy(c => c.DisplayName.EndsWith("." + nameof(ProgramStartsTests)) ? 0 : 1).ThenBy(c => c.DisplayName, StringComparer.Ordinal);
     }
 }

@@ -1,0 +1,138 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading;
+using drataVio;
+using drataVio.core;
+using drataVio.core.actions;
+using Newtonsoft.Json.Linq;
+using RSG;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The server stand-in (stubs/server's server.js run from a temp copy of it and its data/, plus the tests' own action
+    // data) on the port of BACKEND_URL, then the program started as the player starts it, run until the game is ready.
+    public sealed class GameFixture : IDisposable
+    {
+        // an action answered with a server event (not in stubs/server/data: written into the temp copy)
+        public const string EventAction = "reportTutorialFinished";
+
+        readonly string dir = Path.Combine(Path.GetTempPath(), "game-server-" + Guid.NewGuid().ToString("N"));
+        readonly StringBuilder log = new StringBuilder();
+        readonly Process server;
+
+        // A free port on 127.0.0.1, for TestSetup: BACKEND_URL must be set before the game first reads Request.BASE_URL.
+        public static string FreeUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return "http://127.0.0.1:" + port + "/";
+        }
+
+        // The repo's folder: the nearest above the tests' base directory (or, built elsewhere, this source file) holding stubs/server.
+        static string Root([CallerFilePath] string source = "")
+        {
+            foreach (var start in new[] { AppContext.BaseDirectory, source })
+                for (var dir = Path.GetDirectoryName(start); dir != null; dir = Path.GetDirectoryName(dir))
+                    if (File.Exists(Path.Combine(dir, "stubs", "server", "server.js"))) return dir;
+            throw new DirectoryNotFoundException("no stubs/server above " + AppContext.BaseDirectory + " or " + source);
+        }
+
+        public GameFixture()
+        {
+            var source = Path.Combine(Root(), "stubs", "server");
+            if (!Directory.Exists(Path.Combine(source, "node_modules")))
+                using (var npm = Process.Start(new ProcessStartInfo("npm", "ci") { WorkingDirectory = source }))
+                    if (!npm.WaitForExit(300_000) || npm.ExitCode != 0) throw new InvalidOperationException("npm ci failed in " + source);
+            foreach (var file in Directory.GetFiles(Path.Combine(source, "data"), "*", SearchOption.AllDirectories))
+            {
+                var copy = Path.Combine(dir, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            File.Copy(Path.Combine(source, "server.js"), Path.Combine(dir, "server.js"));
+            File.WriteAllText(Path.Combine(dir, "data", "actions", EventAction + ".json"), "{\"events\": [{\"$type\": \"rankUpEvent\", \"newRank\": 2}]}");
+
+            var port = Request.BASE_URL.Port;
+            var start = new ProcessStartInfo("node", "server.js") { WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true };
+            start.Environment["PORT"] = port.ToString();
+            start.Environment["NODE_PATH"] = Path.Combine(source, "node_modules");
+            server = Process.Start(start);
+            try
+            {
+                server.OutputDataReceived += (_, e) => { lock (log) log.AppendLine(e.Data); };
+                server.ErrorDataReceived += (_, e) => { lock (log) log.AppendLine(e.Data); };
+                server.BeginOutputReadLine();
+                server.BeginErrorReadLine();
+                Until(() => Listens(port), "the server to listen on " + port);
+
+                Assembly.Load("Player").GetType("Scenes", true).GetMethod("Register").Invoke(null, null);
+                Until(() => App.readyPromise.CurState == PromiseState.Resolved, "the game to start");
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        bool Listens(int port)
+        {
+            if (server.HasExited) throw new InvalidOperationException("the server stand-in ended:\n" + log);
+            try
+            {
+                using var client = new TcpClient();
+                client.Connect(IPAddress.Loopback, port);
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        // A file of the server's data (its temp copy), e.g. "models.json".
+        public JObject Data(string path) => JObject.Parse(File.ReadAllText(Path.Combine(dir, "data", path)));
+
+        // Runs frames (1/60 s each, the socket's threads given time between them) until done holds.
+        public void Until(Func<bool> done, string what, double seconds = 30)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (clock.Elapsed.TotalSeconds > seconds)
+                    lock (log) throw new TimeoutException("waited " + seconds + " s for " + what + "; the server wrote:\n" + log);
+                EngineLoop.RunFrame(1 / 60f);
+                Thread.Sleep(2);
+            }
+        }
+
+        // Runs the action as the game's code does and returns its result once it succeeded.
+        public T Run<T>(AbstractAction<T> action) where T : AResult
+        {
+            T result = null;
+            bool succeeded = false, failed = false;
+            action.Run(r => { result = r; succeeded = true; }, r => failed = true);
+            Until(() => succeeded || failed, action.GetName() + "'s answer");
+            Assert.False(failed, action.GetName() + " answered with an error");
+            return result;
+        }
+
+        public void Dispose()
+        {
+            if (!server.HasExited) server.Kill(true);
+            server.WaitForExit();
+            server.Dispose();
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+    }
+}
