@@ -29,12 +29,10 @@ namespace UnityEngine
         public void SetTrigger(int id) => _parameters[id] = true;
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public void SetBool(int id, bool value) => _parameters[id] = value;
-        public bool GetBool(string name) => Get<bool>(StringToHash(name));
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
         public void SetInteger(int id, int value) => _parameters[id] = value;
         public int GetInteger(string name) => Get<int>(StringToHash(name));
         public void SetFloat(string name, float value) => _parameters[StringToHash(name)] = value;
-        public float GetFloat(string name) => Get<float>(StringToHash(name));
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {

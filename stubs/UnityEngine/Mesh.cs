@@ -10,9 +10,6 @@ namespace UnityEngine
         private Vector3[] _vertices = new Vector3[0];
         private int[][] _subMeshes = new int[0][];
 
-        public int vertexCount => _vertices.Length;
-        public int subMeshCount => _subMeshes.Length;
-
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes)
         {
             var vertices = new List<Vector3>();

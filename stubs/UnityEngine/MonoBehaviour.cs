@@ -33,15 +33,11 @@ namespace UnityEngine
             Coroutine.StopAll(this);
             base.DestroyNow();
         }
-        public void StopAllCoroutines() => Coroutine.StopAll(this);
 
         public void Invoke(string methodName, float time) => invocations.Add(new Invocation { target = this, method = methodName, at = Time.time + time, repeat = -1f });
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             invocations.Add(new Invocation { target = this, method = methodName, at = Time.time + time, repeat = repeatRate });
-
-        public void CancelInvoke() => invocations.RemoveAll(i => i.target == this);
-        public bool IsInvoking(string methodName) => invocations.Exists(i => i.target == this && i.method == methodName);
 
         // The frame loop's step: calls the invocations that are due, by reflection as Unity does.
         internal static void RunInvokes()
