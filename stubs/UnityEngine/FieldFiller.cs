@@ -17,7 +17,7 @@ namespace UnityEngine
     // New children are filled alike, down to MaxDepth levels.
     internal static class FieldFiller
     {
-        const int MaxDepth = 4, MaxNesting = 6;
+        const int MaxDepth = 8, MaxNesting = 6;
         static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
         static readonly Dictionary<Type, Type[]> subtypes = new Dictionary<Type, Type[]>();
 

@@ -5,7 +5,8 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private Material[] _materials = new Material[0];
+        // as a scene holds it: one material (a blank placeholder)
+        private Material[] _materials = { new Material((Shader)null) };
         private readonly HashSet<Material> _instances = new HashSet<Material>();
 
         public bool enabled { get; set; } = true;
