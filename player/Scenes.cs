@@ -5,6 +5,8 @@ using drataVio;
 using drataVio.scene.ui;
 using prefabs;
 using prefabs.ui;
+using prefabs.menu;
+using prefabs.ui.hud;
 using scene;
 using scene.ui;
 using UnityEngine;
@@ -44,6 +46,13 @@ static class Scenes
             foreach (var page in content.window.pages) page.gameObject.SetActive(false);
             foreach (var page in fs.pages) page.gameObject.SetActive(false);
             foreach (var hidden in new Component[] { ui._battleStart, ui._battlePlay, ui._battleDefense, ui._fader, gc.animatedOverlay }) hidden.gameObject.SetActive(false);
+            // The main HUD's parts that only the scene holds (their buttons call them).
+            foreach (var part in new[] { typeof(HudAvatar), typeof(HudMainMenu), typeof(HudAnimationLeft), typeof(HudAnimationRight), typeof(HudChat), typeof(HudSpecials), typeof(HudBuildMenuScroller) })
+            {
+                var go = EngineLoop.Build(part.Name, false, part);
+                go.transform.SetParent(hud.main.transform, false);
+                go.SetActive(true);
+            }
             hud.Show(HUDView.MAIN);
             hud.main.Show(MainHUD.STANDARD_VIEW);
         });

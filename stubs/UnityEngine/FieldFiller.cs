@@ -13,7 +13,8 @@ namespace UnityEngine
     // component of that type on the owner's object or its nearest ancestor, else a new child named after the field carrying
     // it (a GameObject or Transform is always a new child; a field named *prefab* gets an object outside the scenes, as a
     // prefab asset is); an array or List of an abstract component type gets one child of each concrete subtype in the game's
-    // assembly (the one already on the owner's object or below, if any: lists are filled after single references).
+    // assembly (the one already on the owner's object or below, if any: lists are filled after single references), and a
+    // single reference to an abstract component type the one concrete subtype, where there is exactly one.
     // New children are filled alike, down to MaxDepth levels.
     internal static class FieldFiller
     {
@@ -76,7 +77,13 @@ namespace UnityEngine
             }
             if (typeof(Component).IsAssignableFrom(t))
             {
-                if (t.IsAbstract || owner == null) return null;
+                if (owner == null) return null;
+                if (t.IsAbstract)
+                {
+                    var subs = Subtypes(t);
+                    if (subs.Length != 1) return null;
+                    t = subs[0];
+                }
                 for (var p = IsPrefab(name) ? null : owner.transform; p != null; p = p.parent)
                     foreach (var c in p.gameObject.components)
                         if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c)) return c;
