@@ -1,7 +1,10 @@
 // The scenes, as the host's part builds them: the root objects and the components the code reaches through a static
 // instance, shown or hidden as the scene holds them; the engine's filler supplies what their serialized fields reference.
+using System.Collections.Generic;
+using System.Linq;
 using battle;
 using drataVio;
+using drataVio.models;
 using drataVio.scene.ui;
 using prefabs;
 using prefabs.ui;
@@ -27,7 +30,7 @@ static class Scenes
         // hide their own object on Awake, stand in the UI's content beside each other.
         SceneManager.Register("Game", () =>
         {
-            var game = EngineLoop.Build("Game", false, typeof(UiController), typeof(GameController), typeof(Switcher), typeof(ResourceHolder));
+            var game = EngineLoop.Build("Game", false, typeof(UiController), typeof(GameController), typeof(Switcher), typeof(BlankArt), typeof(ResourceHolder));
             var gc = game.GetComponent<GameController>();
             var ui = game.GetComponent<UiController>();
             var hud = ui._headUpDisplay;
@@ -58,4 +61,26 @@ static class Scenes
         });
         SceneManager.LoadSceneAsync("App", LoadSceneMode.Single);
     }
+}
+
+// Missing art: blank sprites named after what the scene's ResourceHolder holds and the code asks for by name, given to it
+// when the Game scene starts (this Awake runs before ResourceHolder's), once the constants have arrived.
+sealed class BlankArt : MonoBehaviour
+{
+    void Awake()
+    {
+        var holder = GetComponent<ResourceHolder>();
+        var con = Models.con;
+        holder.ranks = Blanks(Enumerable.Range(1, con.ranks.Length + 1).Select(r => r.ToString()));
+        holder.buildings = Blanks(con.buildings.Keys);
+        holder.resources = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
+        holder.groupMemberStatus = Blanks(new[] { "online", "offline", "applicant" });
+    }
+
+    static Sprite[] Blanks(IEnumerable<string> names) => names.Select(n =>
+    {
+        var sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+        sprite.name = n;
+        return sprite;
+    }).ToArray();
 }

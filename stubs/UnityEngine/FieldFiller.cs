@@ -11,16 +11,19 @@ namespace UnityEngine
     // [SerializeField]; not static, readonly, [NonSerialized] or [HideInInspector]) that are still null: "" for a string,
     // an empty array or List, a new [Serializable] object, a blank asset; a component or GameObject reference becomes the
     // component of that type on the owner's object or its nearest ancestor, else a new child named after the field carrying
-    // it (a GameObject or Transform is always a new child; a field named *prefab* gets an object outside the scenes, as a
-    // prefab asset is); an array or List of an abstract component type gets one child of each concrete subtype in the game's
-    // assembly (the one already on the owner's object or below, if any: lists are filled after single references), and a
-    // single reference to an abstract component type the one concrete subtype, where there is exactly one.
+    // it (a game component elsewhere in the scene, outside the list items below, is shared as the scene's controllers are,
+    // but not a part of another item; a GameObject or Transform is always a new child; a field named *prefab* gets an
+    // object outside the scenes, as a prefab asset is); an array or List of an abstract component type gets one child of
+    // each concrete subtype in the game's assembly (the one already on the owner's object or below, if any: lists are
+    // filled after single references), and a single reference to an abstract component type the one concrete subtype,
+    // where there is exactly one.
     // New children are filled alike, down to MaxDepth levels.
     internal static class FieldFiller
     {
         const int MaxDepth = 8, MaxNesting = 6;
         static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
         static readonly Dictionary<Type, Type[]> subtypes = new Dictionary<Type, Type[]>();
+        static readonly HashSet<Transform> pages = new HashSet<Transform>();
 
         internal static void Fill(Component c, int depth) => Fill(c, c.GetType(), c, depth, 0);
 
@@ -55,8 +58,16 @@ namespace UnityEngine
                 var items = new List<object>();
                 if (element.IsAbstract && typeof(Component).IsAssignableFrom(element) && owner != null && depth < MaxDepth)
                     foreach (var sub in Subtypes(element))
-                        items.Add(owner.gameObject.GetComponentsInChildren<Component>(true).FirstOrDefault(c => c.GetType() == sub)
-                            ?? NewChild(owner, sub.Name).AddComponents(depth + 1, sub)[0]);
+                    {
+                        var item = owner.gameObject.GetComponentsInChildren<Component>(true).FirstOrDefault(c => c.GetType() == sub);
+                        if (item == null)
+                        {
+                            var page = NewChild(owner, sub.Name);
+                            pages.Add(page.transform);
+                            item = page.AddComponents(depth + 1, sub)[0];
+                        }
+                        items.Add(item);
+                    }
                 if (!t.IsArray)
                 {
                     var list = (IList)Activator.CreateInstance(t);
@@ -89,7 +100,7 @@ namespace UnityEngine
                         if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c)) return c;
                 if (!IsPrefab(name) && t.Assembly != typeof(Component).Assembly)
                     foreach (var c in owner.transform.root.gameObject.GetComponentsInChildren<Component>(true))
-                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c)) return c;
+                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c) && (PageOf(c.transform) == null || PageOf(c.transform) == PageOf(owner.transform))) return c;
                 return depth < MaxDepth ? NewChild(owner, name).AddComponents(depth + 1, t)[0] : null;
             }
             if (t.IsAbstract || t.IsInterface || nesting >= MaxNesting || typeof(Delegate).IsAssignableFrom(t) || typeof(YieldInstruction).IsAssignableFrom(t)) return null;
@@ -113,6 +124,13 @@ namespace UnityEngine
             if (owner.transform is RectTransform) go.AddRaw(typeof(RectTransform), new List<Component>());
             go.transform.SetParent(owner.transform, false);
             return go;
+        }
+
+        // The list item (a page, a window, a view) the object is part of, if any.
+        static Transform PageOf(Transform t)
+        {
+            while (t != null && !pages.Contains(t)) t = t.parent;
+            return t;
         }
 
         static bool IsPrefab(string name) => name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
