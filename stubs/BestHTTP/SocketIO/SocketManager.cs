@@ -1,7 +1,6 @@
 // Replacement for BestHTTP's Socket.IO client (BestHTTP.SocketIO), handing the work on to the NuGet package SocketIOClient.
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Threading.Tasks;
 using BestHTTP.SocketIO.Transports;
 using SocketIOClient;
@@ -21,17 +20,10 @@ namespace BestHTTP.SocketIO
 
         public SocketManager(Uri uri, SocketOptions options)
         {
-            var query = new List<KeyValuePair<string, string>>();
-            foreach (var pair in uri.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                var kv = pair.Split(new[] { '=' }, 2);
-                query.Add(new KeyValuePair<string, string>(Uri.UnescapeDataString(kv[0]), kv.Length > 1 ? Uri.UnescapeDataString(kv[1]) : ""));
-            }
             Client = new SocketIOClient.SocketIO(new Uri(uri.GetLeftPart(UriPartial.Authority)), new SocketIOOptions
             {
                 EIO = 4,
                 Path = uri.AbsolutePath.TrimEnd('/'),
-                Query = query,
                 Transport = options.ConnectWith == TransportTypes.WebSocket ? TransportProtocol.WebSocket : TransportProtocol.Polling,
             });
             Handshake = new HandshakeData(this);
