@@ -75,6 +75,10 @@ sealed class BlankArt : MonoBehaviour
         holder.buildings = Blanks(con.buildings.Keys);
         holder.resources = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
         holder.groupMemberStatus = Blanks(new[] { "online", "offline", "applicant" });
+        // the unit renders the prefabs hold, one a unit type, named after it
+        var renders = con.units.Keys.Select(u => new RenderTexture(1, 1, 0) { name = u }).ToArray();
+        App.instance.feedback.unlockUnitFeedbackPrefab.unitRendertextures = renders;
+        foreach (var display in GetComponentsInChildren<prefabs.UnitDisplay>(true)) display.unitRenderTextures = renders;
     }
 
     static Sprite[] Blanks(IEnumerable<string> names) => names.Select(n =>

@@ -92,6 +92,7 @@ namespace UnityEngine
                 if (t.IsAbstract)
                 {
                     var subs = Subtypes(t);
+                    if (subs.Length > 1) subs = subs.Where(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase)).ToArray();
                     if (subs.Length != 1) return null;
                     t = subs[0];
                 }
@@ -100,7 +101,7 @@ namespace UnityEngine
                         if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c)) return c;
                 if (!IsPrefab(name) && t.Assembly != typeof(Component).Assembly)
                     foreach (var c in owner.transform.root.gameObject.GetComponentsInChildren<Component>(true))
-                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c) && (PageOf(c.transform) == null || PageOf(c.transform) == PageOf(owner.transform))) return c;
+                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c) && !Below(c.transform, owner.transform) && (PageOf(c.transform) == null || PageOf(c.transform) == PageOf(owner.transform))) return c;
                 return depth < MaxDepth ? NewChild(owner, name).AddComponents(depth + 1, t)[0] : null;
             }
             if (t.IsAbstract || t.IsInterface || nesting >= MaxNesting || typeof(Delegate).IsAssignableFrom(t) || typeof(YieldInstruction).IsAssignableFrom(t)) return null;
@@ -124,6 +125,12 @@ namespace UnityEngine
             if (owner.transform is RectTransform) go.AddRaw(typeof(RectTransform), new List<Component>());
             go.transform.SetParent(owner.transform, false);
             return go;
+        }
+
+        static bool Below(Transform t, Transform owner)
+        {
+            for (t = t.parent; t != null; t = t.parent) if (t == owner) return true;
+            return false;
         }
 
         // The list item (a page, a window, a view) the object is part of, if any.
