@@ -97,6 +97,7 @@ static class Program
 
     static object Convert(string text, Type type) =>
         type.IsEnum ? Enum.Parse(type, text, true)
+        : typeof(Component).IsAssignableFrom(type) ? Find(type, int.Parse(text))
         : type == typeof(string) || type == typeof(object) ? text
         : System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 
@@ -114,7 +115,8 @@ static class Program
             case Toggle t: t.isOn = bool.Parse(value); break;
             case Slider s: s.value = float.Parse(value, CultureInfo.InvariantCulture); break;
             case Dropdown d: d.value = int.Parse(value); break;
-            default: throw new ArgumentException(type.Name + "." + name + " is a " + ui.GetType().Name + ", not an InputField, Toggle, Slider or Dropdown");
+            case Button b: if (b.isActiveAndEnabled && b.interactable) b.onClick.Invoke(); break;
+            default: throw new ArgumentException(type.Name + "." + name + " is a " + ui.GetType().Name + ", not an InputField, Toggle, Slider, Dropdown or Button");
         }
     }
 }

@@ -3,6 +3,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using battle;
+using battle.defense;
+using battle.play;
+using battle.start;
+using Cinemachine;
 using drataVio;
 using drataVio.models;
 using drataVio.scene.ui;
@@ -10,9 +14,11 @@ using prefabs;
 using prefabs.ui;
 using prefabs.menu;
 using prefabs.ui.hud;
+using town.building;
 using scene;
 using scene.ui;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 static class Scenes
@@ -30,7 +36,7 @@ static class Scenes
         // hide their own object on Awake, stand in the UI's content beside each other.
         SceneManager.Register("Game", () =>
         {
-            var game = EngineLoop.Build("Game", false, typeof(UiController), typeof(GameController), typeof(Switcher), typeof(BlankArt), typeof(ResourceHolder));
+            var game = EngineLoop.Build("Game", false, typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher), typeof(BlankArt), typeof(ResourceHolder));
             var gc = game.GetComponent<GameController>();
             var ui = game.GetComponent<UiController>();
             var hud = ui._headUpDisplay;
@@ -48,6 +54,9 @@ static class Scenes
             foreach (var battle in game.GetComponentsInChildren<ABattleController>(true)) battle.HideViews();
             foreach (var page in content.window.pages) page.gameObject.SetActive(false);
             foreach (var page in fs.pages) page.gameObject.SetActive(false);
+            // The HUD's battle views are the battle HUDs.
+            foreach (var placeholder in new[] { hud.battleStart, hud.battlePlay, hud.battleDefence }) Object.DestroyImmediate(placeholder);
+            (hud.battleStart, hud.battlePlay, hud.battleDefence) = (ui._battleStart.gameObject, ui._battlePlay.gameObject, ui._battleDefense.gameObject);
             foreach (var hidden in new Component[] { ui._battleStart, ui._battlePlay, ui._battleDefense, ui._fader, gc.animatedOverlay }) hidden.gameObject.SetActive(false);
             // The main HUD's parts that only the scene holds (their buttons call them).
             foreach (var part in new[] { typeof(HudAvatar), typeof(HudMainMenu), typeof(HudAnimationLeft), typeof(HudAnimationRight), typeof(HudChat), typeof(HudSpecials), typeof(HudBuildMenuScroller) })
@@ -86,5 +95,54 @@ sealed class BlankArt : MonoBehaviour
         var sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
         sprite.name = n;
         return sprite;
+    }).ToArray();
+}
+
+// What the scene holds one of for each building, battle position and unit type of the constants, given to it when the
+// Game scene starts (this Awake runs first), once the constants have arrived.
+sealed class SceneLists : MonoBehaviour
+{
+    void Awake()
+    {
+        var con = Models.con;
+        var town = GetComponent<GameController>().town;
+        town.buildingControllers = con.buildings.Keys.Select(type =>
+        {
+            var stage = Items<MeshRenderer>(town, "stage", 1)[0];
+            stage.gameObject.AddComponent<RenderCamDefinition>();
+            stage.gameObject.AddComponent<BuildingStageHandler>().stages = new Renderer[] { stage };
+            stage.name = type;
+            return stage.gameObject.AddComponent<BuildingController>();
+        }).ToArray();
+        foreach (var start in GetComponentsInChildren<BattleStartController>(true))
+        {
+            start.attackerPositions = Items<PositionController>(start, "attackerPosition", con.battlePositions.Length);
+            start.defenderPositions = Items<PositionController>(start, "defenderPosition", con.defensePositions.Length);
+            start.cmStateCam.gameObject.AddComponent<Animator>();
+        }
+        foreach (var play in GetComponentsInChildren<BattlePlayController>(true))
+        {
+            play.actionPositions = Items<PlayPositionController>(play, "actionPosition", System.Math.Max(con.battlePositions.Length, con.defensePositions.Length));
+            play.cmFocusCams = Items<CinemachineVirtualCamera>(play, "cmFocusCam", 1);
+            play.cmStateCam.gameObject.AddComponent<Animator>();
+        }
+        foreach (var defense in GetComponentsInChildren<BattleDefenseController>(true))
+            defense.positions = Items<DefensePositionController>(defense, "position", con.defensePositions.Length);
+        var battleUnits = con.battleUnits.Select(u => u.type).ToArray();
+        GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart, battleUnits);
+        foreach (var party in GetComponentsInChildren<BattlePartyOverlayController>(true)) Items<Image>(party.boosterContainer, "booster", 4);
+        var unitPrefabs = con.battleUnits.Concat(con.defenseUnits).Select(u => Resources.Load<GameObject>("units/" + u.type)).ToArray();
+        foreach (var prefab in unitPrefabs) prefab.AddComponent<UnitController>();
+        foreach (var battle in GetComponentsInChildren<ABattleController>(true)) battle.unitPrefabs = battle.unitNpcPrefabs = unitPrefabs;
+    }
+
+    static T[] Items<T>(Component owner, string name, int n) where T : Component => Items<T>(owner, Enumerable.Range(0, n).Select(i => name + i));
+
+    // New children of the owner with these names, each carrying T.
+    static T[] Items<T>(Component owner, IEnumerable<string> names) where T : Component => names.Select(name =>
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(owner.transform, false);
+        return go.AddComponent<T>();
     }).ToArray();
 }

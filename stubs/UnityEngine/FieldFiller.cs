@@ -32,7 +32,7 @@ namespace UnityEngine
             foreach (var f in Fields(type))
                 if (f.GetValue(target) == null)
                 {
-                    var v = Make(f.FieldType, f.Name, owner, depth, nesting);
+                    var v = Make(f, owner, depth, nesting);
                     if (v != null) f.SetValue(target, v);
                 }
         }
@@ -49,8 +49,10 @@ namespace UnityEngine
             return fields[type] = list.OrderBy(f => f.FieldType.IsArray || f.FieldType.IsGenericType).ToArray();
         }
 
-        static object Make(Type t, string name, Component owner, int depth, int nesting)
+        static object Make(FieldInfo f, Component owner, int depth, int nesting)
         {
+            Type t = f.FieldType;
+            var name = f.Name;
             if (t == typeof(string)) return "";
             var element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
             if (element != null)
@@ -89,6 +91,9 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(t))
             {
                 if (owner == null) return null;
+                for (var p = IsPrefab(name) ? null : owner.transform; p != null; p = p.parent)
+                    foreach (var c in p.gameObject.components)
+                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c)) return c;
                 if (t.IsAbstract)
                 {
                     var subs = Subtypes(t);
@@ -96,12 +101,10 @@ namespace UnityEngine
                     if (subs.Length != 1) return null;
                     t = subs[0];
                 }
-                for (var p = IsPrefab(name) ? null : owner.transform; p != null; p = p.parent)
-                    foreach (var c in p.gameObject.components)
-                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c)) return c;
                 if (!IsPrefab(name) && t.Assembly != typeof(Component).Assembly)
                     foreach (var c in owner.transform.root.gameObject.GetComponentsInChildren<Component>(true))
-                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c) && !Below(c.transform, owner.transform) && (PageOf(c.transform) == null || PageOf(c.transform) == PageOf(owner.transform))) return c;
+                        if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c) && !Below(c.transform, owner.transform) && !PartFor(c, f)
+                            && (PageOf(c.transform) == null || PageOf(c.transform) == PageOf(owner.transform))) return c;
                 return depth < MaxDepth ? NewChild(owner, name).AddComponents(depth + 1, t)[0] : null;
             }
             if (t.IsAbstract || t.IsInterface || nesting >= MaxNesting || typeof(Delegate).IsAssignableFrom(t) || typeof(YieldInstruction).IsAssignableFrom(t)) return null;
@@ -139,6 +142,11 @@ namespace UnityEngine
             while (t != null && !pages.Contains(t)) t = t.parent;
             return t;
         }
+
+        // Whether the component is what the same field of another object holds (each object has its own part, as each
+        // instance of a prefab has).
+        static bool PartFor(Component c, FieldInfo f) => c.transform.parent is Transform p
+            && p.gameObject.components.Any(o => f.DeclaringType.IsInstanceOfType(o) && ReferenceEquals(f.GetValue(o), c));
 
         static bool IsPrefab(string name) => name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
 
