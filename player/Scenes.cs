@@ -1,7 +1,9 @@
 // The scenes, as the host's part builds them: the root objects and the components the code reaches through a static
 // instance, shown or hidden as the scene holds them; the engine's filler supplies what their serialized fields reference.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using battle;
 using battle.defense;
 using battle.play;
@@ -20,6 +22,9 @@ using scene.ui;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using UnityStandardAssets.Cameras;
+using Chat = drataVio.models.types.Chat;
+using Object = UnityEngine.Object;
 
 static class Scenes
 {
@@ -65,10 +70,58 @@ static class Scenes
                 go.transform.SetParent(hud.main.transform, false);
                 go.SetActive(true);
             }
+            // A window's subpages, hidden children of it: the one of the window's namespace named after a nav item shows with it
+            // (myGroupButton: MyGroupPage); a subpage navigation lists an item for each, the one named as the window first.
+            var subpages = typeof(AFullscreenSubpage).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(AFullscreenSubpage)) && !t.IsAbstract).ToArray();
+            foreach (var window in fs.pages)
+            {
+                var own = subpages.Where(t => t.Namespace == window.GetType().Namespace).OrderBy(t => !window.GetType().Name.StartsWith(t.Name)).ThenBy(t => t.Name).ToArray();
+                var items = window.GetType().GetFields().Where(f => f.FieldType == typeof(NavItem)).Select(f =>
+                {
+                    var item = (NavItem)f.GetValue(window);
+                    var stem = Regex.Replace(f.Name, "(Button|NavItem)$", "");
+                    item.payload = Subpage(window, own.Single(t => t.Name.IndexOf(stem, StringComparison.OrdinalIgnoreCase) >= 0)).gameObject;
+                    return item;
+                }).ToArray();
+                foreach (var group in window.GetComponentsInChildren<NavItemGroup>(true)) group.navItems = items;
+                foreach (var nav in window.GetComponentsInChildren<FullscreenSubpageNavigation>(true))
+                    nav.navItems = own.Select(t =>
+                    {
+                        var item = Child<FullscreenNavItemForSubpage>(nav, t.Name);
+                        item.targetSubpage = Subpage(window, t);
+                        return item;
+                    }).ToArray();
+            }
+            // The chat's tabs; the town camera's hand-held shake, off until the defense view.
+            foreach (var nav in game.GetComponentsInChildren<prefabs.chat.ChatNavigation>(true))
+                nav.navItems = new[] { Chat.Channel.lang, Chat.Channel.global, Chat.Channel.group }.Select(c =>
+                {
+                    var item = Child<ChatNavItem>(nav, c.ToString());
+                    item.channel = c;
+                    return item;
+                }).ToArray();
+            foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
+                town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
             hud.Show(HUDView.MAIN);
             hud.main.Show(MainHUD.STANDARD_VIEW);
         });
         SceneManager.LoadSceneAsync("App", LoadSceneMode.Single);
+    }
+
+    // A new child of the parent with that name, carrying T.
+    internal static T Child<T>(Component parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.AddComponent<T>();
+    }
+
+    static AFullscreenSubpage Subpage(FullscreenWindow window, Type type)
+    {
+        var go = new GameObject(type.Name);
+        go.transform.SetParent(window.transform, false);
+        go.SetActive(false);
+        return (AFullscreenSubpage)go.AddComponent(type);
     }
 }
 
@@ -139,10 +192,5 @@ sealed class SceneLists : MonoBehaviour
     static T[] Items<T>(Component owner, string name, int n) where T : Component => Items<T>(owner, Enumerable.Range(0, n).Select(i => name + i));
 
     // New children of the owner with these names, each carrying T.
-    static T[] Items<T>(Component owner, IEnumerable<string> names) where T : Component => names.Select(name =>
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(owner.transform, false);
-        return go.AddComponent<T>();
-    }).ToArray();
+    static T[] Items<T>(Component owner, IEnumerable<string> names) where T : Component => names.Select(name => Scenes.Child<T>(owner, name)).ToArray();
 }
