@@ -33,6 +33,15 @@ static class Scenes
         SceneManager.Register("App", () =>
         {
             var app = EngineLoop.Build("App", false, typeof(Request), typeof(SceneController), typeof(App)).GetComponent<App>();
+            // The dialog's background animator is on the dialog, its fade-out clip ends with an event calling MaybeHide.
+            Object.DestroyImmediate(app.dialog.bgAnimator.gameObject);
+            app.dialog.bgAnimator = app.dialog.gameObject.AddComponent<Animator>();
+            var fadeOut = app.dialog.gameObject.AddComponent<ClipEndEvent>();
+            (fadeOut.clip, fadeOut.function) = ("DialogFadeOut", nameof(Dialog.MaybeHide));
+            // Its coin price in a box of its own, which HideCoins hides.
+            var coins = new GameObject("coins").transform;
+            coins.SetParent(app.dialog.transform, false);
+            app.dialog.coinsNum.transform.SetParent(coins, false);
             foreach (var popup in new Component[] { app.dialog, app.feedback, app.updateWarning, app.userBlocked }) popup.gameObject.SetActive(false);
             app.lowMemoryWarning.SetActive(false);
             app.gameObject.SetActive(true);
@@ -62,7 +71,7 @@ static class Scenes
             // The HUD's battle views are the battle HUDs.
             foreach (var placeholder in new[] { hud.battleStart, hud.battlePlay, hud.battleDefence }) Object.DestroyImmediate(placeholder);
             (hud.battleStart, hud.battlePlay, hud.battleDefence) = (ui._battleStart.gameObject, ui._battlePlay.gameObject, ui._battleDefense.gameObject);
-            foreach (var hidden in new Component[] { ui._battleStart, ui._battlePlay, ui._battleDefense, ui._fader, gc.animatedOverlay }) hidden.gameObject.SetActive(false);
+            foreach (var hidden in new Component[] { ui._battleStart, ui._battlePlay, ui._battleDefense, ui._fader, gc.animatedOverlay, ui.renderUnitsContainer }) hidden.gameObject.SetActive(false);
             // The main HUD's parts that only the scene holds (their buttons call them).
             foreach (var part in new[] { typeof(HudAvatar), typeof(HudMainMenu), typeof(HudAnimationLeft), typeof(HudAnimationRight), typeof(HudChat), typeof(HudSpecials), typeof(HudBuildMenuScroller) })
             {
@@ -187,10 +196,36 @@ sealed class SceneLists : MonoBehaviour
         var unitPrefabs = con.battleUnits.Concat(con.defenseUnits).Select(u => Resources.Load<GameObject>("units/" + u.type)).ToArray();
         foreach (var prefab in unitPrefabs) prefab.AddComponent<UnitController>();
         foreach (var battle in GetComponentsInChildren<ABattleController>(true)) battle.unitPrefabs = battle.unitNpcPrefabs = unitPrefabs;
+        // The units the UI renders, one a unit type; the training's navigation and the recruit page's units, one a battle
+        // unit type; the training's unit display is no navigation item (its clicks do nothing).
+        Items<RenderUnit>(GetComponent<UiController>().renderUnitsContainer, con.units.Keys);
+        foreach (var skills in GetComponentsInChildren<SkillManager>(true))
+        {
+            skills.navigation = Items<TrainingUnit>(skills.naviDisplay.transform, battleUnits);
+            foreach (var item in skills.navigation) item.SetUnitType(item.name);
+            skills.unitDisplay.unit.parent = null;
+        }
+        foreach (var recruit in GetComponentsInChildren<RecruitUnitsPage>(true)) Items<RawImage>(recruit.unitContainer, battleUnits);
     }
 
     static T[] Items<T>(Component owner, string name, int n) where T : Component => Items<T>(owner, Enumerable.Range(0, n).Select(i => name + i));
 
     // New children of the owner with these names, each carrying T.
     static T[] Items<T>(Component owner, IEnumerable<string> names) where T : Component => names.Select(name => Scenes.Child<T>(owner, name)).ToArray();
+}
+
+// An animation clip that ends with an event (the engine's Animator plays no clips): once the Animator on this object has
+// been told to play it, the clip ends within the frame and its event calls the function on this object's components.
+sealed class ClipEndEvent : MonoBehaviour
+{
+    public string clip, function;
+
+    void LateUpdate()
+    {
+        var animator = GetComponent<Animator>();
+        if (!animator.GetCurrentAnimatorStateInfo(0).IsName(clip) || animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1) return;
+        animator.Play(clip, 0, 1);
+        var e = new AnimationEvent { animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0) };
+        foreach (var c in GetComponents<MonoBehaviour>()) c.GetType().GetMethod(function, new[] { typeof(AnimationEvent) })?.Invoke(c, new object[] { e });
+    }
 }

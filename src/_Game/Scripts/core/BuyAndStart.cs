@@ -15,8 +15,11 @@ namespace drataVio.core
             return (int) Math.Ceiling(seconds * game.videoRewardCoins / game.videoRewardConstructionTime);
         }
 
+        // coins for what the town lacks of that money
+        public static int GetCoinsForMoney(int money) => CoinsForMoney(money - Models.town.wares.money);
+
         // money is priced as the time the town needs to produce it
-        public static int GetCoinsForMoney(int money)
+        private static int CoinsForMoney(int money)
         {
             if (money <= 0) return 0;
             var perHour = GetMoneyPerHour();
@@ -34,7 +37,7 @@ namespace drataVio.core
                 var missing = cost[type] - wares[type];
                 if (missing > 0) money += missing * Models.all.tradePrices[type];
             }
-            return GetCoinsForMoney((int) Math.Ceiling(money));
+            return CoinsForMoney((int) Math.Ceiling(money));
         }
 
         public static double GetMoneyPerHour()
