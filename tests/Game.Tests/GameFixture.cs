@@ -19,14 +19,16 @@ namespace Game.Tests
 {
     // The server stand-in (stubs/server's server.js run from a temp copy of it and its data/, plus the tests' own action
     // data) on the port of BACKEND_URL, then the program started as the player starts it, run until the game is ready.
-    public sealed class GameFixture : IDisposable
+    // Once a process (the game's statics start once): the first test class's fixture starts both, the others share them;
+    // the server ends with the process.
+    public sealed class GameFixture
     {
         // an action answered with a server event (not in stubs/server/data: written into the temp copy)
         public const string EventAction = "reportTutorialFinished";
 
-        readonly string dir = Path.Combine(Path.GetTempPath(), "game-server-" + Guid.NewGuid().ToString("N"));
-        readonly StringBuilder log = new StringBuilder();
-        readonly Process server;
+        static readonly string dir = Path.Combine(Path.GetTempPath(), "game-server-" + Guid.NewGuid().ToString("N"));
+        static readonly StringBuilder log = new StringBuilder();
+        static Process server;
 
         // A free port on 127.0.0.1, for TestSetup: BACKEND_URL must be set before the game first reads Request.BASE_URL.
         public static string FreeUrl()
@@ -49,6 +51,7 @@ namespace Game.Tests
 
         public GameFixture()
         {
+            if (server != null) return;
             var source = Path.Combine(Root(), "stubs", "server");
             if (!Directory.Exists(Path.Combine(source, "node_modules")))
                 using (var npm = Process.Start(new ProcessStartInfo("npm", "ci") { WorkingDirectory = source }))
@@ -67,6 +70,7 @@ namespace Game.Tests
             start.Environment["PORT"] = port.ToString();
             start.Environment["NODE_PATH"] = Path.Combine(source, "node_modules");
             server = Process.Start(start);
+            AppDomain.CurrentDomain.ProcessExit += (_, _) => Stop();
             try
             {
                 server.OutputDataReceived += (_, e) => { lock (log) log.AppendLine(e.Data); };
@@ -80,7 +84,7 @@ namespace Game.Tests
             }
             catch
             {
-                Dispose();
+                Stop();
                 throw;
             }
         }
@@ -127,11 +131,10 @@ namespace Game.Tests
             return result;
         }
 
-        public void Dispose()
+        static void Stop()
         {
             if (!server.HasExited) server.Kill(true);
             server.WaitForExit();
-            server.Dispose();
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
     }

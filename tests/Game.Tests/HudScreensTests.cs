@@ -1,0 +1,127 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using drataVio.core;
+using drataVio.core.actions;
+using drataVio.map;
+using prefabs;
+using prefabs.menu;
+using prefabs.profile;
+using prefabs.ui.hud;
+using scene;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    // The screens the HUD's buttons open in the started program (see GameFixture), each pressed as the scene's button does.
+    public class HudScreensTests : IClassFixture<GameFixture>
+    {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        static int probes;
+        readonly GameFixture game;
+
+        public HudScreensTests(GameFixture game) => this.game = game;
+
+        [Theory]
+        // the fullscreen pages
+        [InlineData(typeof(HudSidebar), nameof(HudSidebar.OnGroupClick), typeof(prefabs.group.GroupPageController))]
+        [InlineData(typeof(HudSidebar), nameof(HudSidebar.OnOutpostClick), typeof(OutpostsPageController))]
+        [InlineData(typeof(HudSidebar), nameof(HudSidebar.OnQuestsClick), typeof(Quests))]
+        [InlineData(typeof(HudSidebar), nameof(HudSidebar.OnShowBattleReportsClick), typeof(prefabs.battleReports.BattleReportsPageController))]
+        [InlineData(typeof(HudSidebar), nameof(HudSidebar.OnTrainingClick), typeof(Training))]
+        [InlineData(typeof(HudSteady), nameof(HudSteady.OnShopClick), typeof(prefabs.shop.Shop))]
+        [InlineData(typeof(HudMainMenu), nameof(HudMainMenu.OnShowSettingsClick), typeof(prefabs.settings.SettingsPageController))]
+        [InlineData(typeof(HudMainMenu), nameof(HudMainMenu.OnShowRankingsClick), typeof(prefabs.rankings.RankingPageController))]
+        [InlineData(typeof(HudMainMenu), nameof(HudMainMenu.OnShowFriendlistClick), typeof(FriendlistPageController))]
+        [InlineData(typeof(HudMainMenu), nameof(HudMainMenu.OnShowAchievementsClick), typeof(AchievementsPageController))]
+        [InlineData(typeof(HudMainMenu), nameof(HudMainMenu.OnShowNewsClick), typeof(NewsPageController))]
+        [InlineData(typeof(HudMainMenu), nameof(HudMainMenu.OnShowMessagingClick), typeof(prefabs.messaging.ThreadListPage))]
+        [InlineData(typeof(HudChat), nameof(HudChat.OnClick), typeof(prefabs.chat.ChatPageController))]
+        [InlineData(typeof(HudAvatar), nameof(HudAvatar.OnClick), typeof(MyProfilePageController))]
+        [InlineData(typeof(HudResources), nameof(HudResources.OnShowCoinShopClick), typeof(prefabs.shop.Shop))]
+        // the window's pages
+        [InlineData(typeof(HudSteady), nameof(HudSteady.OnOffenseClick), typeof(RecruitUnitsPage))]
+        [InlineData(typeof(HudSteady), nameof(HudSteady.OnPvpClick), typeof(PvPDetailsPage))]
+        [InlineData(typeof(HudMainMenu), nameof(HudMainMenu.OnShowSupportClick), typeof(SupportPage))]
+        [InlineData(typeof(HudResources), nameof(HudResources.OnShowMoneyInfoClick), typeof(MoneyPage))]
+        // the views: the town's defense (its HUD) and the map
+        [InlineData(typeof(HudSidebar), nameof(HudSidebar.OnDefenseClick), typeof(BattleDefenseHud))]
+        [InlineData(typeof(HudSteady), nameof(HudSteady.OnToggleMapClick), typeof(MapController))]
+        public void HudButtonOpensItsScreen(Type hud, string button, Type screen) => Press(hud, button, screen, _ => { });
+
+        [Fact]
+        public void ProfileShowsTheUsersNameFromTheServer() =>
+            Press(typeof(HudAvatar), nameof(HudAvatar.OnClick), typeof(MyProfilePageController), page =>
+                Assert.Equal((string)game.Data("models.json")["user"]["name"], ((MyProfilePageController)page).profileUser.usernameText.text));
+
+        // Presses the button (its public method on the active HUD part, as the player calls it), runs frames until the screen
+        // is active and its requests are answered, checks it and goes back to the town's HUD; meanwhile no exception may be
+        // logged (the engine's Debug writes them to standard error) nor a client error reported to the server.
+        void Press(Type hud, string button, Type screen, Action<Object> check)
+        {
+            BackToTown(); // after a failed case
+            var errors = new StringWriter();
+            var console = Console.Error;
+            var mark = ServerLog().Length;
+            Console.SetError(errors);
+            try
+            {
+                hud.GetMethod(button).Invoke(Active(hud)[0], null);
+                game.Until(() => Active(screen).Length > 0, screen.Name + " to show", 10);
+                Settle();
+                check(Active(screen)[0]);
+                BackToTown();
+            }
+            finally
+            {
+                Console.SetError(console);
+            }
+            Assert.False(errors.ToString().Contains("Exception"), errors.ToString());
+            Assert.DoesNotContain("reportClientError", ServerLog().Substring(mark));
+        }
+
+        // The active components of the type, as the player finds them.
+        static Object[] Active(Type type) =>
+            (Object[])typeof(Object).GetMethod(nameof(Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
+
+        // Half a second of frames, then until every request is answered (a client error reported among them), then until the
+        // server's console holds a probe sent after them.
+        void Settle()
+        {
+            var frames = 0;
+            var connection = typeof(SocketConnection).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var waiting = (IDictionary)typeof(SocketConnection).GetField("_waitingRequests", Private).GetValue(connection);
+            game.Until(() => ++frames > 30 && waiting.Count == 0, "the requests to be answered");
+            var probe = -++probes;
+            game.Run(new GetUser(probe));
+            game.Until(() => ServerLog().Contains("getUser {\"userID\":\"" + probe + "\"}"), "the server to write the probe");
+        }
+
+        // The game's own ways back to the start: the fullscreen page and the window closed, the town in view under the main HUD.
+        void BackToTown()
+        {
+            if (Fullscreen.IsVisible()) Fullscreen.Hide();
+            if (Window.IsVisible()) Window.Hide();
+            var gc = GameController.instance;
+            var transitioning = typeof(GameController).GetField("_transitionIsRunning", Private);
+            game.Until(() =>
+            {
+                if ((bool)transitioning.GetValue(gc)) return false;
+                if (gc.map.IsActive()) gc.ToggleMap();
+                else if (gc._stateHistory.Count > 2) gc.ViewBackInstant();
+                else return gc.town.IsActive() && scene.ui.UiController.headUpDisplay.main.gameObject.activeSelf;
+                return false;
+            }, "the town's HUD", 10);
+        }
+
+        // What the server stand-in wrote (GameFixture's record of its console).
+        string ServerLog()
+        {
+            var log = (StringBuilder)typeof(GameFixture).GetField("log", Private | BindingFlags.Static).GetValue(game);
+            lock (log) return log.ToString();
+        }
+    }
+}
