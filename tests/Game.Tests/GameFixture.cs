@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -106,6 +107,52 @@ namespace Game.Tests
 
         // A file of the server's data (its temp copy), e.g. "models.json".
         public JObject Data(string path) => JObject.Parse(File.ReadAllText(Path.Combine(dir, "data", path)));
+
+        // Makes the server answer the action with answer (data/actions/<action>.json of its temp copy; null: with {}).
+        public void Answer(string action, JObject answer)
+        {
+            var file = Path.Combine(dir, "data", "actions", action + ".json");
+            if (answer == null) File.Delete(file);
+            else File.WriteAllText(file, answer.ToString());
+        }
+
+        // Runs act, then frames until the requests are answered and the server wrote a probe sent after them; meanwhile no
+        // exception may be logged (the engine's Debug writes them to standard error) nor a client error reported to the server.
+        // Returns what the game wrote to standard output.
+        public string WithoutErrors(Action act)
+        {
+            StringWriter errors = new StringWriter(), output = new StringWriter();
+            var (error, console) = (Console.Error, Console.Out);
+            var mark = ServerLog().Length;
+            Console.SetError(errors);
+            Console.SetOut(TextWriter.Synchronized(output));
+            try
+            {
+                act();
+                var frames = 0;
+                var connection = typeof(SocketConnection).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var waiting = (IDictionary)typeof(SocketConnection).GetField("_waitingRequests", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(connection);
+                Until(() => ++frames > 30 && waiting.Count == 0, "the requests to be answered");
+                var probe = -1000 - Interlocked.Increment(ref probes);
+                Run(new GetUser(probe));
+                Until(() => ServerLog().Contains("getUser {\"userID\":\"" + probe + "\"}"), "the server to write the probe");
+            }
+            finally
+            {
+                Console.SetError(error);
+                Console.SetOut(console);
+            }
+            Assert.False(errors.ToString().Contains("Exception"), errors.ToString());
+            Assert.DoesNotContain("reportClientError", ServerLog().Substring(mark));
+            return output.ToString();
+        }
+
+        static int probes;
+
+        static string ServerLog()
+        {
+            lock (log) return log.ToString();
+        }
 
         // Runs frames (1/60 s each, the socket's threads given time between them) until done holds.
         public void Until(Func<bool> done, string what, double seconds = 30)

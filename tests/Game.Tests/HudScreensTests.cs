@@ -1,10 +1,5 @@
 using System;
-using System.Collections;
-using System.IO;
 using System.Reflection;
-using System.Text;
-using drataVio.core;
-using drataVio.core.actions;
 using drataVio.map;
 using prefabs;
 using prefabs.menu;
@@ -20,7 +15,6 @@ namespace Game.Tests
     public class HudScreensTests : IClassFixture<GameFixture>
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-        static int probes;
         readonly GameFixture game;
 
         public HudScreensTests(GameFixture game) => this.game = game;
@@ -58,47 +52,23 @@ namespace Game.Tests
                 Assert.Equal((string)game.Data("models.json")["user"]["name"], ((MyProfilePageController)page).profileUser.usernameText.text));
 
         // Presses the button (its public method on the active HUD part, as the player calls it), runs frames until the screen
-        // is active and its requests are answered, checks it and goes back to the town's HUD; meanwhile no exception may be
-        // logged (the engine's Debug writes them to standard error) nor a client error reported to the server.
+        // is active and its requests are answered (with no exception logged nor client error reported), checks it and goes
+        // back to the town's HUD.
         void Press(Type hud, string button, Type screen, Action<Object> check)
         {
             BackToTown(); // after a failed case
-            var errors = new StringWriter();
-            var console = Console.Error;
-            var mark = ServerLog().Length;
-            Console.SetError(errors);
-            try
+            game.WithoutErrors(() =>
             {
                 hud.GetMethod(button).Invoke(Active(hud)[0], null);
                 game.Until(() => Active(screen).Length > 0, screen.Name + " to show", 10);
-                Settle();
-                check(Active(screen)[0]);
-                BackToTown();
-            }
-            finally
-            {
-                Console.SetError(console);
-            }
-            Assert.False(errors.ToString().Contains("Exception"), errors.ToString());
-            Assert.DoesNotContain("reportClientError", ServerLog().Substring(mark));
+            });
+            check(Active(screen)[0]);
+            BackToTown();
         }
 
         // The active components of the type, as the player finds them.
         static Object[] Active(Type type) =>
             (Object[])typeof(Object).GetMethod(nameof(Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
-
-        // Half a second of frames, then until every request is answered (a client error reported among them), then until the
-        // server's console holds a probe sent after them.
-        void Settle()
-        {
-            var frames = 0;
-            var connection = typeof(SocketConnection).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var waiting = (IDictionary)typeof(SocketConnection).GetField("_waitingRequests", Private).GetValue(connection);
-            game.Until(() => ++frames > 30 && waiting.Count == 0, "the requests to be answered");
-            var probe = -++probes;
-            game.Run(new GetUser(probe));
-            game.Until(() => ServerLog().Contains("getUser {\"userID\":\"" + probe + "\"}"), "the server to write the probe");
-        }
 
         // The game's own ways back to the start: the fullscreen page and the window closed, the town in view under the main HUD.
         void BackToTown()
@@ -115,13 +85,6 @@ namespace Game.Tests
                 else return gc.town.IsActive() && scene.ui.UiController.headUpDisplay.main.gameObject.activeSelf;
                 return false;
             }, "the town's HUD", 10);
-        }
-
-        // What the server stand-in wrote (GameFixture's record of its console).
-        string ServerLog()
-        {
-            var log = (StringBuilder)typeof(GameFixture).GetField("log", Private | BindingFlags.Static).GetValue(game);
-            lock (log) return log.ToString();
         }
     }
 }
