@@ -190,6 +190,10 @@ sealed class SceneLists : MonoBehaviour
         }
         foreach (var defense in GetComponentsInChildren<BattleDefenseController>(true))
             defense.positions = Items<DefensePositionController>(defense, "position", con.defensePositions.Length);
+        foreach (var preview in GetComponentsInChildren<prefabs.rankings.Preview>(true))
+            preview.previewProfiles = Items<prefabs.rankings.RankingPreviewProfile>(preview.previewProfilesContainer.transform, "previewProfile", 3);
+        foreach (var friends in GetComponentsInChildren<FriendlistScroller>(true))
+            ((FriendlistRowEntity)friends.entryPrefab).friendlistItems = Items<FriendlistItem>(friends.entryPrefab, "friend", 5);
         var battleUnits = con.battleUnits.Select(u => u.type).ToArray();
         GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart, battleUnits);
         foreach (var party in GetComponentsInChildren<BattlePartyOverlayController>(true)) Items<Image>(party.boosterContainer, "booster", 4);

@@ -24,6 +24,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
         static readonly Dictionary<Type, Type[]> subtypes = new Dictionary<Type, Type[]>();
         static readonly HashSet<Transform> pages = new HashSet<Transform>();
+        static readonly Dictionary<Transform, Component> prefabOwners = new Dictionary<Transform, Component>();
 
         internal static void Fill(Component c, int depth) => Fill(c, c.GetType(), c, depth, 0);
 
@@ -102,7 +103,7 @@ namespace UnityEngine
                     t = subs[0];
                 }
                 if (!IsPrefab(name) && t.Assembly != typeof(Component).Assembly)
-                    foreach (var c in owner.transform.root.gameObject.GetComponentsInChildren<Component>(true))
+                    foreach (var c in SceneRoot(owner.transform).gameObject.GetComponentsInChildren<Component>(true))
                         if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c) && !Below(c.transform, owner.transform) && !PartFor(c, f)
                             && (PageOf(c.transform) == null || PageOf(c.transform) == PageOf(owner.transform))) return c;
                 return depth < MaxDepth ? NewChild(owner, name).AddComponents(depth + 1, t)[0] : null;
@@ -123,6 +124,7 @@ namespace UnityEngine
             if (IsPrefab(name))
             {
                 go._scene = default;
+                prefabOwners[go.transform] = owner;
                 return go;
             }
             if (owner.transform is RectTransform) go.AddRaw(typeof(RectTransform), new List<Component>());
@@ -139,7 +141,16 @@ namespace UnityEngine
         // The list item (a page, a window, a view) the object is part of, if any.
         static Transform PageOf(Transform t)
         {
-            while (t != null && !pages.Contains(t)) t = t.parent;
+            while (t != null && !pages.Contains(t)) t = Up(t);
+            return t;
+        }
+
+        // A prefab made for a field holds what it refers to in the scene of the object that holds it, as a template does.
+        static Transform Up(Transform t) => t.parent ?? (prefabOwners.TryGetValue(t, out var o) ? o.transform : null);
+
+        static Transform SceneRoot(Transform t)
+        {
+            while (Up(t) != null) t = Up(t);
             return t;
         }
 
