@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using battle;
 using battle.defense;
@@ -11,10 +12,12 @@ using battle.start;
 using Cinemachine;
 using drataVio;
 using drataVio.models;
+using drataVio.models.types;
 using drataVio.scene.ui;
 using prefabs;
 using prefabs.ui;
 using prefabs.menu;
+using prefabs.shop.page;
 using prefabs.ui.hud;
 using town.building;
 using scene;
@@ -101,6 +104,34 @@ static class Scenes
                         return item;
                     }).ToArray();
             }
+            // The shop's pages, one a page type, keyed as the code shows them (ShopPageCoins: "coins"), each with its nav button.
+            const BindingFlags nonPublic = BindingFlags.NonPublic | BindingFlags.Instance;
+            var shopPages = typeof(AShopPage).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(AShopPage))).OrderBy(t => t.Name).ToArray();
+            foreach (var shop in game.GetComponentsInChildren<prefabs.shop.Shop>(true))
+            {
+                var keys = shopPages.Select(t => Regex.Replace(t.Name, "Shop|Page", "").ToLowerInvariant()).ToArray();
+                typeof(prefabs.shop.Shop).GetField("_pages", nonPublic).SetValue(shop, shopPages.Select((t, i) =>
+                {
+                    var page = (AShopPage)Child(shop, t.Name, t);
+                    typeof(AShopPage).GetField("_key", nonPublic).SetValue(page, keys[i]);
+                    page.gameObject.SetActive(false);
+                    return page;
+                }).ToArray());
+                typeof(prefabs.shop.Shop).GetField("_navButtons", nonPublic).SetValue(shop, keys.Select(k =>
+                {
+                    var nav = Child<prefabs.shop.ShopNavButton>(shop, k + "Button");
+                    typeof(prefabs.shop.ShopNavButton).GetField("_key", nonPublic).SetValue(nav, k);
+                    return nav;
+                }).ToArray());
+            }
+            // The outposts' navigation, one item a trade ware and the reports, tagged as the page selects them.
+            foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true))
+                outposts.navigation.navItems = WareTypes.ILLEGAL.Append("reports").Select(t =>
+                {
+                    var item = Child<NavItem>(outposts.navigation, t);
+                    item.tag = t;
+                    return item;
+                }).ToArray();
             // The chat's tabs; the town camera's hand-held shake, off until the defense view.
             foreach (var nav in game.GetComponentsInChildren<prefabs.chat.ChatNavigation>(true))
                 nav.navItems = new[] { Chat.Channel.lang, Chat.Channel.global, Chat.Channel.group }.Select(c =>
@@ -117,12 +148,14 @@ static class Scenes
         SceneManager.LoadSceneAsync("App", LoadSceneMode.Single);
     }
 
-    // A new child of the parent with that name, carrying T.
-    internal static T Child<T>(Component parent, string name) where T : Component
+    // A new child of the parent with that name, carrying the component.
+    internal static T Child<T>(Component parent, string name) where T : Component => (T)Child(parent, name, typeof(T));
+
+    static Component Child(Component parent, string name, Type type)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
+        return go.AddComponent(type);
     }
 
     static AFullscreenSubpage Subpage(FullscreenWindow window, Type type)
@@ -146,6 +179,7 @@ sealed class BlankArt : MonoBehaviour
         holder.buildings = Blanks(con.buildings.Keys);
         holder.resources = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
         holder.groupMemberStatus = Blanks(new[] { "online", "offline", "applicant" });
+        foreach (var sell in GetComponentsInChildren<OutpostSectionSell>(true)) sell.resources = Blanks(con.tradeWares.Keys);
         // the unit renders the prefabs hold, one a unit type, named after it
         var renders = con.units.Keys.Select(u => new RenderTexture(1, 1, 0) { name = u }).ToArray();
         App.instance.feedback.unlockUnitFeedbackPrefab.unitRendertextures = renders;
