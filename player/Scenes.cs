@@ -180,6 +180,8 @@ sealed class BlankArt : MonoBehaviour
         holder.resources = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
         holder.groupMemberStatus = Blanks(new[] { "online", "offline", "applicant" });
         foreach (var sell in GetComponentsInChildren<OutpostSectionSell>(true)) sell.resources = Blanks(con.tradeWares.Keys);
+        foreach (var ranking in GetComponentsInChildren<prefabs.rankings.RankingScroller>(true))
+            ((prefabs.rankings.RankingEntry)ranking.entryPrefab).rewardSprites = Blanks(new[] { "first", "second", "third", "other" });
         // the unit renders the prefabs hold, one a unit type, named after it
         var renders = con.units.Keys.Select(u => new RenderTexture(1, 1, 0) { name = u }).ToArray();
         App.instance.feedback.unlockUnitFeedbackPrefab.unitRendertextures = renders;

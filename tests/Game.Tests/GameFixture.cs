@@ -7,12 +7,15 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using drataVio;
 using drataVio.core;
 using drataVio.core.actions;
 using Newtonsoft.Json.Linq;
+using prefabs;
 using RSG;
+using scene;
 using UnityEngine;
 using Xunit;
 
@@ -148,6 +151,26 @@ namespace Game.Tests
         }
 
         static int probes;
+
+        // How many requests of the action the server received so far.
+        public int Received(string action) => Regex.Matches(ServerLog(), "^httpRequest [A-Z]+ " + action + " ", RegexOptions.Multiline).Count;
+
+        // The game's own ways back to the start: the fullscreen page and the window closed, the town in view under the main HUD.
+        public void BackToTown()
+        {
+            if (Fullscreen.IsVisible()) Fullscreen.Hide();
+            if (Window.IsVisible()) Window.Hide();
+            var gc = GameController.instance;
+            var transitioning = typeof(GameController).GetField("_transitionIsRunning", BindingFlags.NonPublic | BindingFlags.Instance);
+            Until(() =>
+            {
+                if ((bool)transitioning.GetValue(gc)) return false;
+                if (gc.map.IsActive()) gc.ToggleMap();
+                else if (gc._stateHistory.Count > 2) gc.ViewBackInstant();
+                else return gc.town.IsActive() && scene.ui.UiController.headUpDisplay.main.gameObject.activeSelf;
+                return false;
+            }, "the town's HUD", 10);
+        }
 
         static string ServerLog()
         {

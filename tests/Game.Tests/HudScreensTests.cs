@@ -1,11 +1,9 @@
 using System;
-using System.Reflection;
 using drataVio.map;
 using prefabs;
 using prefabs.menu;
 using prefabs.profile;
 using prefabs.ui.hud;
-using scene;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -14,7 +12,6 @@ namespace Game.Tests
     // The screens the HUD's buttons open in the started program (see GameFixture), each pressed as the scene's button does.
     public class HudScreensTests : IClassFixture<GameFixture>
     {
-        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         readonly GameFixture game;
 
         public HudScreensTests(GameFixture game) => this.game = game;
@@ -56,35 +53,18 @@ namespace Game.Tests
         // back to the town's HUD.
         void Press(Type hud, string button, Type screen, Action<Object> check)
         {
-            BackToTown(); // after a failed case
+            game.BackToTown(); // after a failed case
             game.WithoutErrors(() =>
             {
                 hud.GetMethod(button).Invoke(Active(hud)[0], null);
                 game.Until(() => Active(screen).Length > 0, screen.Name + " to show", 10);
             });
             check(Active(screen)[0]);
-            BackToTown();
+            game.BackToTown();
         }
 
         // The active components of the type, as the player finds them.
         static Object[] Active(Type type) =>
             (Object[])typeof(Object).GetMethod(nameof(Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
-
-        // The game's own ways back to the start: the fullscreen page and the window closed, the town in view under the main HUD.
-        void BackToTown()
-        {
-            if (Fullscreen.IsVisible()) Fullscreen.Hide();
-            if (Window.IsVisible()) Window.Hide();
-            var gc = GameController.instance;
-            var transitioning = typeof(GameController).GetField("_transitionIsRunning", Private);
-            game.Until(() =>
-            {
-                if ((bool)transitioning.GetValue(gc)) return false;
-                if (gc.map.IsActive()) gc.ToggleMap();
-                else if (gc._stateHistory.Count > 2) gc.ViewBackInstant();
-                else return gc.town.IsActive() && scene.ui.UiController.headUpDisplay.main.gameObject.activeSelf;
-                return false;
-            }, "the town's HUD", 10);
-        }
     }
 }
