@@ -26,6 +26,7 @@ namespace Game.Tests
         [InlineData("call HudMainMenu.OnShowSettingsClick; call FullscreenSubpageNavigation.OnClickSubpageNavItem 3; call DeviceEntry.OnEditDeviceNameClick; set DeviceEntry.newName MyPhone; call DeviceEntry.OnSubmitDeviceNameClick", "renameDevice")]
         [InlineData("call HudResources.OnShowMoneyInfoClick; call MoneyPage.OnFetchAllClick", "transferAllWares")]
         [InlineData("call HudMainMenu.OnShowRankingsClick; call RankingPageController.ShowHappening", "getRankingHappening")]
+        [InlineData("call HudSidebar.OnTrainingClick; call TrainingUnit.OnClick; call SkillManager.OnPowerUpClick; call SkillManager.OnSaveButtonClick", "setTraining")]
         public void JobReachesTheServer(string steps, string actions)
         {
             game.BackToTown(); // after a failed case
