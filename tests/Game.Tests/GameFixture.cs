@@ -155,6 +155,10 @@ namespace Game.Tests
         // How many requests of the action the server received so far.
         public int Received(string action) => Regex.Matches(ServerLog(), "^httpRequest [A-Z]+ " + action + " ", RegexOptions.Multiline).Count;
 
+        // The active components of the type, as the player finds them.
+        public static UnityEngine.Object[] Active(Type type) =>
+            (UnityEngine.Object[])typeof(UnityEngine.Object).GetMethod(nameof(UnityEngine.Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
+
         // The game's own ways back to the start: the fullscreen page and the window closed, the town in view under the main HUD.
         public void BackToTown()
         {

@@ -56,15 +56,11 @@ namespace Game.Tests
             game.BackToTown(); // after a failed case
             game.WithoutErrors(() =>
             {
-                hud.GetMethod(button).Invoke(Active(hud)[0], null);
-                game.Until(() => Active(screen).Length > 0, screen.Name + " to show", 10);
+                hud.GetMethod(button).Invoke(GameFixture.Active(hud)[0], null);
+                game.Until(() => GameFixture.Active(screen).Length > 0, screen.Name + " to show", 10);
             });
-            check(Active(screen)[0]);
+            check(GameFixture.Active(screen)[0]);
             game.BackToTown();
         }
-
-        // The active components of the type, as the player finds them.
-        static Object[] Active(Type type) =>
-            (Object[])typeof(Object).GetMethod(nameof(Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
     }
 }

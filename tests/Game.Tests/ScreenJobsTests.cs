@@ -73,7 +73,7 @@ namespace Game.Tests
         Object Find(Type type, int n)
         {
             Object[] all = null;
-            game.Until(() => (all = (Object[])typeof(Object).GetMethod(nameof(Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null)).Length > n,
+            game.Until(() => (all = GameFixture.Active(type)).Length > n,
                 type.Name + " #" + n + " to show", 10);
             return all[n];
         }

@@ -102,7 +102,7 @@ namespace Game.Tests
                 var output = game.WithoutErrors(() =>
                 {
                     game.Run(new MarkNewsRead());
-                    if (effect is Type type) game.Until(() => Active(type).Length > 0, type.Name + " to show", 10);
+                    if (effect is Type type) game.Until(() => GameFixture.Active(type).Length > 0, type.Name + " to show", 10);
                 });
                 var chat = (IEnumerable)typeof(App).Assembly.GetType("drataVio.models.chat.Chat", true).GetMethod("GetChannelMessages") // internal
                     .Invoke(null, new object[] { Channel.global, -1 });
@@ -129,11 +129,8 @@ namespace Game.Tests
                 else return true;
                 return false;
             }, "the feedbacks to end", 10);
-            if (shown != null) foreach (var left in Active(shown)) Object.Destroy(((UnityEngine.Component)left).gameObject);
-            game.Until(() => shown == null || Active(shown).Length == 0, "the popup to close", 10);
+            if (shown != null) foreach (var left in GameFixture.Active(shown)) Object.Destroy(((UnityEngine.Component)left).gameObject);
+            game.Until(() => shown == null || GameFixture.Active(shown).Length == 0, "the popup to close", 10);
         }
-
-        static Object[] Active(Type type) =>
-            (Object[])typeof(Object).GetMethod(nameof(Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
     }
 }
