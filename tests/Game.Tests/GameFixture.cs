@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -17,6 +19,7 @@ using prefabs;
 using RSG;
 using scene;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -158,6 +161,49 @@ namespace Game.Tests
         // The active components of the type, as the player finds them.
         public static UnityEngine.Object[] Active(Type type) =>
             (UnityEngine.Object[])typeof(UnityEngine.Object).GetMethod(nameof(UnityEngine.Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
+
+        // Runs the player's commands, "; " between them, each followed by 30 frames: call TYPE.METHOD ARGS (a public method of
+        // the first active component, waited for; a component argument given by its index) or set TYPE.FIELD VALUE (typed
+        // into the InputField or chosen in the Dropdown, with its events, or "click" on the Button).
+        public void Steps(string steps)
+        {
+            foreach (var step in steps.Split("; "))
+            {
+                Do(step.Split(' '));
+                var frames = 0;
+                Until(() => ++frames > 30, "frames after " + step);
+            }
+        }
+
+        void Do(string[] words)
+        {
+            var m = Regex.Match(words[1], @"^(\w+)\.(\w+)$");
+            var type = new[] { typeof(App).Assembly, typeof(GameObject).Assembly }.SelectMany(a => a.GetTypes()).First(t => t.Name == m.Groups[1].Value);
+            var name = m.Groups[2].Value;
+            var target = Find(type, 0);
+            if (words[0] == "call")
+            {
+                var method = type.GetMethods().First(x => x.Name == name && !x.ContainsGenericParameters && x.GetParameters().Length == words.Length - 2);
+                method.Invoke(target, method.GetParameters().Select((p, i) => typeof(Component).IsAssignableFrom(p.ParameterType)
+                    ? Find(p.ParameterType, int.Parse(words[i + 2])) : Convert.ChangeType(words[i + 2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+                return;
+            }
+            switch (type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target))
+            {
+                case InputField f: f.text = words[2]; f.onEndEdit.Invoke(f.text); break;
+                case Dropdown d: d.value = int.Parse(words[2]); break;
+                case Button b: b.onClick.Invoke(); break;
+                case var ui: throw new ArgumentException(type.Name + "." + name + " is a " + ui);
+            }
+        }
+
+        // The n-th (from 0) active component of the type, once there is one.
+        public UnityEngine.Object Find(Type type, int n)
+        {
+            UnityEngine.Object[] all = null;
+            Until(() => (all = Active(type)).Length > n, type.Name + " #" + n + " to show", 10);
+            return all[n];
+        }
 
         // The game's own ways back to the start: the fullscreen page and the window closed, the town in view under the main HUD.
         public void BackToTown()

@@ -7,7 +7,7 @@ using Xunit;
 using Xunit.Abstractions;
 
 // Models, App, PlayerPrefs and the engine's frame are static: the tests run one after another, the started program's
-// first (in a fresh process, as the player starts it), then HudScreensTests', ServerEventsTests' and ScreenJobsTests' (on the same started
+// first (in a fresh process, as the player starts it), then HudScreensTests', ServerEventsTests' and each *JobsTests' (on the same started
 // program, before other tests replace its models), then the others by name.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 [assembly: TestCollectionOrderer("Game.Tests.TestSetup", "Game.Tests")]
@@ -30,7 +30,7 @@ namespace Game.Tests
         public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections) =>
             collections.OrderBy(c => c.DisplayName.EndsWith("." + nameof(ProgramStartsTests)) ? 0 : c.DisplayName.EndsWith("." + nameof(HudScreensTests)) ? 1
                 : c.DisplayName.EndsWith("." + nameof(ServerEventsTests)) ? 2
-                : c.DisplayName.EndsWith("." + nameof(ScreenJobsTests)) ? 3 : 4)
+                : c.DisplayName.EndsWith("JobsTests") ? 3 : 4)
                 .ThenBy(c => c.DisplayName, StringComparer.Ordinal);
     }
 }
