@@ -142,6 +142,26 @@ static class Scenes
                 }).ToArray();
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
                 town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
+            // The settings' subpages: General holds the language (a flag a language, its change wired) and the notifications,
+            // Audio a range a channel (its model beside it), Account the web account, Facebook, Play account, reset and delete.
+            foreach (var general in game.GetComponentsInChildren<prefabs.settings.SettingsPage>(true))
+            {
+                var language = Child<prefabs.settings.LanguageSetting>(general, "language");
+                language.languages.options = BlankArt.Blanks(new[] { "en", "de", "fr", "it", "pt", "ru", "es", "tr", "pl", "nl" })
+                    .Select(flag => new Dropdown.OptionData(flag.name) { image = flag }).ToList();
+                language.languages.onValueChanged.AddListener(language.OnValueChanged);
+                var notifications = Child<prefabs.settings.ToggleSetting>(general, "notifications");
+                notifications.settingName = Settings.PUSH_MESSAGES.ToString();
+                notifications.gameObject.AddComponent<prefabs.settings.GenericToggleSetting>();
+            }
+            foreach (var audio in game.GetComponentsInChildren<prefabs.settings.AudioPage>(true))
+                foreach (var (setting, model) in new[] { (Settings.SOUND, typeof(prefabs.settings.SoundSetting)), (Settings.MUSIC, typeof(prefabs.settings.MusicSetting)),
+                    (Settings.AMBIENCE, typeof(prefabs.settings.AmbienceSetting)) })
+                    Child(audio, setting.ToString(), model).gameObject.AddComponent<prefabs.settings.RangeSetting>().settingName = setting.ToString();
+            foreach (var account in game.GetComponentsInChildren<prefabs.settings.AccountPage>(true))
+                foreach (var entity in new[] { typeof(prefabs.settings.WebAccountSettingEntity), typeof(prefabs.settings.FacebookSettingEntity),
+                    typeof(prefabs.settings.PlayAccountSettingEntity), typeof(prefabs.settings.ResetAccountSettingEntity), typeof(prefabs.settings.DeleteAccountSettingEntity) })
+                    Child(account, entity.Name, entity);
             hud.Show(HUDView.MAIN);
             hud.main.Show(MainHUD.STANDARD_VIEW);
         });
@@ -188,7 +208,7 @@ sealed class BlankArt : MonoBehaviour
         foreach (var display in GetComponentsInChildren<prefabs.UnitDisplay>(true)) display.unitRenderTextures = renders;
     }
 
-    static Sprite[] Blanks(IEnumerable<string> names) => names.Select(n =>
+    internal static Sprite[] Blanks(IEnumerable<string> names) => names.Select(n =>
     {
         var sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
         sprite.name = n;

@@ -1,0 +1,82 @@
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using BestHTTP.SocketIO;
+using drataVio;
+using drataVio.core;
+using prefabs.settings;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The settings, sound, intro, quest, Advent and special-event jobs of the started program (see GameFixture), done as the
+    // player does them with the scene's controls.
+    public class SettingsIntroJobsTests : IClassFixture<GameFixture>
+    {
+        // the settings' subpages
+        const string Settings = "call HudMainMenu.OnShowSettingsClick; call FullscreenSubpageNavigation.OnClickSubpageNavItem ",
+            General = Settings + "0", Account = Settings + "1", Audio = Settings + "2";
+        readonly GameFixture game;
+
+        public SettingsIntroJobsTests(GameFixture game) => this.game = game;
+
+        [Theory]
+        [InlineData(General + "; call ToggleSetting.OnToggleClick", "modifyUserSystem")]
+        [InlineData(Account + "; call WebAccountSettingEntity.OnButtonClick; set AddCredentials.emailInput a@b.de; call AddCredentials.OnAddCredentialsClick; set Dialog.btn1 click", "addCredentials")]
+        public void SettingReachesTheServer(string steps, string action)
+        {
+            game.BackToTown();
+            var before = game.Received(action);
+            game.WithoutErrors(() => game.Steps(steps));
+            Assert.True(game.Received(action) > before, "the server received no " + action);
+            game.BackToTown();
+        }
+
+        // Each ends, after its dialog, in App.Reload or App.Quit, which the player ends with.
+        [Theory]
+        [InlineData(Account + "; call ResetAccountSettingEntity.OnButtonClick", "resetUser")]
+        [InlineData(Account + "; call DeleteAccountSettingEntity.OnButtonClick", "deleteUser")]
+        [InlineData(Account + "; call PlayAccountSettingEntity.OnButtonClick", "removeCredentialsGooglePlay")]
+        [InlineData(General + "; set LanguageSetting.languages 1", null)]
+        public void ConfirmedSettingEndsTheProgram(string steps, string action)
+        {
+            game.BackToTown();
+            var (before, language) = (action == null ? 0 : game.Received(action), DataStore.GetString("language"));
+            game.WithoutErrors(() =>
+            {
+                game.Steps(steps);
+                ConfirmUntilQuit();
+            });
+            if (action != null) Assert.True(game.Received(action) > before, "the server received no " + action);
+            else Assert.Equal("de", DataStore.GetString("language")); // saved for the next start
+            DataStore.SetString("language", language);
+            game.BackToTown();
+        }
+
+        // Confirms the dialog; the answers are dispatched here, outside the frame, so that the quit the job asks for
+        // (Application.Quit) is taken back before the frame's end would end the program.
+        void ConfirmUntilQuit()
+        {
+            var quit = typeof(EngineLoop).GetField("quitRequested", BindingFlags.NonPublic | BindingFlags.Static);
+            App.instance.dialog.btn1.onClick.Invoke();
+            for (var clock = Stopwatch.StartNew(); !(bool)quit.GetValue(null); Thread.Sleep(2))
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < 10, "the program did not quit");
+                SocketManager.DispatchQueued();
+            }
+            quit.SetValue(null, false);
+        }
+
+        // The Facebook stand-in answers the login cancelled: the game leaves its promise's rejection to the unhandled handler.
+        [Fact]
+        public void LinkFacebookEndsWithTheStandInsAnswer()
+        {
+            game.BackToTown();
+            var e = Assert.ThrowsAny<System.Exception>(() => game.WithoutErrors(() => game.Steps(Account + "; call FacebookSettingEntity.OnButtonClick")));
+            Assert.Contains("user cancelled login", e.Message);
+            game.BackToTown();
+        }
+    }
+}
