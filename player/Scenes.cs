@@ -21,6 +21,7 @@ using prefabs.shop.page;
 using prefabs.ui.hud;
 using town.building;
 using scene;
+using scene.audio;
 using scene.ui;
 using UnityEngine;
 using UnityEngine.UI;
@@ -47,6 +48,10 @@ static class Scenes
             app.dialog.coinsNum.transform.SetParent(coins, false);
             foreach (var popup in new Component[] { app.dialog, app.feedback, app.updateWarning, app.userBlocked }) popup.gameObject.SetActive(false);
             app.lowMemoryWarning.SetActive(false);
+            // The sound controller beside it: an audio source a sound, ambient sound and music track, named after it.
+            var sound = EngineLoop.Build("SoundController", false, typeof(SoundController)).GetComponent<SoundController>();
+            (sound.soundSources, sound.ambientSources, sound.musicSources) = (Sources<Sound>(sound), Sources<AmbientSound>(sound), Sources<MusicTrack>(sound));
+            sound.gameObject.SetActive(true);
             app.gameObject.SetActive(true);
         });
         // Loaded by SceneController, its root inactive until SceneController.StartGameScene. Window and Fullscreen, which
@@ -177,6 +182,10 @@ static class Scenes
         go.transform.SetParent(parent.transform, false);
         return go.AddComponent(type);
     }
+
+    // An audio source for each of T's constants (Sound.BUTTON ...), named as it.
+    static AudioSource[] Sources<T>(Component owner) => typeof(T).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(T))
+        .Select(f => Child<AudioSource>(owner, (string)typeof(T).GetField("name").GetValue(f.GetValue(null)))).ToArray();
 
     static AFullscreenSubpage Subpage(FullscreenWindow window, Type type)
     {

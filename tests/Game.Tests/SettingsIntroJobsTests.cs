@@ -6,6 +6,7 @@ using BestHTTP.SocketIO;
 using drataVio;
 using drataVio.core;
 using prefabs.settings;
+using scene.audio;
 using UnityEngine;
 using Xunit;
 
@@ -69,6 +70,19 @@ namespace Game.Tests
             quit.SetValue(null, false);
         }
 
+        [Fact]
+        public void VolumeIsSavedAndShownAgain()
+        {
+            game.BackToTown();
+            var volume = SoundSetting.GetVolume();
+            game.WithoutErrors(() => game.Steps(Audio + "; call RangeSetting.OnButtonUpClick"));
+            game.BackToTown();
+            game.WithoutErrors(() => game.Steps(Audio));
+            Assert.Equal(volume + 1, DataStore.GetInt(drataVio.models.types.Settings.SOUND.dataStoreName));
+            Assert.Equal((volume + 1).ToString(), ((RangeSetting)game.Find(typeof(RangeSetting), 0)).display.text);
+            game.BackToTown();
+        }
+
         // The Facebook stand-in answers the login cancelled: the game leaves its promise's rejection to the unhandled handler.
         [Fact]
         public void LinkFacebookEndsWithTheStandInsAnswer()
@@ -78,5 +92,15 @@ namespace Game.Tests
             Assert.Contains("user cancelled login", e.Message);
             game.BackToTown();
         }
+
+        [Fact]
+        public void TownMusicPlays()
+        {
+            game.BackToTown();
+            Assert.True(Music("default").isPlaying);
+        }
+
+        // The sound controller's audio source of that music track.
+        static AudioSource Music(string track) => ((SoundController)GameFixture.Active(typeof(SoundController))[0]).musicSources.Single(s => s.name == track);
     }
 }
