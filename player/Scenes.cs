@@ -80,6 +80,10 @@ static class Scenes
             foreach (var placeholder in new[] { hud.battleStart, hud.battlePlay, hud.battleDefence }) Object.DestroyImmediate(placeholder);
             (hud.battleStart, hud.battlePlay, hud.battleDefence) = (ui._battleStart.gameObject, ui._battlePlay.gameObject, ui._battleDefense.gameObject);
             foreach (var hidden in new Component[] { ui._battleStart, ui._battlePlay, ui._battleDefense, ui._fader, gc.animatedOverlay, ui.renderUnitsContainer }) hidden.gameObject.SetActive(false);
+            // The animated overlay's targets, where its items fly to, each hidden until one flies there.
+            var targets = Child<prefabs.ui.overlay.animated.AnimatedOverlayTarget>(gc.animatedOverlay, "targets");
+            foreach (var spot in typeof(prefabs.ui.overlay.animated.AnimatedOverlayTarget).GetFields().Where(f => f.FieldType == typeof(RectTransform)))
+                ((RectTransform)spot.GetValue(targets)).gameObject.SetActive(false);
             // The main HUD's parts that only the scene holds (their buttons call them).
             foreach (var part in new[] { typeof(HudAvatar), typeof(HudMainMenu), typeof(HudAnimationLeft), typeof(HudAnimationRight), typeof(HudChat), typeof(HudSpecials), typeof(HudBuildMenuScroller) })
             {

@@ -6,6 +6,7 @@ using BestHTTP.SocketIO;
 using drataVio;
 using drataVio.core;
 using prefabs.settings;
+using prefabs.ui.overlay.animated;
 using scene.audio;
 using UnityEngine;
 using Xunit;
@@ -44,6 +45,12 @@ namespace Game.Tests
         public void ConfirmedSettingEndsTheProgram(string steps, string action)
         {
             game.BackToTown();
+            var dialog = App.instance.dialog;
+            game.Until(() => // the dialogs other jobs left open, so that the job's own is the one confirmed
+            {
+                if (dialog.gameObject.activeSelf) dialog.OnCancelClick();
+                return !dialog.gameObject.activeSelf;
+            }, "the open dialogs to close");
             var (before, language) = (action == null ? 0 : game.Received(action), DataStore.GetString("language"));
             game.WithoutErrors(() =>
             {
@@ -98,6 +105,25 @@ namespace Game.Tests
         {
             game.BackToTown();
             Assert.True(Music("default").isPlaying);
+        }
+
+        [Fact]
+        public void QuestRewardIsClaimedAndItsPopupCloses()
+        {
+            game.BackToTown();
+            var before = game.Received("claimQuestReward");
+            game.WithoutErrors(() =>
+            {
+                game.Steps("call HudSidebar.OnQuestsClick; call QuestEntry.OnClaimRewardClick");
+                game.Until(AnimatedOverlay.IsVisible, "the reward's popup to show");
+                game.Until(() =>
+                {
+                    if (AnimatedOverlay.IsVisible()) AnimatedOverlay.Close(); // once it has shown its items
+                    return !AnimatedOverlay.IsVisible();
+                }, "the reward's popup to close");
+            });
+            Assert.True(game.Received("claimQuestReward") > before, "the server received no claimQuestReward");
+            game.BackToTown();
         }
 
         // The sound controller's audio source of that music track.
