@@ -171,6 +171,31 @@ static class Scenes
                 foreach (var entity in new[] { typeof(prefabs.settings.WebAccountSettingEntity), typeof(prefabs.settings.FacebookSettingEntity),
                     typeof(prefabs.settings.PlayAccountSettingEntity), typeof(prefabs.settings.ResetAccountSettingEntity), typeof(prefabs.settings.DeleteAccountSettingEntity) })
                     Child(account, entity.Name, entity);
+            // The intro guide's messages, one a screen position, and the intro HUD's overlays, one a HUD part, hidden until shown.
+            foreach (var guide in game.GetComponentsInChildren<prefabs.intro.IntroGuide>(true))
+                typeof(prefabs.intro.IntroGuide).GetField("_messages", nonPublic).SetValue(guide, Enum.GetValues<prefabs.intro.IntroMessage.MsgPosition>().Select(p =>
+                {
+                    var message = Child<prefabs.intro.IntroMessage>(guide, p.ToString());
+                    typeof(prefabs.intro.IntroMessage).GetField("_position", nonPublic).SetValue(message, p);
+                    return message;
+                }).ToArray());
+            foreach (var introHud in game.GetComponentsInChildren<prefabs.intro.IntroHud>(true))
+                typeof(prefabs.intro.IntroHud).GetField("_overlays", nonPublic).SetValue(introHud, Enum.GetValues<prefabs.intro.IntroOverlay.OverlayType>().Select(t =>
+                {
+                    var overlay = Child<prefabs.intro.IntroOverlay>(introHud, t.ToString());
+                    typeof(prefabs.intro.IntroOverlay).GetField("_type", nonPublic).SetValue(overlay, t);
+                    overlay.gameObject.SetActive(false);
+                    return overlay;
+                }).ToArray());
+            // The intro's battle is against a sector's npcs: its battle controllers are the npc town's.
+            foreach (var intro in game.GetComponentsInChildren<prefabs.intro.IntroController>(true))
+            {
+                typeof(prefabs.intro.IntroController).GetField("battleStartController", nonPublic).SetValue(intro, gc.npc.battleController.battleStart);
+                typeof(prefabs.intro.IntroController).GetField("battlePlayController", nonPublic).SetValue(intro, gc.npc.battleController.battlePlay);
+            }
+            // The ship under construction, a renderer a stage of it.
+            foreach (var ship in game.GetComponentsInChildren<town.environment.ShipConstruction>(true))
+                typeof(town.environment.ShipConstruction).GetField("stages", nonPublic).SetValue(ship, Enumerable.Range(0, 3).Select(i => Child<MeshRenderer>(ship, "stage" + i)).ToArray<Renderer>());
             hud.Show(HUDView.MAIN);
             hud.main.Show(MainHUD.STANDARD_VIEW);
         });

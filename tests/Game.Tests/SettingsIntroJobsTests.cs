@@ -5,8 +5,11 @@ using System.Threading;
 using BestHTTP.SocketIO;
 using drataVio;
 using drataVio.core;
+using drataVio.core.actions;
+using Newtonsoft.Json.Linq;
 using prefabs.settings;
 using prefabs.ui.overlay.animated;
+using scene;
 using scene.audio;
 using UnityEngine;
 using Xunit;
@@ -124,6 +127,47 @@ namespace Game.Tests
             });
             Assert.True(game.Received("claimQuestReward") > before, "the server received no claimQuestReward");
             game.BackToTown();
+        }
+
+        // A new user (the server's user with no name yet) names themself and runs the intro, the guide's messages tapped on,
+        // through its battle (its music playing) and report, the map and the HUD's hints, to its end.
+        [Fact(Skip = "the intro's map step needs the map's regions (issue 10)")]
+        public void NewUserNamesThemselfAndRunsTheIntro()
+        {
+            game.BackToTown();
+            var before = game.Received("reportTutorialFinished");
+            ServeUser("");
+            try
+            {
+                game.WithoutErrors(() =>
+                {
+                    game.Steps("set NameOrLogin.input Newbie; call NameOrLogin.OnSubmitUsernameClick; call IntroGuide.OnButtonClick; call IntroGuide.OnButtonClick; "
+                        + "call IntroGuide.OnButtonClick");
+                    var transitioning = typeof(GameController).GetField("_transitionIsRunning", BindingFlags.NonPublic | BindingFlags.Instance);
+                    game.Until(() => !(bool)transitioning.GetValue(GameController.instance), "the fade to the battle"); // as a player sees it end
+                    game.Steps("call IntroGuide.OnButtonClick");
+                    game.Until(() => Music("battle").isPlaying, "the battle's music");
+                    game.Steps("call BattleReport.OnIntroContinueClick; call IntroGuide.OnButtonClick; call IntroGuide.OnButtonClick; call IntroGuide.OnButtonClick");
+                    game.Until(() => game.Received("reportTutorialFinished") > before, "the intro's end");
+                });
+                Assert.True(Music("default").isPlaying);
+            }
+            finally
+            {
+                ServeUser(null);
+            }
+            game.BackToTown();
+        }
+
+        // Sends the served user, with that name (null: as served), as a newer model.
+        void ServeUser(string name)
+        {
+            var user = (JObject)game.Data("models.json")["user"];
+            if (name != null) user["name"] = name;
+            user["version"] = drataVio.models.Models.user.version + 1;
+            game.Answer("markNewsRead", new JObject { ["events"] = new JArray(new JObject { ["$type"] = "modelsEvent", ["user"] = user }) });
+            game.Run(new MarkNewsRead());
+            game.Answer("markNewsRead", null);
         }
 
         // The sound controller's audio source of that music track.
