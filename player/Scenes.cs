@@ -193,6 +193,9 @@ static class Scenes
                 typeof(prefabs.intro.IntroController).GetField("battleStartController", nonPublic).SetValue(intro, gc.npc.battleController.battleStart);
                 typeof(prefabs.intro.IntroController).GetField("battlePlayController", nonPublic).SetValue(intro, gc.npc.battleController.battlePlay);
             }
+            // A quest entry's objective rows.
+            foreach (var quests in game.GetComponentsInChildren<QuestScroller>(true))
+                ((QuestEntry)quests.entryPrefab).objectives = Enumerable.Range(0, 3).Select(i => Child<QuestObjective>(quests.entryPrefab, "objective" + i)).ToArray();
             // The ship under construction, a renderer a stage of it.
             foreach (var ship in game.GetComponentsInChildren<town.environment.ShipConstruction>(true))
                 typeof(town.environment.ShipConstruction).GetField("stages", nonPublic).SetValue(ship, Enumerable.Range(0, 3).Select(i => Child<MeshRenderer>(ship, "stage" + i)).ToArray<Renderer>());

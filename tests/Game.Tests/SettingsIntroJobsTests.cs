@@ -129,6 +129,15 @@ namespace Game.Tests
             game.BackToTown();
         }
 
+        [Fact]
+        public void QuestsShowTheirObjectives()
+        {
+            game.BackToTown();
+            game.WithoutErrors(() => game.Steps("call HudSidebar.OnQuestsClick"));
+            Assert.Equal(game.Data("models.json")["user"]["quests"].Sum(q => q["objectives"].Count()), GameFixture.Active(typeof(prefabs.QuestObjective)).Length);
+            game.BackToTown();
+        }
+
         // A new user (the server's user with no name yet) names themself and runs the intro, the guide's messages tapped on,
         // through its battle (its music playing) and report, the map and the HUD's hints, to its end.
         [Fact(Skip = "the intro's map step needs the map's regions (issue 10)")]
