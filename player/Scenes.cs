@@ -11,6 +11,8 @@ using battle.play;
 using battle.start;
 using Cinemachine;
 using drataVio;
+using drataVio.core;
+using drataVio.map;
 using drataVio.models;
 using drataVio.models.types;
 using drataVio.scene.ui;
@@ -151,7 +153,7 @@ static class Scenes
     // A new child of the parent with that name, carrying the component.
     internal static T Child<T>(Component parent, string name) where T : Component => (T)Child(parent, name, typeof(T));
 
-    static Component Child(Component parent, string name, Type type)
+    internal static Component Child(Component parent, string name, Type type)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
@@ -246,6 +248,41 @@ sealed class SceneLists : MonoBehaviour
             skills.unitDisplay.unit.parent = null;
         }
         foreach (var recruit in GetComponentsInChildren<RecruitUnitsPage>(true)) Items<RawImage>(recruit.unitContainer, battleUnits);
+        // The map's regions, one an iteration (where an outpost lies, its outpost region), each with a square a town sector,
+        // tagged as touches find it; the transports' icons, one a trade ware, their paths (four points), each holding its
+        // display, one an outpost. Squares, icons and displays hidden, as the scene is saved.
+        foreach (var map in GetComponentsInChildren<MapController>(true))
+        {
+            map.mapRegions.regions = Enumerable.Range(1, Map.ITERATIONS_PER_MAP).Select(id =>
+            {
+                var region = (RegionController)Scenes.Child(map.mapRegions, "region" + id, con.outposts.ContainsKey(id) ? typeof(OutpostRegionController) : typeof(RegionController));
+                region.regionID = id;
+                region.sectors = Items<Sector>(region, "sector", Constants.Sector.TOWN_SECTOR_END_ID + 1);
+                foreach (var sector in region.sectors)
+                {
+                    sector.tag = "sector";
+                    sector.SetActive(false);
+                }
+                return region;
+            }).ToArray();
+            map.mapOutposts.outposts = map.mapRegions.regions.OfType<OutpostRegionController>().ToArray();
+            var transports = map.mapTransports;
+            transports.transportIcons = Items<TransportIcon>(transports, WareTypes.ILLEGAL);
+            foreach (var icon in transports.transportIcons)
+            {
+                icon.type = icon.name;
+                icon.SetActive(false);
+            }
+            transports.transportPaths = Items<vTween>(transports, con.outposts.Keys.Select(id => id.ToString()));
+            transports.transportPathDisplay = transports.transportPaths.Select(path =>
+            {
+                path.controlPoints = new Vector3[4];
+                var display = new GameObject(path.name);
+                display.transform.SetParent(path.transform, false);
+                display.SetActive(false);
+                return display;
+            }).ToArray();
+        }
     }
 
     static T[] Items<T>(Component owner, string name, int n) where T : Component => Items<T>(owner, Enumerable.Range(0, n).Select(i => name + i));
