@@ -144,6 +144,8 @@ static class Scenes
                 }).ToArray();
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
                 town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
+            // The group-war sector page's start button fades with a canvas group.
+            foreach (var page in game.GetComponentsInChildren<GroupWarSectorDetailsPage>(true)) page.startBattle.gameObject.AddComponent<CanvasGroup>();
             hud.Show(HUDView.MAIN);
             hud.main.Show(MainHUD.STANDARD_VIEW);
         });
@@ -248,23 +250,19 @@ sealed class SceneLists : MonoBehaviour
             skills.unitDisplay.unit.parent = null;
         }
         foreach (var recruit in GetComponentsInChildren<RecruitUnitsPage>(true)) Items<RawImage>(recruit.unitContainer, battleUnits);
-        // The map's regions, one an iteration (where an outpost lies, its outpost region), each with a square a town sector,
-        // tagged as touches find it; the transports' icons, one a trade ware, their paths (four points), each holding its
-        // display, one an outpost. Squares, icons and displays hidden, as the scene is saved.
+        // The map's regions, one an iteration (where an outpost lies, its outpost region), each with a square a town sector;
+        // the group war's region, a square a group-war sector; the transports' icons, one a trade ware, their paths (four
+        // points), each holding its display, one an outpost. Squares, icons and displays hidden, as the scene is saved.
         foreach (var map in GetComponentsInChildren<MapController>(true))
         {
             map.mapRegions.regions = Enumerable.Range(1, Map.ITERATIONS_PER_MAP).Select(id =>
             {
                 var region = (RegionController)Scenes.Child(map.mapRegions, "region" + id, con.outposts.ContainsKey(id) ? typeof(OutpostRegionController) : typeof(RegionController));
                 region.regionID = id;
-                region.sectors = Items<Sector>(region, "sector", Constants.Sector.TOWN_SECTOR_END_ID + 1);
-                foreach (var sector in region.sectors)
-                {
-                    sector.tag = "sector";
-                    sector.SetActive(false);
-                }
+                region.sectors = Squares(region, "sector", Constants.Sector.TOWN_SECTOR_END_ID - Constants.Sector.TOWN_SECTOR_START_ID + 1);
                 return region;
             }).ToArray();
+            map.groupWarRegion.sectors = Squares(map.groupWarRegion, "groupWarSector", Constants.Sector.GROUPWAR_SECTOR_END_ID - Constants.Sector.GROUPWAR_SECTOR_START_ID + 1);
             map.mapOutposts.outposts = map.mapRegions.regions.OfType<OutpostRegionController>().ToArray();
             var transports = map.mapTransports;
             transports.transportIcons = Items<TransportIcon>(transports, WareTypes.ILLEGAL);
@@ -284,6 +282,14 @@ sealed class SceneLists : MonoBehaviour
             }).ToArray();
         }
     }
+
+    // A region's squares, tagged as touches find them, hidden.
+    static Sector[] Squares(Component region, string tag, int n) => Items<Sector>(region, "sector", n).Select(sector =>
+    {
+        sector.tag = tag;
+        sector.SetActive(false);
+        return sector;
+    }).ToArray();
 
     static T[] Items<T>(Component owner, string name, int n) where T : Component => Items<T>(owner, Enumerable.Range(0, n).Select(i => name + i));
 

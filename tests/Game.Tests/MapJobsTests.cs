@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using drataVio.core.actions;
 using drataVio.map;
+using drataVio.models;
+using Newtonsoft.Json.Linq;
 using prefabs;
 using UnityEngine;
 using Xunit;
@@ -11,6 +14,14 @@ namespace Game.Tests
     // controls; a touch on the map is the map's ProcessTouch of what was touched.
     public class MapJobsTests : IClassFixture<GameFixture>
     {
+        const string Action = "markNewsRead";
+        // the user's group (the user its boss with every right), its members, and at war: ten sectors held by an NPC
+        const string Group = "{'group':{'groupID':1,'name':'Testers','tag':'TST','image':'1.2.3','bossName':'Tester','userRights':31,"
+            + "'members':{'1':{'userID':1,'name':'Tester','image':'1.2.3.0.0.0.4.0.0.100','rank':1,'groupRank':1}},'numMembers':";
+        static readonly string War = ",'groupWar':{'warID':1,'dtStart':'2020-01-01T00:00:00Z','points':0,'opponentPoints':0,"
+            + "'opponent':{'$type':'group','groupID':2,'name':'Rivals','tag':'RIV','image':'1.1.1','bossName':'Rival','numMembers':3},'sectors':["
+            + string.Join(",", Enumerable.Range(200, 10).Select(id => "{'sectorID':" + id + ",'owner':{'$type':'npc','faction':'harald','region':0},"
+                + "'skin':'default','points':0,'units':{'trooper2':5},'positions':{'trooper2':0},'dtConquer':'2020-01-01T00:00:00Z'}")) + "]}";
         readonly GameFixture game;
 
         public MapJobsTests(GameFixture game) => this.game = game;
@@ -41,9 +52,52 @@ namespace Game.Tests
             game.BackToTown();
         }
 
+        [Fact]
+        public void GroupWarShowsItsSectorsAndASectorsDetails() => WithModels(Group + "3" + War + "}}", () =>
+        {
+            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.OpenGroupWarRegion"));
+            var sectors = Map().groupWarRegion.sectors;
+            Assert.Equal(10, sectors.Count(s => s.gameObject.activeInHierarchy));
+            game.WithoutErrors(() => game.Steps("call MapController.ProcessTouch " + Touch(sectors[0])));
+            Assert.NotEmpty(GameFixture.Active(typeof(GroupWarSectorDetailsPage)));
+        });
+
         MapController Map() => (MapController)game.Find(typeof(MapController), 0);
 
         // The index of what is touched among the active transforms, as the player gives it.
         static int Touch(Component touched) => Array.IndexOf(GameFixture.Active(typeof(Transform)), touched.transform);
+
+        // Runs act from the town with the client's models patched (the served ones merged with the patch, newer than the
+        // client's, in a modelsEvent answering an action), then gives it the served ones again.
+        void WithModels(string patch, Action act)
+        {
+            void Give(bool patched)
+            {
+                var modelsEvent = new JObject { ["$type"] = "modelsEvent" };
+                foreach (var (name, value) in JObject.Parse(patch))
+                {
+                    var model = (JObject)game.Data("models.json")[name];
+                    if (patched) model.Merge(value);
+                    var served = typeof(Models).GetProperty(name).GetValue(null);
+                    model["version"] = (int)served.GetType().GetField("version").GetValue(served) + 1;
+                    modelsEvent[name] = model;
+                }
+                game.Answer(Action, new JObject { ["events"] = new JArray(modelsEvent) });
+                game.Run(new MarkNewsRead());
+                game.Answer(Action, null);
+            }
+
+            game.BackToTown();
+            Give(true);
+            try
+            {
+                act();
+            }
+            finally
+            {
+                game.BackToTown();
+                Give(false);
+            }
+        }
     }
 }
