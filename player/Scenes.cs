@@ -144,6 +144,13 @@ static class Scenes
                 }).ToArray();
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
                 town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
+            // The group war registration's text in a box of its own, which the page hides.
+            foreach (var page in game.GetComponentsInChildren<GroupWarRegistrationPage>(true))
+            {
+                var box = new GameObject("registration").transform;
+                box.SetParent(page.transform, false);
+                page.regText.transform.SetParent(box, false);
+            }
             // The group-war sector page's start button fades with a canvas group.
             foreach (var page in game.GetComponentsInChildren<GroupWarSectorDetailsPage>(true)) page.startBattle.gameObject.AddComponent<CanvasGroup>();
             hud.Show(HUDView.MAIN);

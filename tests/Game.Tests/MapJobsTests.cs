@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using drataVio;
 using drataVio.core.actions;
 using drataVio.map;
 using drataVio.models;
@@ -60,6 +61,20 @@ namespace Game.Tests
             Assert.Equal(10, sectors.Count(s => s.gameObject.activeInHierarchy));
             game.WithoutErrors(() => game.Steps("call MapController.ProcessTouch " + Touch(sectors[0])));
             Assert.NotEmpty(GameFixture.Active(typeof(GroupWarSectorDetailsPage)));
+        });
+
+        [Theory]
+        [InlineData(3, 1, null)]
+        [InlineData(1, 0, "groupWar.registration.errMinMembers")] // too few members: the code's own message
+        public void GroupWarRegistrationRegisters(int members, int registrations, string message) => WithModels(Group + members + "}}", () =>
+        {
+            var before = game.Received("registerForGroupWar");
+            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.OpenGroupWarRegion; call GroupWarRegistrationPage.OnRegisterClick"));
+            Assert.NotEmpty(GameFixture.Active(typeof(GroupWarRegistrationPage)));
+            Assert.Equal(before + registrations, game.Received("registerForGroupWar"));
+            if (message == null) return;
+            Assert.Equal(Models.i18n.Get(message), App.instance.dialog.message.text);
+            game.Steps("set Dialog.btn1 click");
         });
 
         MapController Map() => (MapController)game.Find(typeof(MapController), 0);
