@@ -257,6 +257,15 @@ sealed class SceneLists : MonoBehaviour
             skills.unitDisplay.unit.parent = null;
         }
         foreach (var recruit in GetComponentsInChildren<RecruitUnitsPage>(true)) Items<RawImage>(recruit.unitContainer, battleUnits);
+        // The challenge's ranking: the podium's three entries and five of the nearby players; a unit a defense unit; its
+        // level slider calls OnSliderChanged.
+        foreach (var challenge in GetComponentsInChildren<Challenge>(true))
+        {
+            challenge.rankingTopThree = Items<RankingChallengeEntry>(challenge.rankingContainer.transform, "top", 3);
+            challenge.rankingMyRange = Items<RankingChallengeEntry>(challenge.rankingContainer.transform, "range", 5);
+            challenge.units = Items<ChallengeUnit>(challenge, con.defenseUnits.Select(u => u.type));
+            challenge.levelSlider.onValueChanged.AddListener(_ => challenge.OnSliderChanged());
+        }
         // The map's regions, one an iteration (where an outpost lies, its outpost region), each with a square a town sector;
         // the group war's region, a square a group-war sector; the transports' icons, one a trade ware, their paths (four
         // points), each holding its display, one an outpost. Squares, icons and displays hidden, as the scene is saved.

@@ -54,6 +54,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChallengeShowsItsRankingAndTheSliderChangesTheLevel()
+        {
+            game.BackToTown();
+            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call ChallengeRegionController.HandleClick"));
+            var challenge = (Challenge)game.Find(typeof(Challenge), 0);
+            Assert.Equal(new[] { "Rival", "Runner", "Tester" }, challenge.rankingTopThree.Select(e => e.textUsername.text));
+            Assert.Equal(new[] { "Runner", "Tester" }, challenge.rankingMyRange.Where(e => e.gameObject.activeSelf).Select(e => e.textUsername.text));
+            Assert.Equal("20", challenge.units[0].unitNumText.text); // the highest level open to the user: 3
+            game.WithoutErrors(() => challenge.levelSlider.value = 2); // as the player's set does
+            Assert.Equal("10", challenge.units[0].unitNumText.text);
+            game.BackToTown();
+        }
+
+        [Fact]
         public void GroupWarShowsItsSectorsAndASectorsDetails() => WithModels(Group + "3" + War + "}}", () =>
         {
             game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.OpenGroupWarRegion"));
