@@ -134,6 +134,11 @@ static class Scenes
                     item.tag = t;
                     return item;
                 }).ToArray();
+            // The outposts' transport and sell sections in the box the page hides; the sector's and the duel's ad buttons in their
+            // ads box.
+            foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true)) Into(outposts.transportAndSell, outposts.transport, outposts.sell);
+            foreach (var page in game.GetComponentsInChildren<SectorDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
+            foreach (var page in game.GetComponentsInChildren<PvPDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
             // The chat's tabs; the town camera's hand-held shake, off until the defense view.
             foreach (var nav in game.GetComponentsInChildren<prefabs.chat.ChatNavigation>(true))
                 nav.navItems = new[] { Chat.Channel.lang, Chat.Channel.global, Chat.Channel.group }.Select(c =>
@@ -145,12 +150,7 @@ static class Scenes
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
                 town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
             // The group war registration's text in a box of its own, which the page hides.
-            foreach (var page in game.GetComponentsInChildren<GroupWarRegistrationPage>(true))
-            {
-                var box = new GameObject("registration").transform;
-                box.SetParent(page.transform, false);
-                page.regText.transform.SetParent(box, false);
-            }
+            foreach (var page in game.GetComponentsInChildren<GroupWarRegistrationPage>(true)) Into(Child<RectTransform>(page, "registration").gameObject, page.regText);
             // The group-war sector page's start button fades with a canvas group.
             foreach (var page in game.GetComponentsInChildren<GroupWarSectorDetailsPage>(true)) page.startBattle.gameObject.AddComponent<CanvasGroup>();
             hud.Show(HUDView.MAIN);
@@ -167,6 +167,12 @@ static class Scenes
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
         return go.AddComponent(type);
+    }
+
+    // The parts moved into the box.
+    static void Into(GameObject box, params Component[] parts)
+    {
+        foreach (var part in parts) part.transform.SetParent(box.transform, false);
     }
 
     static AFullscreenSubpage Subpage(FullscreenWindow window, Type type)

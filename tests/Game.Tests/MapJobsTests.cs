@@ -36,7 +36,8 @@ namespace Game.Tests
             Assert.Equal(MapColors.freeSector, sectors[0].mesh.sharedMaterial.color);
             Assert.Equal(MapColors.conqueredSector, sectors[9].mesh.sharedMaterial.color); // liberated in the map model
             game.WithoutErrors(() => game.Steps("call MapController.ProcessTouch " + Touch(sectors[0])));
-            Assert.NotEmpty(GameFixture.Active(typeof(SectorDetailsPage)));
+            var details = (SectorDetailsPage)game.Find(typeof(SectorDetailsPage), 0);
+            Assert.False(details.adsFreeChangeButton.gameObject.activeInHierarchy); // too few units to change the opponent: no ad
             game.BackToTown();
         }
 
@@ -50,6 +51,22 @@ namespace Game.Tests
                 game.Until(() => Map().mapTransports.transportIcons.Any(i => i.gameObject.activeSelf), "a transport to be placed", 5);
             });
             Assert.Equal(new[] { "amber" }, Map().mapTransports.transportIcons.Where(i => i.gameObject.activeSelf).Select(i => i.name)); // the model's
+            game.BackToTown();
+        }
+
+        [Theory]
+        [InlineData("cloth")] // no transport: locked
+        [InlineData("reports")]
+        public void OutpostsPageShowsOnlyTheWaresSections(string tab)
+        {
+            game.BackToTown();
+            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call TransportIcon.OnClick")); // the transport's ware
+            var page = (OutpostsPageController)game.Find(typeof(OutpostsPageController), 0);
+            Assert.True(page.transport.gameObject.activeInHierarchy && page.sell.gameObject.activeInHierarchy);
+            Assert.Equal(page.navigation, GameFixture.Active(typeof(prefabs.NavItemGroup))[0]);
+            var item = Array.IndexOf(GameFixture.Active(typeof(NavItem)), Array.Find(page.navigation.navItems, i => i.CompareTag(tab)));
+            game.WithoutErrors(() => game.Steps("call NavItemGroup.OnNavItemClick " + item));
+            Assert.False(page.transport.gameObject.activeInHierarchy || page.sell.gameObject.activeInHierarchy);
             game.BackToTown();
         }
 
