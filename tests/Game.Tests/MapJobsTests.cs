@@ -108,10 +108,35 @@ namespace Game.Tests
             game.Steps("set Dialog.btn1 click");
         });
 
+        [Fact]
+        public void SilverOutpostsFeedbackShowsItsPicture()
+        {
+            game.BackToTown();
+            game.Answer(Action, JObject.Parse("{'events':[{'$type':'outpostAssignedEvent','wareType':'silver','outpostID':20}]}"));
+            try
+            {
+                game.WithoutErrors(() => game.Run(new MarkNewsRead()));
+            }
+            finally
+            {
+                game.Answer(Action, null);
+            }
+            var feedback = (drataVio.tutorial.OutpostAssignedFeedback)game.Find(typeof(drataVio.tutorial.OutpostAssignedFeedback), 0);
+            Assert.Equal(feedback.silverSprite, feedback.image.sprite);
+            game.WithoutErrors(() => game.Steps("set OutpostAssignedFeedback.button click")); // on to the silver outpost's page
+            game.BackToTown();
+        }
+
         MapController Map() => (MapController)game.Find(typeof(MapController), 0);
 
         // The index of what is touched among the active transforms, as the player gives it.
         static int Touch(Component touched) => Array.IndexOf(GameFixture.Active(typeof(Transform)), touched.transform);
+
+        static bool Tap()
+        {
+            Feedback.Next();
+            return false;
+        }
 
         // Runs act from the town with the client's models patched (the served ones merged with the patch, newer than the
         // client's, in a modelsEvent answering an action), then gives it the served ones again.
@@ -143,6 +168,8 @@ namespace Game.Tests
             {
                 game.BackToTown();
                 Give(false);
+                // the feedbacks it queued (the group war region's hint) tapped on until none is left
+                game.Until(() => !App.instance.feedback.gameObject.activeSelf || Tap(), "the feedbacks to end", 10);
             }
         }
     }

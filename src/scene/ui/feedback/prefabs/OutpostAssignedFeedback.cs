@@ -39,7 +39,7 @@ namespace drataVio.tutorial
 				case "amber": return amberSprite;
 				case "iron": return ironSprite;
 				case "cloth": return clothSprite;
-				case "silber": return silverSprite;
+				case "silver": return silverSprite;
 				default: return ResourceHolder.emptySprite;
 			}
 		}
