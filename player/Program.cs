@@ -1,5 +1,5 @@
 // The host's part in place of the Unity player: builds the scenes (Scenes.cs), runs 60 frames a second in real time and
-// takes the commands (wait, call, set, screen, quit), one a line, from a script file or standard input; the end of the
+// takes the commands (wait, call, set, key, screen, quit), one a line, from a script file or standard input; the end of the
 // input quits. See ../README.md.
 using System;
 using System.Collections.Concurrent;
@@ -56,7 +56,8 @@ static class Program
                 case "quit": EngineLoop.Quit(); break;
                 case "call": Call(words[1], words.Skip(2).ToArray()); break;
                 case "set": Set(words[1], string.Join(" ", words.Skip(2))); break;
-                default: throw new ArgumentException("unknown command (wait, call, set, screen, quit)");
+                case "key": Input.pressedKey = Enum.Parse<KeyCode>(words[1], true); break;
+                default: throw new ArgumentException("unknown command (wait, call, set, key, screen, quit)");
             }
         }
         catch (Exception e)

@@ -53,12 +53,15 @@ static class Scenes
         // hide their own object on Awake, stand in the UI's content beside each other.
         SceneManager.Register("Game", () =>
         {
+            // The subpages, the battle HUDs and the entries of "my range" are prefab instances: each holds its own parts.
+            EngineLoop.HoldAsInstances(typeof(AFullscreenSubpage), typeof(BattleStartHud), typeof(BattlePlayHud), typeof(BattleDefenseHud),
+                typeof(prefabs.rankings.MyRangeEntry));
             var game = EngineLoop.Build("Game", false, typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher), typeof(BlankArt), typeof(ResourceHolder));
             var gc = game.GetComponent<GameController>();
             var ui = game.GetComponent<UiController>();
             var hud = ui._headUpDisplay;
             var content = ui._content;
-            var fullscreen = new GameObject("fullscreen");
+            var fullscreen = new GameObject("fullscreen", typeof(RectTransform)); // a UI object, as its pages and their prefabs are
             fullscreen.transform.SetParent(content.transform, false);
             var fs = fullscreen.AddComponent<Fullscreen>();
             if (fs.windows != content.window)

@@ -15,7 +15,7 @@ namespace UnityEngine
         public static bool HasQuit { get; private set; }
 
         // One frame, in Unity's order: time advances, socket callbacks run, Start, Update, due Invokes, coroutines resume,
-        // LateUpdate, then what Destroy asked for is destroyed (and, if Application.Quit was called, the application quits).
+        // LateUpdate (a pressed key is released), then what Destroy asked for is destroyed (and, if Application.Quit was called, the application quits).
         public static void RunFrame(float unscaledDeltaTime)
         {
             if (HasQuit) return;
@@ -29,6 +29,7 @@ namespace UnityEngine
             MonoBehaviour.RunInvokes();
             Coroutine.StepAll();
             LifeCycle.RunEnabled(LifeCycle.Msg.LateUpdate);
+            Input.pressedKey = KeyCode.None;
             Object.FlushDestroyed();
             if (quitRequested) Quit();
         }
@@ -42,6 +43,10 @@ namespace UnityEngine
             go.SetActive(active);
             return go;
         }
+
+        // The types whose objects the scene holds as prefab instances (declared before it is built): what their fields refer
+        // to stands in the instance or holds it, as with a prefab made for a field.
+        public static void HoldAsInstances(params Type[] types) => FieldFiller.instanceTypes.AddRange(types);
 
         public static void Pause(bool paused) => LifeCycle.Broadcast(LifeCycle.Msg.OnApplicationPause, paused);
 

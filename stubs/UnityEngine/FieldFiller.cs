@@ -12,8 +12,9 @@ namespace UnityEngine
     // an empty array or List, a new [Serializable] object, a blank asset; a component or GameObject reference becomes the
     // component of that type on the owner's object or its nearest ancestor, else a new child named after the field carrying
     // it (a game component elsewhere in the scene, outside the list items below, is shared as the scene's controllers are,
-    // but not a part of another item; a GameObject or Transform is always a new child; a field named *prefab* gets an
-    // object outside the scenes, as a prefab asset is); an array or List of an abstract component type gets one child of
+    // but not a part of another object of the same kind, nor, for a part of a prefab instance, one outside it and what holds
+    // it; a GameObject or Transform is always a new child; a field named *prefab* gets an object outside the scenes, as a
+    // prefab asset is, with a RectTransform under a UI object); an array or List of an abstract component type gets one child of
     // each concrete subtype in the game's assembly (the one already on the owner's object or below, if any: lists are
     // filled after single references), and a single reference to an abstract component type the one concrete subtype,
     // where there is exactly one.
@@ -25,6 +26,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, Type[]> subtypes = new Dictionary<Type, Type[]>();
         static readonly HashSet<Transform> pages = new HashSet<Transform>();
         static readonly Dictionary<Transform, Component> prefabOwners = new Dictionary<Transform, Component>();
+        internal static readonly List<Type> instanceTypes = new List<Type>();
 
         internal static void Fill(Component c, int depth) => Fill(c, c.GetType(), c, depth, 0);
 
@@ -103,9 +105,13 @@ namespace UnityEngine
                     t = subs[0];
                 }
                 if (!IsPrefab(name) && t.Assembly != typeof(Component).Assembly)
+                {
+                    var instance = InstanceOf(owner.transform);
                     foreach (var c in SceneRoot(owner.transform).gameObject.GetComponentsInChildren<Component>(true))
                         if (!ReferenceEquals(c, owner) && t.IsInstanceOfType(c) && !Below(c.transform, owner.transform) && !PartFor(c, f)
-                            && (PageOf(c.transform) == null || PageOf(c.transform) == PageOf(owner.transform))) return c;
+                            && (PageOf(c.transform) == null || PageOf(c.transform) == PageOf(owner.transform))
+                            && (instance == null || c.transform == instance || Below(c.transform, instance) || Above(c.transform, instance))) return c;
+                }
                 return depth < MaxDepth ? NewChild(owner, name).AddComponents(depth + 1, t)[0] : null;
             }
             if (t.IsAbstract || t.IsInterface || nesting >= MaxNesting || typeof(Delegate).IsAssignableFrom(t) || typeof(YieldInstruction).IsAssignableFrom(t)) return null;
@@ -121,13 +127,13 @@ namespace UnityEngine
         static GameObject NewChild(Component owner, string name)
         {
             var go = new GameObject(name);
+            if (owner.transform is RectTransform) go.AddRaw(typeof(RectTransform), new List<Component>());
             if (IsPrefab(name))
             {
                 go._scene = default;
                 prefabOwners[go.transform] = owner;
                 return go;
             }
-            if (owner.transform is RectTransform) go.AddRaw(typeof(RectTransform), new List<Component>());
             go.transform.SetParent(owner.transform, false);
             return go;
         }
@@ -148,16 +154,30 @@ namespace UnityEngine
         // A prefab made for a field holds what it refers to in the scene of the object that holds it, as a template does.
         static Transform Up(Transform t) => t.parent ?? (prefabOwners.TryGetValue(t, out var o) ? o.transform : null);
 
+        // The prefab instance (a prefab made for a field, or an object carrying one of instanceTypes) the object stands in, if any.
+        static Transform InstanceOf(Transform t)
+        {
+            while (t != null && !prefabOwners.ContainsKey(t) && !t.gameObject.components.Any(c => instanceTypes.Any(i => i.IsInstanceOfType(c)))) t = Up(t);
+            return t;
+        }
+
+        // Whether the object holds t, or holds what holds it.
+        static bool Above(Transform above, Transform t)
+        {
+            for (t = Up(t); t != null; t = Up(t)) if (t == above) return true;
+            return false;
+        }
+
         static Transform SceneRoot(Transform t)
         {
             while (Up(t) != null) t = Up(t);
             return t;
         }
 
-        // Whether the component is what the same field of another object holds (each object has its own part, as each
-        // instance of a prefab has).
+        // Whether the component is what a field of another object of the field's kind holds (each object has its own parts,
+        // as each instance of a prefab has).
         static bool PartFor(Component c, FieldInfo f) => c.transform.parent is Transform p
-            && p.gameObject.components.Any(o => f.DeclaringType.IsInstanceOfType(o) && ReferenceEquals(f.GetValue(o), c));
+            && p.gameObject.components.Any(o => f.DeclaringType.IsInstanceOfType(o) && Fields(o.GetType()).Any(x => ReferenceEquals(x.GetValue(o), c)));
 
         static bool IsPrefab(string name) => name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
 

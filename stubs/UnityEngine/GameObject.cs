@@ -11,6 +11,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal Scene _scene;
         internal bool dying;
+        bool changing;
         bool _active = true;
 
         public Transform transform { get; private set; }
@@ -37,11 +38,19 @@ namespace UnityEngine
         public bool activeSelf => _active;
         public bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
+        // As in Unity, an object can't be (de)activated again by what its own (de)activation calls.
         public void SetActive(bool value)
         {
             if (_active == value) return;
+            if (changing)
+            {
+                Debug.LogError("GameObject is already being activated or deactivated.");
+                return;
+            }
             _active = value;
-            LifeCycle.Refresh(this);
+            changing = true;
+            try { LifeCycle.Refresh(this); }
+            finally { changing = false; }
         }
 
         public bool CompareTag(string tag) => this.tag == tag;

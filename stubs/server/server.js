@@ -16,12 +16,14 @@ function readAction(name) {
     return fs.existsSync(file) ? JSON.parse(fs.readFileSync(file, 'utf8')) : {};
 }
 
-// the models newer than the versions the client sent (-1: it has none)
-function newerModels(fields) {
+// the models newer than the versions the client sent (-1: it has none); an action's changed models stand over the fields
+// of the start models
+function newerModels(fields, changed) {
     const newer = {};
     for (const [field, key] of Object.entries(VERSION_FIELDS)) {
         const has = fields[field] === undefined ? -1 : parseInt(fields[field], 10);
-        if (models[key] && models[key].version > has) newer[key] = models[key];
+        const model = changed && changed[key] ? { ...models[key], ...changed[key] } : models[key];
+        if (model && model.version > has) newer[key] = model;
     }
     return newer;
 }
@@ -33,7 +35,7 @@ function answer(request, serverIn) {
     const body = { statusCode: action.statusCode || OK, result: action.result || {} };
     if (action.msg !== undefined) body.msg = action.msg;
     if (action.events) body.events = action.events;
-    if (!isGet) body.models = newerModels(fields);
+    if (!isGet) body.models = newerModels(fields, action.models);
     const json = JSON.stringify(body);
     const headers = { 'x-server-in': String(serverIn) };
     let statusCode = 200;

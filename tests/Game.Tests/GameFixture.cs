@@ -162,9 +162,9 @@ namespace Game.Tests
         public static UnityEngine.Object[] Active(Type type) =>
             (UnityEngine.Object[])typeof(UnityEngine.Object).GetMethod(nameof(UnityEngine.Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
 
-        // Runs the player's commands, "; " between them, each followed by 30 frames: call TYPE.METHOD ARGS (a public method of
-        // the first active component, waited for; a component argument given by its index) or set TYPE.FIELD VALUE (typed
-        // into the InputField or chosen in the Dropdown, with its events, or "click" on the Button).
+        // Runs the player's commands, "; " between them, each followed by 30 frames: call TYPE[#N].METHOD ARGS (a public method
+        // of the N-th active component, waited for; a component argument given by its index) or set TYPE[#N].FIELD[.FIELD…] VALUE (typed
+        // into the InputField or chosen in the Dropdown, with its events, or "click" on the Button) or key NAME (pressed for a frame).
         public void Steps(string steps)
         {
             foreach (var step in steps.Split("; "))
@@ -177,10 +177,15 @@ namespace Game.Tests
 
         void Do(string[] words)
         {
-            var m = Regex.Match(words[1], @"^(\w+)\.(\w+)$");
+            if (words[0] == "key")
+            {
+                Input.pressedKey = Enum.Parse<KeyCode>(words[1]);
+                return;
+            }
+            var m = Regex.Match(words[1], @"^(\w+)(?:#(\d+))?\.([\w.]+)$");
             var type = new[] { typeof(App).Assembly, typeof(GameObject).Assembly }.SelectMany(a => a.GetTypes()).First(t => t.Name == m.Groups[1].Value);
-            var name = m.Groups[2].Value;
-            var target = Find(type, 0);
+            var name = m.Groups[3].Value;
+            var target = Find(type, m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0);
             if (words[0] == "call")
             {
                 var method = type.GetMethods().First(x => x.Name == name && !x.ContainsGenericParameters && x.GetParameters().Length == words.Length - 2);
@@ -188,12 +193,14 @@ namespace Game.Tests
                     ? Find(p.ParameterType, int.Parse(words[i + 2])) : Convert.ChangeType(words[i + 2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
                 return;
             }
-            switch (type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target))
+            object ui = target;
+            foreach (var field in name.Split('.')) ui = ui.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui);
+            switch (ui)
             {
                 case InputField f: f.text = words[2]; f.onEndEdit.Invoke(f.text); break;
                 case Dropdown d: d.value = int.Parse(words[2]); break;
                 case Button b: b.onClick.Invoke(); break;
-                case var ui: throw new ArgumentException(type.Name + "." + name + " is a " + ui);
+                default: throw new ArgumentException(type.Name + "." + name + " is a " + ui);
             }
         }
 
@@ -205,9 +212,16 @@ namespace Game.Tests
             return all[n];
         }
 
-        // The game's own ways back to the start: the fullscreen page and the window closed, the town in view under the main HUD.
+        // The game's own ways back to the start: the dialogs confirmed, the fullscreen page and the window closed, the town in
+        // view under the main HUD.
         public void BackToTown()
         {
+            Until(() =>
+            {
+                if (Active(typeof(Dialog)).Length == 0) return true;
+                Steps("set Dialog.btn1 click");
+                return false;
+            }, "the dialogs to close");
             if (Fullscreen.IsVisible()) Fullscreen.Hide();
             if (Window.IsVisible()) Window.Hide();
             var gc = GameController.instance;

@@ -23,7 +23,7 @@ namespace Game.Tests
         public void StoredEntryIsServedUntilItExpires()
         {
             var cache = Assert.IsType<SocketHttpCache>(SocketHttpCache.GetCacheService());
-            GetUser fresh = new GetUser(1), stale = new GetUser(2);
+            GetUser fresh = new GetUser(9001), stale = new GetUser(9002); // users no job asks for
             Store(cache, fresh, DateTime.UtcNow.AddHours(1).ToString("R"));
             Store(cache, stale, DateTime.UtcNow.AddHours(-1).ToString("R"));
             for (var i = 0; i < 100 && (cache.TryGetCacheEntity(fresh) == null || cache.TryGetCacheEntity(stale) == null); i++) Thread.Sleep(50);

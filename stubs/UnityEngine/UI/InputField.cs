@@ -3,6 +3,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(Image))] // as Unity's input field object carries its background
     public class InputField : Selectable
     {
         private string m_Text = "";

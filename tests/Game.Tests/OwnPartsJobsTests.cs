@@ -1,0 +1,78 @@
+using System.Linq;
+using prefabs;
+using prefabs.group;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs of the started program (see GameFixture) that rest on each list entry, subpage and battle HUD holding its own
+    // parts, on an action's answer carrying the models it changed, and on the back key: each shows its result on the screen.
+    public class OwnPartsJobsTests : IClassFixture<GameFixture>
+    {
+        readonly GameFixture game;
+
+        public OwnPartsJobsTests(GameFixture game) => this.game = game;
+
+        [Theory]
+        [InlineData("call HudSidebar.OnGroupClick; call GroupPageController.ShowSearch; set GroupSearchPage.searchInput Clan; call GroupSearchPage.OnStartSearchClick; set GroupListEntry.logo.button click",
+            "GroupViewPageController/profileInfo/groupName \"[RIV] Clan Rivals\"")]
+        [InlineData("call HudMainMenu.OnShowRankingsClick; set RankingEntry.logo.button click", "ProfilePageController/profileUser/usernameText \"Rival\"")]
+        [InlineData("call HudMainMenu.OnShowRankingsClick; call RankingPageController.ShowHappening",
+            "previewProfile0/player/top \"Rival\"|previewProfile1/player/top \"Runner\"|previewProfile2/player/top \"Tester\"")]
+        [InlineData("call HudMainMenu.OnShowNewsClick", "NewsPageController/newsContent/imagePrefab(Clone)")]
+        public void JobShowsItsResult(string steps, string shown)
+        {
+            game.BackToTown(); // after a failed case
+            game.WithoutErrors(() => game.Steps(steps));
+            var screen = EngineLoop.DumpHierarchy();
+            foreach (var line in shown.Split('|')) Assert.Contains(line, screen);
+            game.BackToTown();
+        }
+
+        // Once: the group stays the user's (the stand-in's models change only by newer ones).
+        [Fact]
+        public void GroupIsCreatedOnceItHasAName()
+        {
+            game.BackToTown();
+            game.WithoutErrors(() =>
+            {
+                game.Steps("call HudSidebar.OnGroupClick");
+                var page = (GroupPageController)game.Find(typeof(GroupPageController), 0);
+                page.navigation.OnNavItemClick(page.createButton); // its tab pressed
+                game.Steps("call GroupCreatePage.OnSubmitClick");
+            });
+            Assert.Contains("App/dialog/message \"#group.create.nameLengthError\"", EngineLoop.DumpHierarchy());
+            var before = game.Received("createGroup");
+            game.WithoutErrors(() => game.Steps("set Dialog.btn1 click; set GroupEditForm.nameInput Clan Of Tests; set GroupEditForm.tagInput CoT; " +
+                "call GroupCreatePage.OnRandomLogoClick; call GroupCreatePage.OnSubmitClick"));
+            Assert.Equal(before + 1, game.Received("createGroup"));
+            Assert.Contains("MyGroupPage/profileInfo/groupName \"[CoT] Clan Of Tests\"", EngineLoop.DumpHierarchy());
+            game.BackToTown();
+        }
+
+        [Fact]
+        public void TypingATooShortNameOrEmailOnTheLoginPageMarksIt()
+        {
+            game.BackToTown();
+            game.WithoutErrors(() =>
+            {
+                Fullscreen.Show<LoginWithCredentials>(); // as the new user's name page opens it
+                game.Steps("set LoginWithCredentials.usernameOrEmailInput a@b; call LoginWithCredentials.OnUsernameOrEmailValueChanged");
+            });
+            var input = ((LoginWithCredentials)GameFixture.Active(typeof(LoginWithCredentials))[0]).usernameOrEmailInput;
+            Assert.Equal(Color.red, input.GetComponent<Image>().color);
+            game.BackToTown();
+        }
+
+        [Fact]
+        public void BackKeyClosesTheOpenPage()
+        {
+            game.BackToTown();
+            game.WithoutErrors(() => game.Steps("call HudMainMenu.OnShowNewsClick; key Escape"));
+            Assert.False(Fullscreen.IsVisible());
+            game.BackToTown();
+        }
+    }
+}
