@@ -140,6 +140,14 @@ static class Scenes
                     item.channel = c;
                     return item;
                 }).ToArray();
+            // The rankings' tabs, one a ranking but the happening (the menu opens that).
+            foreach (var nav in game.GetComponentsInChildren<prefabs.rankings.Navigation>(true))
+                nav.navItems = new[] { Ranking.Type.Battle, Ranking.Type.Challenge, Ranking.Type.Town, Ranking.Type.Group, Ranking.Type.Hof, Ranking.Type.HofGroups }.Select(t =>
+                {
+                    var item = Child<prefabs.rankings.RankingNavItem>(nav, t.ToString());
+                    item.type = t;
+                    return item;
+                }).ToArray();
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
                 town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
             hud.Show(HUDView.MAIN);
