@@ -148,6 +148,8 @@ static class Scenes
                     item.type = t;
                     return item;
                 }).ToArray();
+            // The medal prefab fades by its CanvasGroup.
+            foreach (var medals in game.GetComponentsInChildren<prefabs.profile.MedalsPageController>(true)) medals.medalPrefab.gameObject.AddComponent<CanvasGroup>();
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
                 town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
             hud.Show(HUDView.MAIN);

@@ -1,6 +1,8 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using prefabs.profile;
 using prefabs.rankings;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -35,6 +37,19 @@ namespace Game.Tests
             var entries = GameFixture.Active(typeof(RankingEntry)).Cast<RankingEntry>().ToArray();
             Assert.Equal(new[] { "Rival", "Tester" }, entries.Select(e => e.profile.top.text));
             Assert.All(entries, e => Assert.Equal(middle, e.profile.middle.text));
+            game.BackToTown();
+        }
+
+        // The medals page shows the medals of the regions the user has passed (below the user's iteration) unlocked, the others locked.
+        [Fact]
+        public void MedalsShowLockedAndUnlocked()
+        {
+            game.BackToTown(); // after a failed case
+            game.WithoutErrors(() => game.Steps("call HudAvatar.OnClick; call MyProfilePageController.OnShowMedalsClick"));
+            var iteration = (int)game.Data("models.json")["user"]["iteration"];
+            var medals = GameFixture.Active(typeof(Medal)).Cast<Medal>().ToArray();
+            Assert.Equal(21, medals.Length);
+            Assert.All(medals, m => Assert.Equal(m.medalID < iteration ? 1 : 0.25f, m.GetComponent<CanvasGroup>().alpha));
             game.BackToTown();
         }
     }
