@@ -148,6 +148,8 @@ static class Scenes
                     item.type = t;
                     return item;
                 }).ToArray();
+            // The new message's form, beside the thread list.
+            foreach (var threads in game.GetComponentsInChildren<prefabs.messaging.ThreadListPage>(true)) Child<prefabs.messaging.MessageForm>(threads, "messageForm");
             // The medal prefab fades by its CanvasGroup.
             foreach (var medals in game.GetComponentsInChildren<prefabs.profile.MedalsPageController>(true)) medals.medalPrefab.gameObject.AddComponent<CanvasGroup>();
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))

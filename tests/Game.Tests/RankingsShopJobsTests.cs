@@ -52,5 +52,29 @@ namespace Game.Tests
             Assert.All(medals, m => Assert.Equal(m.medalID < iteration ? 1 : 0.25f, m.GetComponent<CanvasGroup>().alpha));
             game.BackToTown();
         }
+
+        // A new message: to a recipient the server suggests, it is sent; with none, the form says so and sends nothing.
+        [Fact]
+        public void MessageGoesToASuggestedRecipient()
+        {
+            game.BackToTown(); // after a failed case
+            var (suggestions, sent) = (game.Received("getSuggestions"), game.Received("sendMessage"));
+            game.WithoutErrors(() => game.Steps("call HudMainMenu.OnShowMessagingClick; set MessageForm.searchInput Ri; call MessageForm.OnStartSearchClick; "
+                + "call RecipientItem.Select; set MessageForm.message Hello; call MessageForm.OnSendMessageClick"));
+            Assert.True(game.Received("getSuggestions") > suggestions && game.Received("sendMessage") > sent);
+            game.BackToTown();
+        }
+
+        [Fact]
+        public void MessageWithoutRecipientSaysSo()
+        {
+            game.BackToTown(); // after a failed case
+            var sent = game.Received("sendMessage");
+            game.WithoutErrors(() => game.Steps("call HudMainMenu.OnShowMessagingClick; set MessageForm.message Hello; call MessageForm.OnSendMessageClick"));
+            Assert.Equal("#message.compose.noRecipient", ((Dialog)game.Find(typeof(Dialog), 0)).message.text);
+            Assert.Equal(sent, game.Received("sendMessage"));
+            game.Steps("set Dialog.btn1 click");
+            game.BackToTown();
+        }
     }
 }
