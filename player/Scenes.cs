@@ -148,6 +148,14 @@ static class Scenes
                     item.type = t;
                     return item;
                 }).ToArray();
+            // My range's entries in a row, the user's own first, then four of the players around the user (the user's moves
+            // among them); its hint apart from them.
+            foreach (var range in game.GetComponentsInChildren<prefabs.rankings.MyRange>(true))
+            {
+                foreach (var placeholder in range.myRangeOthers.Where(e => e != range.myRangeMe)) Object.DestroyImmediate(placeholder.gameObject);
+                range.myRangeOthers = Enumerable.Range(0, 4).Select(i => Child<prefabs.rankings.MyRangeOther>(range, "myRangeOther" + i)).ToArray();
+                range.noGroupHint.transform.SetAsLastSibling();
+            }
             // The new message's form, beside the thread list.
             foreach (var threads in game.GetComponentsInChildren<prefabs.messaging.ThreadListPage>(true)) Child<prefabs.messaging.MessageForm>(threads, "messageForm");
             // The medal prefab fades by its CanvasGroup.

@@ -40,6 +40,18 @@ namespace Game.Tests
             game.BackToTown();
         }
 
+        // My range shows the user among the players around the user, in the server's order.
+        [Fact]
+        public void MyRangeShowsThePlayersAroundTheUser()
+        {
+            game.BackToTown(); // after a failed case
+            game.WithoutErrors(() => game.Steps("call HudMainMenu.OnShowRankingsClick; call Navigation.OnNavClick 0"));
+            var range = ((RankingPageController)GameFixture.Active(typeof(RankingPageController))[0]).details.myRange;
+            var shown = range.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<MyRangeEntry>()).Where(e => e != null);
+            Assert.Equal(new[] { "1 Rival", "2 me", "3 Rookie" }, shown.Select(e => e.position.text + " " + (e is MyRangeOther o ? o.entryname.text : "me")));
+            game.BackToTown();
+        }
+
         // The medals page shows the medals of the regions the user has passed (below the user's iteration) unlocked, the others locked.
         [Fact]
         public void MedalsShowLockedAndUnlocked()
