@@ -124,6 +124,14 @@ static class Scenes
                     return nav;
                 }).ToArray());
             }
+            // The shop's detail view: the icon and description under its default view, the effects under its skins view; the coin
+            // items' loading overlay hidden until a purchase shows it.
+            foreach (var detail in game.GetComponentsInChildren<prefabs.shop.ItemDetailView>(true))
+            {
+                foreach (var part in new Component[] { detail.iconImage, detail.iconText, detail.description }) part.transform.SetParent(detail.defaultView.transform, false);
+                foreach (var part in new Component[] { detail.powerText, detail.healthText, detail.medEvacText }) part.transform.SetParent(detail.skinsView.transform, false);
+            }
+            foreach (var coins in game.GetComponentsInChildren<ShopPageCoins>(true)) coins.itemPrefab.loading.gameObject.SetActive(false);
             // The outposts' navigation, one item a trade ware and the reports, tagged as the page selects them.
             foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true))
                 outposts.navigation.navItems = WareTypes.ILLEGAL.Append("reports").Select(t =>

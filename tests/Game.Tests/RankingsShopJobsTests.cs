@@ -2,7 +2,10 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using prefabs.profile;
 using prefabs.rankings;
+using prefabs.shop;
+using prefabs.shop.item;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -86,6 +89,33 @@ namespace Game.Tests
             Assert.Equal("#message.compose.noRecipient", ((Dialog)game.Find(typeof(Dialog), 0)).message.text);
             Assert.Equal(sent, game.Received("sendMessage"));
             game.Steps("set Dialog.btn1 click");
+            game.BackToTown();
+        }
+
+        // The shop's detail view shows only the texts of the item its page chose, not those of the page before.
+        [Theory]
+        [InlineData("premium", "skins", "+10% -- -- #buy")]
+        [InlineData("skins", "decorations", "#buy")]
+        public void ShopDetailShowsTheChosenItem(string before, string page, string texts)
+        {
+            game.BackToTown(); // after a failed case
+            game.WithoutErrors(() => game.Steps("call HudSteady.OnShopClick; call Shop.ShowPage " + before + "; call Shop.ShowPage " + page));
+            var detail = (ItemDetailView)GameFixture.Active(typeof(ItemDetailView))[0];
+            var shown = string.Join(" ", detail.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != ""));
+            Assert.Equal(texts, shown.Replace(0.1.ToString("P0"), "10%")); // the skin's +10 % as the culture writes it
+            game.BackToTown();
+        }
+
+        // A coin item's loading overlay shows once it is bought, not before.
+        [Fact]
+        public void CoinItemLoadsOnceBought()
+        {
+            game.BackToTown(); // after a failed case
+            game.WithoutErrors(() => game.Steps("call HudSteady.OnShopClick; call Shop.ShowPage coins"));
+            var item = (ShopItemCoins)game.Find(typeof(ShopItemCoins), 0);
+            Assert.False(item.loading.gameObject.activeSelf);
+            game.WithoutErrors(() => game.Steps("call ShopItemCoins.Action"));
+            Assert.True(item.loading.gameObject.activeSelf);
             game.BackToTown();
         }
     }
