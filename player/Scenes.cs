@@ -140,14 +140,6 @@ static class Scenes
                     item.tag = t;
                     return item;
                 }).ToArray();
-            // The chat's tabs; the town camera's hand-held shake, off until the defense view.
-            foreach (var nav in game.GetComponentsInChildren<prefabs.chat.ChatNavigation>(true))
-                nav.navItems = new[] { Chat.Channel.lang, Chat.Channel.global, Chat.Channel.group }.Select(c =>
-                {
-                    var item = Child<ChatNavItem>(nav, c.ToString());
-                    item.channel = c;
-                    return item;
-                }).ToArray();
             // The rankings' tabs, one a ranking but the happening (the menu opens that).
             foreach (var nav in game.GetComponentsInChildren<prefabs.rankings.Navigation>(true))
                 nav.navItems = new[] { Ranking.Type.Battle, Ranking.Type.Challenge, Ranking.Type.Town, Ranking.Type.Group, Ranking.Type.Hof, Ranking.Type.HofGroups }.Select(t =>
@@ -168,6 +160,14 @@ static class Scenes
             foreach (var threads in game.GetComponentsInChildren<prefabs.messaging.ThreadListPage>(true)) Child<prefabs.messaging.MessageForm>(threads, "messageForm");
             // The medal prefab fades by its CanvasGroup.
             foreach (var medals in game.GetComponentsInChildren<prefabs.profile.MedalsPageController>(true)) medals.medalPrefab.gameObject.AddComponent<CanvasGroup>();
+            // The chat's tabs; the town camera's hand-held shake, off until the defense view.
+            foreach (var nav in game.GetComponentsInChildren<prefabs.chat.ChatNavigation>(true))
+                nav.navItems = new[] { Chat.Channel.lang, Chat.Channel.global, Chat.Channel.group }.Select(c =>
+                {
+                    var item = Child<ChatNavItem>(nav, c.ToString());
+                    item.channel = c;
+                    return item;
+                }).ToArray();
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
                 town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
             hud.Show(HUDView.MAIN);
