@@ -227,6 +227,7 @@ sealed class BlankArt : MonoBehaviour
         holder.buildings = Blanks(con.buildings.Keys);
         holder.resources = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
         holder.groupMemberStatus = Blanks(new[] { "online", "offline", "applicant" });
+        holder.logoGroupSigns = Blanks(Enumerable.Range(1, 10).Select(sign => sign.ToString())); // a group logo's signs, numbered from 1
         foreach (var sell in GetComponentsInChildren<OutpostSectionSell>(true)) sell.resources = Blanks(con.tradeWares.Keys);
         foreach (var ranking in GetComponentsInChildren<prefabs.rankings.RankingScroller>(true))
             ((prefabs.rankings.RankingEntry)ranking.entryPrefab).rewardSprites = Blanks(new[] { "first", "second", "third", "other" });

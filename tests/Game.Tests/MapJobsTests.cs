@@ -16,10 +16,12 @@ namespace Game.Tests
     public class MapJobsTests : IClassFixture<GameFixture>
     {
         const string Action = "markNewsRead";
-        // the user's group (the user its boss with every right), its members, and at war: ten sectors held by an NPC
-        const string Group = "{'group':{'groupID':1,'name':'Testers','tag':'TST','image':'1.2.3','bossName':'Tester','userRights':31,"
-            + "'members':{'1':{'userID':1,'name':'Tester','image':'1.2.3.0.0.0.4.0.0.100','rank':1,'groupRank':1}},'numMembers':";
-        static readonly string War = ",'groupWar':{'warID':1,'dtStart':'2020-01-01T00:00:00Z','points':0,'opponentPoints':0,"
+        // an amber transport under way
+        const string Transport = "{'map':{'transports':{'amber':{'outpostID':1,'wareType':'amber','status':'active','dtStart':'2020-01-01T00:00:00Z','dtEnd':'2099-01-01T00:00:00Z','amount':500}}}}";
+        // the user's group (the user its boss with every right), and its war: ten sectors held by an NPC
+        const string Group = "'groupID':1,'name':'Testers','tag':'TST','image':'1.2.3','bossName':'Tester','userRights':31,"
+            + "'members':{'1':{'userID':1,'name':'Tester','image':'1.2.3.0.0.0.4.0.0.100','rank':1,'groupRank':1}}";
+        static readonly string War = "'groupWar':{'warID':1,'dtStart':'2020-01-01T00:00:00Z','points':0,'opponentPoints':0,"
             + "'opponent':{'$type':'group','groupID':2,'name':'Rivals','tag':'RIV','image':'1.1.1','bossName':'Rival','numMembers':3},'sectors':["
             + string.Join(",", Enumerable.Range(200, 10).Select(id => "{'sectorID':" + id + ",'owner':{'$type':'npc','faction':'harald','region':0},"
                 + "'skin':'default','points':0,'units':{'trooper2':5},'positions':{'trooper2':0},'dtConquer':'2020-01-01T00:00:00Z'}")) + "]}";
@@ -42,33 +44,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MapPlacesTheTransports()
+        public void MapPlacesTheTransports() => WithModels(Transport, () =>
         {
-            game.BackToTown();
             game.WithoutErrors(() =>
             {
                 game.Steps("call HudSteady.OnToggleMapClick");
                 game.Until(() => Map().mapTransports.transportIcons.Any(i => i.gameObject.activeSelf), "a transport to be placed", 5);
             });
-            Assert.Equal(new[] { "amber" }, Map().mapTransports.transportIcons.Where(i => i.gameObject.activeSelf).Select(i => i.name)); // the model's
-            game.BackToTown();
-        }
+            Assert.Equal(new[] { "amber" }, Map().mapTransports.transportIcons.Where(i => i.gameObject.activeSelf).Select(i => i.name));
+        });
 
         [Theory]
         [InlineData("cloth")] // no transport: locked
         [InlineData("reports")]
-        public void OutpostsPageShowsOnlyTheWaresSections(string tab)
+        public void OutpostsPageShowsOnlyTheWaresSections(string tab) => WithModels(Transport, () =>
         {
-            game.BackToTown();
             game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call TransportIcon.OnClick")); // the transport's ware
             var page = (OutpostsPageController)game.Find(typeof(OutpostsPageController), 0);
             Assert.True(page.transport.gameObject.activeInHierarchy && page.sell.gameObject.activeInHierarchy);
-            Assert.Equal(page.navigation, GameFixture.Active(typeof(prefabs.NavItemGroup))[0]);
-            var item = Array.IndexOf(GameFixture.Active(typeof(NavItem)), Array.Find(page.navigation.navItems, i => i.CompareTag(tab)));
-            game.WithoutErrors(() => game.Steps("call NavItemGroup.OnNavItemClick " + item));
+            game.WithoutErrors(() => page.navigation.OnNavItemClick(Array.Find(page.navigation.navItems, i => i.CompareTag(tab)))); // its tab pressed
             Assert.False(page.transport.gameObject.activeInHierarchy || page.sell.gameObject.activeInHierarchy);
-            game.BackToTown();
-        }
+        });
 
         [Fact]
         public void ChallengeShowsItsRankingAndTheSliderChangesTheLevel()
@@ -85,7 +81,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GroupWarShowsItsSectorsAndASectorsDetails() => WithModels(Group + "3" + War + "}}", () =>
+        public void GroupWarShowsItsSectorsAndASectorsDetails() => WithModels("{'group':{" + Group + ",'numMembers':3," + War + "}}", () =>
         {
             game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.OpenGroupWarRegion"));
             var sectors = Map().groupWarRegion.sectors;
@@ -97,7 +93,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(3, 1, null)]
         [InlineData(1, 0, "groupWar.registration.errMinMembers")] // too few members: the code's own message
-        public void GroupWarRegistrationRegisters(int members, int registrations, string message) => WithModels(Group + members + "}}", () =>
+        public void GroupWarRegistrationRegisters(int members, int registrations, string message) => WithModels("{'group':{" + Group + ",'numMembers':" + members + "}}", () =>
         {
             var before = game.Received("registerForGroupWar");
             game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.OpenGroupWarRegion; call GroupWarRegistrationPage.OnRegisterClick"));
@@ -127,6 +123,21 @@ namespace Game.Tests
             game.BackToTown();
         }
 
+        [Fact]
+        public void GroupLogoEditorStepsThroughTheSigns()
+        {
+            game.BackToTown();
+            game.WithoutErrors(() => game.Steps("call HudSidebar.OnGroupClick"));
+            var page = (prefabs.group.GroupPageController)game.Find(typeof(prefabs.group.GroupPageController), 0);
+            game.WithoutErrors(() => page.navigation.OnNavItemClick(page.createButton)); // its tab pressed: a random logo
+            var signs = (prefabs.group.LogoSignSelector)game.Find(typeof(prefabs.group.LogoSignSelector), 0);
+            var (count, random) = (scene.ResourceHolder.logoGroupSignsNamed.Count, signs.active);
+            Assert.True(count > 1);
+            game.WithoutErrors(() => game.Steps("call LogoSignSelector.OnShowNextClick"));
+            Assert.Equal(random % count + 1, signs.active);
+            game.BackToTown();
+        }
+
         MapController Map() => (MapController)game.Find(typeof(MapController), 0);
 
         // The index of what is touched among the active transforms, as the player gives it.
@@ -138,28 +149,25 @@ namespace Game.Tests
             return false;
         }
 
-        // Runs act from the town with the client's models patched (the served ones merged with the patch, newer than the
-        // client's, in a modelsEvent answering an action), then gives it the served ones again.
+        // Runs act from the town with the client's models patched (the patch's fields over the served ones, newer than the
+        // client's, as an action's answer carries the models it changed), then gives it the served ones again.
         void WithModels(string patch, Action act)
         {
-            void Give(bool patched)
+            void Give(JObject models)
             {
-                var modelsEvent = new JObject { ["$type"] = "modelsEvent" };
-                foreach (var (name, value) in JObject.Parse(patch))
+                foreach (var (name, model) in models)
                 {
-                    var model = (JObject)game.Data("models.json")[name];
-                    if (patched) model.Merge(value);
-                    var served = typeof(Models).GetProperty(name).GetValue(null);
-                    model["version"] = (int)served.GetType().GetField("version").GetValue(served) + 1;
-                    modelsEvent[name] = model;
+                    var held = typeof(Models).GetProperty(name).GetValue(null);
+                    model["version"] = (int)held.GetType().GetField("version").GetValue(held) + 1;
                 }
-                game.Answer(Action, new JObject { ["events"] = new JArray(modelsEvent) });
+                game.Answer(Action, new JObject { ["models"] = models });
                 game.Run(new MarkNewsRead());
                 game.Answer(Action, null);
             }
 
+            var patched = JObject.Parse(patch);
             game.BackToTown();
-            Give(true);
+            Give(patched);
             try
             {
                 act();
@@ -167,7 +175,7 @@ namespace Game.Tests
             finally
             {
                 game.BackToTown();
-                Give(false);
+                Give(new JObject(patched.Properties().Select(p => new JProperty(p.Name, new JObject()))));
                 // the feedbacks it queued (the group war region's hint) tapped on until none is left
                 game.Until(() => !App.instance.feedback.gameObject.activeSelf || Tap(), "the feedbacks to end", 10);
             }
