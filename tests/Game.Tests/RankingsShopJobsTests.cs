@@ -85,12 +85,6 @@ namespace Game.Tests
         {
             game.BackToTown(); // after a failed case
             var sent = game.Received("sendMessage");
-            game.Until(() => // the dialogs another test left open closed first
-            {
-                if (GameFixture.Active(typeof(Dialog)).Length == 0) return true;
-                game.Steps("set Dialog.btn1 click");
-                return false;
-            }, "the dialogs to close");
             game.WithoutErrors(() => game.Steps("call HudMainMenu.OnShowMessagingClick; set MessageForm.message Hello; call MessageForm.OnSendMessageClick"));
             Assert.Equal("#message.compose.noRecipient", ((Dialog)game.Find(typeof(Dialog), 0)).message.text);
             Assert.Equal(sent, game.Received("sendMessage"));
