@@ -99,9 +99,7 @@ namespace Game.Tests
             game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.OpenGroupWarRegion; call GroupWarRegistrationPage.OnRegisterClick"));
             Assert.NotEmpty(GameFixture.Active(typeof(GroupWarRegistrationPage)));
             Assert.Equal(before + registrations, game.Received("registerForGroupWar"));
-            if (message == null) return;
-            Assert.Equal(Models.i18n.Get(message), App.instance.dialog.message.text);
-            game.Steps("set Dialog.btn1 click");
+            if (message != null) Assert.Equal(Models.i18n.Get(message), App.instance.dialog.message.text);
         });
 
         [Fact]
