@@ -14,7 +14,7 @@ namespace Game.Tests
         {
             // a video pays 5 coins or 600 s: 1 coin per 120 s; the town makes 3600 money an hour
             ChangeEventSource<Constants>.MaybeUpdate(new Constants { version = 0, game = new Constants.Game { videoRewardCoins = 5, videoRewardConstructionTime = 600 } });
-            ChangeEventSource<Town>.MaybeUpdate(new Town { version = 0, wares = new Ware(100, 1, 0, 0, 0), maxProduction = new Dictionary<string, double> { ["money"] = 3600 } });
+            ChangeEventSource<Town>.MaybeUpdate(new Town { version = 0, wares = new Ware(100, 1, 0, 0, 0), maxWares = new Ware(5000, 100, 100, 100, 100), maxProduction = new Dictionary<string, double> { ["money"] = 3600 } });
             ChangeEventSource<All>.MaybeUpdate(new All { version = 0, tradePrices = new Dictionary<string, double> { ["amber"] = 100, ["cloth"] = 1, ["iron"] = 1, ["silver"] = 1 } });
             Assert.Equal(10, new Town.NextEntry { dtEnd = App.ServerNow.AddSeconds(1200) }.GetCompletionCoins());
             Assert.Equal(0, new Town.NextEntry { dtEnd = App.ServerNow.AddSeconds(-5) }.GetCompletionCoins());

@@ -1,4 +1,5 @@
 using System.Linq;
+using drataVio.models;
 using prefabs;
 using prefabs.group;
 using UnityEngine;
@@ -49,6 +50,19 @@ namespace Game.Tests
                 "call GroupCreatePage.OnRandomLogoClick; call GroupCreatePage.OnSubmitClick"));
             Assert.Equal(before + 1, game.Received("createGroup"));
             Assert.Contains("MyGroupPage/profileInfo/groupName \"[CoT] Clan Of Tests\"", EngineLoop.DumpHierarchy());
+            game.BackToTown();
+        }
+
+        // The answer carries the town without the sold wares: no "partial" dialog.
+        [Fact]
+        public void SoldWaresLeaveTheTown()
+        {
+            game.BackToTown();
+            var sold = game.Received("sellTradeWare");
+            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call TransportIcon.OnClick; call OutpostSectionSell.OnSellButtonClick"));
+            Assert.Equal(sold + 1, game.Received("sellTradeWare"));
+            Assert.Equal(0, Models.town.wares["amber"]);
+            Assert.Empty(GameFixture.Active(typeof(Dialog)));
             game.BackToTown();
         }
 
