@@ -11,6 +11,8 @@ using battle.play;
 using battle.start;
 using Cinemachine;
 using drataVio;
+using drataVio.core;
+using drataVio.map;
 using drataVio.models;
 using drataVio.models.types;
 using drataVio.scene.ui;
@@ -58,12 +60,15 @@ static class Scenes
         // hide their own object on Awake, stand in the UI's content beside each other.
         SceneManager.Register("Game", () =>
         {
+            // The subpages, the battle HUDs and the entries of "my range" are prefab instances: each holds its own parts.
+            EngineLoop.HoldAsInstances(typeof(AFullscreenSubpage), typeof(BattleStartHud), typeof(BattlePlayHud), typeof(BattleDefenseHud),
+                typeof(prefabs.rankings.MyRangeEntry));
             var game = EngineLoop.Build("Game", false, typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher), typeof(BlankArt), typeof(ResourceHolder));
             var gc = game.GetComponent<GameController>();
             var ui = game.GetComponent<UiController>();
             var hud = ui._headUpDisplay;
             var content = ui._content;
-            var fullscreen = new GameObject("fullscreen");
+            var fullscreen = new GameObject("fullscreen", typeof(RectTransform)); // a UI object, as its pages and their prefabs are
             fullscreen.transform.SetParent(content.transform, false);
             var fs = fullscreen.AddComponent<Fullscreen>();
             if (fs.windows != content.window)
@@ -133,6 +138,14 @@ static class Scenes
                     return nav;
                 }).ToArray());
             }
+            // The shop's detail view: the icon and description under its default view, the effects under its skins view; the coin
+            // items' loading overlay hidden until a purchase shows it.
+            foreach (var detail in game.GetComponentsInChildren<prefabs.shop.ItemDetailView>(true))
+            {
+                foreach (var part in new Component[] { detail.iconImage, detail.iconText, detail.description }) part.transform.SetParent(detail.defaultView.transform, false);
+                foreach (var part in new Component[] { detail.powerText, detail.healthText, detail.medEvacText }) part.transform.SetParent(detail.skinsView.transform, false);
+            }
+            foreach (var coins in game.GetComponentsInChildren<ShopPageCoins>(true)) coins.itemPrefab.loading.gameObject.SetActive(false);
             // The outposts' navigation, one item a trade ware and the reports, tagged as the page selects them.
             foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true))
                 outposts.navigation.navItems = WareTypes.ILLEGAL.Append("reports").Select(t =>
@@ -141,16 +154,35 @@ static class Scenes
                     item.tag = t;
                     return item;
                 }).ToArray();
-            // The chat's tabs; the town camera's hand-held shake, off until the defense view.
-            foreach (var nav in game.GetComponentsInChildren<prefabs.chat.ChatNavigation>(true))
-                nav.navItems = new[] { Chat.Channel.lang, Chat.Channel.global, Chat.Channel.group }.Select(c =>
+            // The rankings' tabs, one a ranking but the happening (the menu opens that).
+            foreach (var nav in game.GetComponentsInChildren<prefabs.rankings.Navigation>(true))
+                nav.navItems = new[] { Ranking.Type.Battle, Ranking.Type.Challenge, Ranking.Type.Town, Ranking.Type.Group, Ranking.Type.Hof, Ranking.Type.HofGroups }.Select(t =>
                 {
-                    var item = Child<ChatNavItem>(nav, c.ToString());
-                    item.channel = c;
+                    var item = Child<prefabs.rankings.RankingNavItem>(nav, t.ToString());
+                    item.type = t;
                     return item;
                 }).ToArray();
-            foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
-                town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
+            // My range's entries in a row, the user's own first, then four of the players around the user (the user's moves
+            // among them); its hint apart from them.
+            foreach (var range in game.GetComponentsInChildren<prefabs.rankings.MyRange>(true))
+            {
+                foreach (var placeholder in range.myRangeOthers.Where(e => e != range.myRangeMe)) Object.DestroyImmediate(placeholder.gameObject);
+                range.myRangeOthers = Enumerable.Range(0, 4).Select(i => Child<prefabs.rankings.MyRangeOther>(range, "myRangeOther" + i)).ToArray();
+                range.noGroupHint.transform.SetAsLastSibling();
+            }
+            // The new message's form, beside the thread list.
+            foreach (var threads in game.GetComponentsInChildren<prefabs.messaging.ThreadListPage>(true)) Child<prefabs.messaging.MessageForm>(threads, "messageForm");
+            // The medal prefab fades by its CanvasGroup.
+            foreach (var medals in game.GetComponentsInChildren<prefabs.profile.MedalsPageController>(true)) medals.medalPrefab.gameObject.AddComponent<CanvasGroup>();
+            // The outposts' transport and sell sections in the box the page hides; the sector's and the duel's ad buttons in their
+            // ads box.
+            foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true)) Into(outposts.transportAndSell, outposts.transport, outposts.sell);
+            foreach (var page in game.GetComponentsInChildren<SectorDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
+            foreach (var page in game.GetComponentsInChildren<PvPDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
+            // The group war registration's text in a box of its own, which the page hides.
+            foreach (var page in game.GetComponentsInChildren<GroupWarRegistrationPage>(true)) Into(Child<RectTransform>(page, "registration").gameObject, page.regText);
+            // The group-war sector page's start button fades with a canvas group.
+            foreach (var page in game.GetComponentsInChildren<GroupWarSectorDetailsPage>(true)) page.startBattle.gameObject.AddComponent<CanvasGroup>();
             // The settings' subpages: General holds the language (a flag a language, its change wired) and the notifications,
             // Audio a range a channel (its model beside it), Account the web account, Facebook, Play account, reset and delete.
             foreach (var general in game.GetComponentsInChildren<prefabs.settings.SettingsPage>(true))
@@ -199,6 +231,16 @@ static class Scenes
             // The ship under construction, a renderer a stage of it.
             foreach (var ship in game.GetComponentsInChildren<town.environment.ShipConstruction>(true))
                 typeof(town.environment.ShipConstruction).GetField("stages", nonPublic).SetValue(ship, Enumerable.Range(0, 3).Select(i => Child<MeshRenderer>(ship, "stage" + i)).ToArray<Renderer>());
+            // The chat's tabs; the town camera's hand-held shake, off until the defense view.
+            foreach (var nav in game.GetComponentsInChildren<prefabs.chat.ChatNavigation>(true))
+                nav.navItems = new[] { Chat.Channel.lang, Chat.Channel.global, Chat.Channel.group }.Select(c =>
+                {
+                    var item = Child<ChatNavItem>(nav, c.ToString());
+                    item.channel = c;
+                    return item;
+                }).ToArray();
+            foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
+                town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
             hud.Show(HUDView.MAIN);
             hud.main.Show(MainHUD.STANDARD_VIEW);
         });
@@ -208,7 +250,7 @@ static class Scenes
     // A new child of the parent with that name, carrying the component.
     internal static T Child<T>(Component parent, string name) where T : Component => (T)Child(parent, name, typeof(T));
 
-    static Component Child(Component parent, string name, Type type)
+    internal static Component Child(Component parent, string name, Type type)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
@@ -218,6 +260,12 @@ static class Scenes
     // An audio source for each of T's constants (Sound.BUTTON ...), named as it.
     static AudioSource[] Sources<T>(Component owner) => typeof(T).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(T))
         .Select(f => Child<AudioSource>(owner, (string)typeof(T).GetField("name").GetValue(f.GetValue(null)))).ToArray();
+
+    // The parts moved into the box.
+    static void Into(GameObject box, params Component[] parts)
+    {
+        foreach (var part in parts) part.transform.SetParent(box.transform, false);
+    }
 
     static AFullscreenSubpage Subpage(FullscreenWindow window, Type type)
     {
@@ -240,6 +288,7 @@ sealed class BlankArt : MonoBehaviour
         holder.buildings = Blanks(con.buildings.Keys);
         holder.resources = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
         holder.groupMemberStatus = Blanks(new[] { "online", "offline", "applicant" });
+        holder.logoGroupSigns = Blanks(Enumerable.Range(1, 10).Select(sign => sign.ToString())); // a group logo's signs, numbered from 1
         foreach (var sell in GetComponentsInChildren<OutpostSectionSell>(true)) sell.resources = Blanks(con.tradeWares.Keys);
         foreach (var ranking in GetComponentsInChildren<prefabs.rankings.RankingScroller>(true))
             ((prefabs.rankings.RankingEntry)ranking.entryPrefab).rewardSprites = Blanks(new[] { "first", "second", "third", "other" });
@@ -307,7 +356,55 @@ sealed class SceneLists : MonoBehaviour
             skills.unitDisplay.unit.parent = null;
         }
         foreach (var recruit in GetComponentsInChildren<RecruitUnitsPage>(true)) Items<RawImage>(recruit.unitContainer, battleUnits);
+        // The challenge's ranking: the podium's three entries and five of the nearby players; a unit a defense unit; its
+        // level slider calls OnSliderChanged.
+        foreach (var challenge in GetComponentsInChildren<Challenge>(true))
+        {
+            challenge.rankingTopThree = Items<RankingChallengeEntry>(challenge.rankingContainer.transform, "top", 3);
+            challenge.rankingMyRange = Items<RankingChallengeEntry>(challenge.rankingContainer.transform, "range", 5);
+            challenge.units = Items<ChallengeUnit>(challenge, con.defenseUnits.Select(u => u.type));
+            challenge.levelSlider.onValueChanged.AddListener(_ => challenge.OnSliderChanged());
+        }
+        // The map's regions, one an iteration (where an outpost lies, its outpost region), each with a square a town sector;
+        // the group war's region, a square a group-war sector; the transports' icons, one a trade ware, their paths (four
+        // points), each holding its display, one an outpost. Squares, icons and displays hidden, as the scene is saved.
+        foreach (var map in GetComponentsInChildren<MapController>(true))
+        {
+            map.mapRegions.regions = Enumerable.Range(1, Map.ITERATIONS_PER_MAP).Select(id =>
+            {
+                var region = (RegionController)Scenes.Child(map.mapRegions, "region" + id, con.outposts.ContainsKey(id) ? typeof(OutpostRegionController) : typeof(RegionController));
+                region.regionID = id;
+                region.sectors = Squares(region, "sector", Constants.Sector.TOWN_SECTOR_END_ID - Constants.Sector.TOWN_SECTOR_START_ID + 1);
+                return region;
+            }).ToArray();
+            map.groupWarRegion.sectors = Squares(map.groupWarRegion, "groupWarSector", Constants.Sector.GROUPWAR_SECTOR_END_ID - Constants.Sector.GROUPWAR_SECTOR_START_ID + 1);
+            map.mapOutposts.outposts = map.mapRegions.regions.OfType<OutpostRegionController>().ToArray();
+            var transports = map.mapTransports;
+            transports.transportIcons = Items<TransportIcon>(transports, WareTypes.ILLEGAL);
+            foreach (var icon in transports.transportIcons)
+            {
+                icon.type = icon.name;
+                icon.SetActive(false);
+            }
+            transports.transportPaths = Items<vTween>(transports, con.outposts.Keys.Select(id => id.ToString()));
+            transports.transportPathDisplay = transports.transportPaths.Select(path =>
+            {
+                path.controlPoints = new Vector3[4];
+                var display = new GameObject(path.name);
+                display.transform.SetParent(path.transform, false);
+                display.SetActive(false);
+                return display;
+            }).ToArray();
+        }
     }
+
+    // A region's squares, tagged as touches find them, hidden.
+    static Sector[] Squares(Component region, string tag, int n) => Items<Sector>(region, "sector", n).Select(sector =>
+    {
+        sector.tag = tag;
+        sector.SetActive(false);
+        return sector;
+    }).ToArray();
 
     static T[] Items<T>(Component owner, string name, int n) where T : Component => Items<T>(owner, Enumerable.Range(0, n).Select(i => name + i));
 

@@ -48,12 +48,6 @@ namespace Game.Tests
         public void ConfirmedSettingEndsTheProgram(string steps, string action)
         {
             game.BackToTown();
-            var dialog = App.instance.dialog;
-            game.Until(() => // the dialogs other jobs left open, so that the job's own is the one confirmed
-            {
-                if (dialog.gameObject.activeSelf) dialog.OnCancelClick();
-                return !dialog.gameObject.activeSelf;
-            }, "the open dialogs to close");
             var (before, language) = (action == null ? 0 : game.Received(action), DataStore.GetString("language"));
             game.WithoutErrors(() =>
             {
