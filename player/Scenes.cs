@@ -203,15 +203,20 @@ static class Scenes
                 foreach (var entity in new[] { typeof(prefabs.settings.WebAccountSettingEntity), typeof(prefabs.settings.FacebookSettingEntity),
                     typeof(prefabs.settings.PlayAccountSettingEntity), typeof(prefabs.settings.ResetAccountSettingEntity), typeof(prefabs.settings.DeleteAccountSettingEntity) })
                     Child(account, entity.Name, entity);
-            // The intro guide's messages, one a screen position, and the intro HUD's overlays, one a HUD part, hidden until shown.
+            // The intro guide's messages, one a screen position, and the intro HUD's overlays, one a HUD part, hidden (the guide
+            // too) until shown.
             foreach (var guide in game.GetComponentsInChildren<prefabs.intro.IntroGuide>(true))
+            {
                 typeof(prefabs.intro.IntroGuide).GetField("_messages", nonPublic).SetValue(guide, Enum.GetValues<prefabs.intro.IntroMessage.MsgPosition>().Select(p =>
                 {
                     var message = Child<prefabs.intro.IntroMessage>(guide, p.ToString());
                     typeof(prefabs.intro.IntroMessage).GetField("_position", nonPublic).SetValue(message, p);
                     return message;
                 }).ToArray());
+                guide.gameObject.SetActive(false);
+            }
             foreach (var introHud in game.GetComponentsInChildren<prefabs.intro.IntroHud>(true))
+            {
                 typeof(prefabs.intro.IntroHud).GetField("_overlays", nonPublic).SetValue(introHud, Enum.GetValues<prefabs.intro.IntroOverlay.OverlayType>().Select(t =>
                 {
                     var overlay = Child<prefabs.intro.IntroOverlay>(introHud, t.ToString());
@@ -219,6 +224,8 @@ static class Scenes
                     overlay.gameObject.SetActive(false);
                     return overlay;
                 }).ToArray());
+                introHud.transform.SetParent(hud.introUi.transform, false); // the HUD's intro view
+            }
             // The intro's battle is against a sector's npcs: its battle controllers are the npc town's.
             foreach (var intro in game.GetComponentsInChildren<prefabs.intro.IntroController>(true))
             {

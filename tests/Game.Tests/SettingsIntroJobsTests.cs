@@ -134,7 +134,7 @@ namespace Game.Tests
 
         // A new user (the server's user with no name yet) names themself and runs the intro, the guide's messages tapped on,
         // through its battle (its music playing) and report, the map and the HUD's hints, to its end.
-        [Fact(Skip = "the intro's map step needs the map's regions (issue 10)")]
+        [Fact]
         public void NewUserNamesThemselfAndRunsTheIntro()
         {
             game.BackToTown();
