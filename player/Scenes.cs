@@ -235,6 +235,24 @@ static class Scenes
             // A quest entry's objective rows.
             foreach (var quests in game.GetComponentsInChildren<QuestScroller>(true))
                 ((QuestEntry)quests.entryPrefab).objectives = Enumerable.Range(0, 3).Select(i => Child<QuestObjective>(quests.entryPrefab, "objective" + i)).ToArray();
+            // The Advent calendar's doors, one a day, and its reward in a box hidden until one is claimed; the Advent handler shows
+            // the HUD's Advent button.
+            foreach (var advent in game.GetComponentsInChildren<prefabs.specialEvents.AdventPage>(true))
+            {
+                advent.doors = Enumerable.Range(1, 24).Select(day =>
+                {
+                    var door = Child<prefabs.specialEvents.AdventDoor>(advent, "door" + day);
+                    door.day = day;
+                    return door;
+                }).ToArray();
+                Into(advent.rewardContainer, advent.rewardTitle, advent.rewardIcon, advent.rewardAmount);
+                advent.rewardContainer.SetActive(false);
+            }
+            foreach (var advent in game.GetComponentsInChildren<AdventHandler>(true))
+            {
+                Object.DestroyImmediate(advent.adventButton.gameObject);
+                advent.adventButton = (Button)typeof(HudSpecials).GetField("_adventButton", nonPublic).GetValue(hud.main.GetComponentInChildren<HudSpecials>(true));
+            }
             // The ship under construction, a renderer a stage of it.
             foreach (var ship in game.GetComponentsInChildren<town.environment.ShipConstruction>(true))
                 typeof(town.environment.ShipConstruction).GetField("stages", nonPublic).SetValue(ship, Enumerable.Range(0, 3).Select(i => Child<MeshRenderer>(ship, "stage" + i)).ToArray<Renderer>());

@@ -132,6 +132,18 @@ namespace Game.Tests
             game.BackToTown();
         }
 
+        // The HUD's Advent button, shown while the calendar runs, opens it; a door unlocked today (the third) is opened.
+        [Fact]
+        public void AdventDoorIsOpened()
+        {
+            game.BackToTown();
+            var before = game.Received("claimAdventCalendarReward");
+            Assert.True(((AdventHandler)game.Find(typeof(AdventHandler), 0)).adventButton.gameObject.activeInHierarchy, "the Advent button is hidden");
+            game.WithoutErrors(() => game.Steps("set HudSpecials._adventButton click; call AdventPage.OnDoorClick 2; call AdventPage.OnRewardLayerClick"));
+            Assert.True(game.Received("claimAdventCalendarReward") > before, "the server received no claimAdventCalendarReward");
+            game.BackToTown();
+        }
+
         // A new user (the server's user with no name yet) names themself and runs the intro, the guide's messages tapped on,
         // through its battle (its music playing) and report, the map and the HUD's hints, to its end.
         [Fact]
