@@ -67,16 +67,17 @@ static class Program
         return 0;
     }
 
-    // TYPE[#N].MEMBER: the type (a short name of the game's, else of the stand-ins'), N and the member's name.
-    static (Type type, int n, string member) Parse(string target)
+    // TYPE[#N].MEMBER[<TYPE>]: the type, N, the member's name and its type argument.
+    static (Type type, int n, string member, Type typeArgument) Parse(string target)
     {
-        var m = Regex.Match(target, @"^(\w+)(?:#(\d+))?\.(\w+)$");
-        if (!m.Success) throw new ArgumentException("expected TYPE[#N].MEMBER");
-        var type = new[] { typeof(drataVio.App).Assembly, typeof(GameObject).Assembly }
-            .Select(a => a.GetTypes().FirstOrDefault(t => t.Name == m.Groups[1].Value)).FirstOrDefault(t => t != null)
-            ?? throw new ArgumentException("no type " + m.Groups[1].Value);
-        return (type, m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0, m.Groups[3].Value);
+        var m = Regex.Match(target, @"^(\w+)(?:#(\d+))?\.(\w+)(?:<(\w+)>)?$");
+        if (!m.Success) throw new ArgumentException("expected TYPE[#N].MEMBER[<TYPE>]");
+        return (Named(m.Groups[1].Value), m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0, m.Groups[3].Value, m.Groups[4].Success ? Named(m.Groups[4].Value) : null);
     }
+
+    // A type by its short name, of the game's, else of the stand-ins'.
+    static Type Named(string name) => new[] { typeof(drataVio.App).Assembly, typeof(GameObject).Assembly }
+        .Select(a => a.GetTypes().FirstOrDefault(t => t.Name == name)).FirstOrDefault(t => t != null) ?? throw new ArgumentException("no type " + name);
 
     // The N-th (from 0) active component of the type.
     static object Find(Type type, int n)
@@ -87,9 +88,10 @@ static class Program
 
     static void Call(string target, string[] args)
     {
-        var (type, n, name) = Parse(target);
+        var (type, n, name, typeArgument) = Parse(target);
         var methods = type.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance)
-            .Where(m => m.Name == name && !m.ContainsGenericParameters && m.GetParameters().Length == args.Length).OrderBy(m => m.IsStatic ? 0 : 1).ToArray();
+            .Where(m => m.Name == name && (typeArgument == null ? !m.ContainsGenericParameters : m.GetGenericArguments().Length == 1) && m.GetParameters().Length == args.Length)
+            .Select(m => typeArgument == null ? m : m.MakeGenericMethod(typeArgument)).OrderBy(m => m.IsStatic ? 0 : 1).ToArray();
         var method = methods.FirstOrDefault() ?? throw new ArgumentException("no public " + type.Name + "." + name + " taking " + args.Length + " arguments");
         var values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
         var result = method.Invoke(method.IsStatic ? null : Find(type, n), values);
@@ -105,7 +107,7 @@ static class Program
     // What typing or tapping into the UI element held in that field does, with its change events.
     static void Set(string target, string value)
     {
-        var (type, n, name) = Parse(target);
+        var (type, n, name, _) = Parse(target);
         var owner = Find(type, n);
         const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         var ui = type.GetField(name, all)?.GetValue(owner) ?? type.GetProperty(name, all)?.GetValue(owner)

@@ -162,9 +162,10 @@ namespace Game.Tests
         public static UnityEngine.Object[] Active(Type type) =>
             (UnityEngine.Object[])typeof(UnityEngine.Object).GetMethod(nameof(UnityEngine.Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
 
-        // Runs the player's commands, "; " between them, each followed by 30 frames: call TYPE[#N].METHOD ARGS (a public method
-        // of the N-th active component, waited for; a component argument given by its index) or set TYPE[#N].FIELD[.FIELD…] VALUE (typed
-        // into the InputField or chosen in the Dropdown, with its events, or "click" on the Button) or key NAME (pressed for a frame).
+        // Runs the player's commands, "; " between them, each followed by 30 frames: call TYPE[#N].METHOD[<TYPE>] ARGS (a public
+        // static method or one of the N-th active component, waited for; a component argument given by its index) or
+        // set TYPE[#N].FIELD[.FIELD…] VALUE (typed into the InputField or chosen in the Dropdown, with its events, or "click" on
+        // the Button) or key NAME (pressed for a frame).
         public void Steps(string steps)
         {
             foreach (var step in steps.Split("; "))
@@ -182,18 +183,21 @@ namespace Game.Tests
                 Input.pressedKey = Enum.Parse<KeyCode>(words[1]);
                 return;
             }
-            var m = Regex.Match(words[1], @"^(\w+)(?:#(\d+))?\.([\w.]+)$");
-            var type = new[] { typeof(App).Assembly, typeof(GameObject).Assembly }.SelectMany(a => a.GetTypes()).First(t => t.Name == m.Groups[1].Value);
+            var m = Regex.Match(words[1], @"^(\w+)(?:#(\d+))?\.([\w.]+)(?:<(\w+)>)?$");
+            var types = new[] { typeof(App).Assembly, typeof(GameObject).Assembly }.SelectMany(a => a.GetTypes());
+            var type = types.First(t => t.Name == m.Groups[1].Value);
             var name = m.Groups[3].Value;
-            var target = Find(type, m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0);
+            var n = m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0;
             if (words[0] == "call")
             {
-                var method = type.GetMethods().First(x => x.Name == name && !x.ContainsGenericParameters && x.GetParameters().Length == words.Length - 2);
-                method.Invoke(target, method.GetParameters().Select((p, i) => typeof(Component).IsAssignableFrom(p.ParameterType)
+                var method = type.GetMethods().First(x => x.Name == name && (m.Groups[4].Success ? x.GetGenericArguments().Length == 1 : !x.ContainsGenericParameters)
+                    && x.GetParameters().Length == words.Length - 2);
+                if (m.Groups[4].Success) method = method.MakeGenericMethod(types.First(t => t.Name == m.Groups[4].Value));
+                method.Invoke(method.IsStatic ? null : Find(type, n), method.GetParameters().Select((p, i) => typeof(Component).IsAssignableFrom(p.ParameterType)
                     ? Find(p.ParameterType, int.Parse(words[i + 2])) : Convert.ChangeType(words[i + 2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
                 return;
             }
-            object ui = target;
+            object ui = Find(type, n);
             foreach (var field in name.Split('.')) ui = ui.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui);
             switch (ui)
             {

@@ -144,6 +144,37 @@ namespace Game.Tests
             game.BackToTown();
         }
 
+        // The special events' pages, which a tap on their sign in the town opens: the reward claimed and shown; the bosses'.
+        [Theory]
+        [InlineData("EasterEventPage", "OnClaimRewardClick", "claimEasterReward", typeof(prefabs.EasterRewardFeedback))]
+        [InlineData("XmasEventPage", "OnClaimRewardClick", "claimXmasReward", typeof(prefabs.XmasRewardFeedback))]
+        [InlineData("HalloweenEventPage", "OnClaimBatRewardClick", "claimHalloweenReward", typeof(prefabs.HalloweenRewardFeedback))]
+        public void SpecialEventRewardIsClaimed(string page, string claim, string action, System.Type reward)
+        {
+            game.BackToTown();
+            var before = game.Received(action);
+            game.WithoutErrors(() =>
+            {
+                game.Steps("call Window.Show<" + page + ">; call " + page + "." + claim);
+                TapFeedbacksAway(reward);
+                TapFeedbacksAway(null);
+            });
+            Assert.True(game.Received(action) > before, "the server received no " + action);
+            game.BackToTown();
+        }
+
+        [Theory]
+        [InlineData(typeof(prefabs.specialEvents.EasterBossDetailsPage))]
+        [InlineData(typeof(prefabs.specialEvents.XmasBossDetailsPage))]
+        [InlineData(typeof(prefabs.specialEvents.HalloweenBossDetailsPage))]
+        public void SpecialEventBossPageOpens(System.Type page)
+        {
+            game.BackToTown();
+            game.WithoutErrors(() => game.Steps("call Window.Show<" + page.Name + ">"));
+            Assert.NotEmpty(GameFixture.Active(page));
+            game.BackToTown();
+        }
+
         // A new user (the server's user with no name yet) names themself and runs the intro, the guide's messages tapped on,
         // through its battle (its music playing) and report, the map and the HUD's hints, to its end.
         [Fact]
@@ -164,6 +195,8 @@ namespace Game.Tests
                     game.Until(() => Music("battle").isPlaying, "the battle's music");
                     game.Steps("call BattleReport.OnIntroContinueClick; call IntroGuide.OnButtonClick; call IntroGuide.OnButtonClick; call IntroGuide.OnButtonClick");
                     game.Until(() => game.Received("reportTutorialFinished") > before, "the intro's end");
+                    TapFeedbacksAway(typeof(prefabs.RankUpFeedback)); // the tutorial's hints, then the rank-up of the fixture's answer
+                    TapFeedbacksAway(null);
                 });
                 Assert.True(Music("default").isPlaying);
             }
@@ -173,6 +206,14 @@ namespace Game.Tests
             }
             game.BackToTown();
         }
+
+        // Taps the feedbacks away, as their button does, until one of that type shows (null: until none does).
+        void TapFeedbacksAway(System.Type until) => game.Until(() =>
+        {
+            if (until != null && GameFixture.Active(until).Length > 0) return true;
+            if (App.instance.feedback.gameObject.activeSelf) App.instance.feedback.OnNextClick();
+            return until == null && !App.instance.feedback.gameObject.activeSelf;
+        }, until?.Name ?? "the feedbacks to end");
 
         // Sends the served user, with that name (null: as served), as a newer model.
         void ServeUser(string name)

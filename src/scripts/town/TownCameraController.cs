@@ -6,7 +6,7 @@ using UnityStandardAssets.Cameras;
 
 namespace drataVio.town
 {
-	public class TownCameraController : ATownCameraController, IScrollHandler, IPinchAndDragHandler
+	public class TownCameraController : ATownCameraController, IScrollHandler, IPinchAndDragHandler, IPointerClickHandler
 	{
 		#region STATES
 		//DEFAULT
@@ -166,6 +166,11 @@ namespace drataVio.town
 		{
 		}
 		#endregion
+
+		public void OnPointerClick(PointerEventData e)
+		{
+			if (!IsLocked() && !e.dragging) Controllers.town.ProcessTouch(e.position);
+		}
 
 		#region AUX FUNCTIONS
 		private Vector3? GetLocalWorldPosition(PointerEventData e)

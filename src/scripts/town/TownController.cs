@@ -251,7 +251,7 @@ namespace drataVio.town
             }
 		}
 
-        private void ProcessTouch(Vector2 pos)
+        public void ProcessTouch(Vector2 pos)
         {
             Ray ray = Camera.main.ScreenPointToRay(pos);
             RaycastHit hit;
