@@ -207,6 +207,26 @@ namespace Game.Tests
             game.BackToTown();
         }
 
+        // The PvP page's tutorial hint (not yet shown to the user), opened while a rank-up shows, follows it once its button
+        // closed it.
+        [Fact]
+        public void TutorialHintFollowsAFeedbackClosedByItsButton()
+        {
+            game.BackToTown();
+            DataStore.DeleteKey("tutorial." + drataVio.models.Models.user.userID + ".pvp");
+            game.Answer("markNewsRead", JObject.Parse("{'events': [{'$type': 'rankUpEvent', 'newRank': 2}]}"));
+            game.WithoutErrors(() =>
+            {
+                game.Run(new MarkNewsRead());
+                TapFeedbacksAway(typeof(prefabs.RankUpFeedback));
+                game.Steps("call HudSteady.OnPvpClick; call FeedbackController.OnNextClick");
+                TapFeedbacksAway(typeof(prefabs.TutorialFeedback));
+                TapFeedbacksAway(null);
+            });
+            game.Answer("markNewsRead", null);
+            game.BackToTown();
+        }
+
         // Taps the feedbacks away, as their button does, until one of that type shows (null: until none does).
         void TapFeedbacksAway(System.Type until) => game.Until(() =>
         {

@@ -13,7 +13,7 @@ namespace prefabs
 
         private void OnEnable()
         {
-            if (!_step.noSound)
+            if (_step != null && !_step.noSound)
                 Sound.FEEDBACK.Play();
         }
 
