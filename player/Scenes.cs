@@ -204,13 +204,16 @@ sealed class SceneLists : MonoBehaviour
     {
         var con = Models.con;
         var town = GetComponent<GameController>().town;
+        // A building: an object named after its type holding its controller and handlers, its stage renderer a child of it.
         town.buildingControllers = con.buildings.Keys.Select(type =>
         {
-            var stage = Items<MeshRenderer>(town, "stage", 1)[0];
+            var building = EngineLoop.Build(type, false, typeof(BuildingController), typeof(BuildingStageHandler));
+            building.transform.SetParent(town.transform, false);
+            var stage = Scenes.Child<MeshRenderer>(building.transform, "stage");
             stage.gameObject.AddComponent<RenderCamDefinition>();
-            stage.gameObject.AddComponent<BuildingStageHandler>().stages = new Renderer[] { stage };
-            stage.name = type;
-            return stage.gameObject.AddComponent<BuildingController>();
+            building.GetComponent<BuildingStageHandler>().stages = new Renderer[] { stage };
+            building.SetActive(true);
+            return building.GetComponent<BuildingController>();
         }).ToArray();
         foreach (var start in GetComponentsInChildren<BattleStartController>(true))
         {
