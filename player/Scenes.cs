@@ -53,7 +53,7 @@ static class Scenes
         // hide their own object on Awake, stand in the UI's content beside each other.
         SceneManager.Register("Game", () =>
         {
-            var game = EngineLoop.Build("Game", false, typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher), typeof(BlankArt), typeof(ResourceHolder));
+            var game = EngineLoop.Build("Game", false, typeof(BlankArt), typeof(ResourceHolder), typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher));
             var gc = game.GetComponent<GameController>();
             var ui = game.GetComponent<UiController>();
             var hud = ui._headUpDisplay;
@@ -82,6 +82,10 @@ static class Scenes
                 go.transform.SetParent(hud.main.transform, false);
                 go.SetActive(true);
             }
+            // The wares' flight from a building to the HUD's resources, with its fade (it hides itself on Start).
+            var transferWares = EngineLoop.Build(nameof(HudTransferWaresAni), false, typeof(CanvasGroup), typeof(HudTransferWaresAni));
+            transferWares.transform.SetParent(hud.transform, false);
+            transferWares.SetActive(true);
             // A window's subpages, hidden children of it: the one of the window's namespace named after a nav item shows with it
             // (myGroupButton: MyGroupPage); a subpage navigation lists an item for each, the one named as the window first.
             var subpages = typeof(AFullscreenSubpage).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(AFullscreenSubpage)) && !t.IsAbstract).ToArray();
@@ -177,7 +181,7 @@ sealed class BlankArt : MonoBehaviour
         var con = Models.con;
         holder.ranks = Blanks(Enumerable.Range(1, con.ranks.Length + 1).Select(r => r.ToString()));
         holder.buildings = Blanks(con.buildings.Keys);
-        holder.resources = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
+        holder.resources = holder.resourcesGold = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
         holder.groupMemberStatus = Blanks(new[] { "online", "offline", "applicant" });
         foreach (var sell in GetComponentsInChildren<OutpostSectionSell>(true)) sell.resources = Blanks(con.tradeWares.Keys);
         foreach (var ranking in GetComponentsInChildren<prefabs.rankings.RankingScroller>(true))
@@ -197,21 +201,28 @@ sealed class BlankArt : MonoBehaviour
 }
 
 // What the scene holds one of for each building, battle position and unit type of the constants, given to it when the
-// Game scene starts (this Awake runs first), once the constants have arrived.
+// Game scene starts (this Awake runs first after the art's), once the constants have arrived.
 sealed class SceneLists : MonoBehaviour
 {
     void Awake()
     {
         var con = Models.con;
         var town = GetComponent<GameController>().town;
-        // A building: an object named after its type holding its controller and handlers, its stage renderer a child of it.
+        // A building: an object named after its type holding its controller and handlers (the wares' for a production
+        // building, the transport's for a ware building), its stage and construction stage renderers children of it; its
+        // signs as their prefab holds them: the resource sign hidden, the mesh with two materials.
         town.buildingControllers = con.buildings.Keys.Select(type =>
         {
-            var building = EngineLoop.Build(type, false, typeof(BuildingController), typeof(BuildingStageHandler));
+            var handler = con.buildings[type].clazz == "production" ? typeof(BuildingWaresHandler) : Constants.Outpost.SHOP_TO_WARETYPE[type] != null ? typeof(BuildingTransportHandler) : null;
+            var building = EngineLoop.Build(type, false, new[] { typeof(BuildingController), typeof(BuildingStageHandler), typeof(BuildingConstructionHandler), handler }.Where(t => t != null).ToArray());
             building.transform.SetParent(town.transform, false);
             var stage = Scenes.Child<MeshRenderer>(building.transform, "stage");
             stage.gameObject.AddComponent<RenderCamDefinition>();
             building.GetComponent<BuildingStageHandler>().stages = new Renderer[] { stage };
+            building.GetComponent<BuildingConstructionHandler>().stages = new Renderer[] { Scenes.Child<MeshRenderer>(building.transform, "constructionStage") };
+            var signs = building.GetComponent<BuildingController>().buildingSignsPrefab;
+            signs.resourceSign.gameObject.SetActive(false);
+            signs.meshRenderer.sharedMaterials = new[] { new Material((Shader)null), new Material((Shader)null) };
             building.SetActive(true);
             return building.GetComponent<BuildingController>();
         }).ToArray();

@@ -2,6 +2,7 @@ using System.Linq;
 using prefabs;
 using prefabs.ui.hud;
 using town.building;
+using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests
@@ -18,12 +19,25 @@ namespace Game.Tests
             scene.GameController.instance.town.buildingControllers.Single(b => b.name == type);
 
         [Fact]
-        public void TownShowsALevelZeroBuildingWithoutItsStage()
+        public void TownShowsALevelZeroBuildingWithItsConstructionSignAndAProductionBuildingWithItsWaresSign()
         {
             game.BackToTown();
             var hideout = Building("hideout");
-            Assert.True(hideout.gameObject.activeInHierarchy);
+            Assert.True(hideout.GetComponent<BuildingConstructionHandler>().stageZero.activeInHierarchy);
             Assert.False(hideout.transform.Find("stage").gameObject.activeSelf);
+            Assert.True(Building("farmer").Signs.resourceSign.gameObject.activeInHierarchy);
+            Assert.False(Building("main").Signs.resourceSign.gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void TapOnAProductionBuildingsSignCollectsIt()
+        {
+            game.BackToTown();
+            var before = game.Received("transferWares");
+            var signs = Building("farmer").Signs;
+            game.WithoutErrors(() => signs.OnPointerClick(new PointerEventData(null) { pointerCurrentRaycast = new RaycastResult { gameObject = signs.resourceSign.gameObject } }));
+            Assert.True(game.Received("transferWares") > before, "the server received no transferWares");
+            game.BackToTown();
         }
 
         [Fact]
