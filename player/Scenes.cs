@@ -75,6 +75,9 @@ static class Scenes
             foreach (var placeholder in new[] { hud.battleStart, hud.battlePlay, hud.battleDefence }) Object.DestroyImmediate(placeholder);
             (hud.battleStart, hud.battlePlay, hud.battleDefence) = (ui._battleStart.gameObject, ui._battlePlay.gameObject, ui._battleDefense.gameObject);
             foreach (var hidden in new Component[] { ui._battleStart, ui._battlePlay, ui._battleDefense, ui._fader, gc.animatedOverlay, ui.renderUnitsContainer }) hidden.gameObject.SetActive(false);
+            // A visited town's HUD: its owner, and the exit button going back to the last view.
+            Child<TownOwner>(hud.exitTown.transform, "townOwner");
+            Child<Button>(hud.exitTown.transform, "exitButton").onClick.AddListener(gc.OnLastViewInstantClick);
             // The main HUD's parts that only the scene holds (their buttons call them).
             foreach (var part in new[] { typeof(HudAvatar), typeof(HudMainMenu), typeof(HudAnimationLeft), typeof(HudAnimationRight), typeof(HudChat), typeof(HudSpecials), typeof(HudBuildMenuScroller) })
             {

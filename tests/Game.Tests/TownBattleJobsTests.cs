@@ -1,8 +1,11 @@
 using System.Linq;
+using drataVio.models.profiles;
 using prefabs;
 using prefabs.ui.hud;
+using scene.ui;
 using town.building;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -50,6 +53,23 @@ namespace Game.Tests
                 game.Until(() => GameFixture.Active(typeof(BuildingUpgradePage)).Length > 0, "the building page", 10);
             });
             Assert.Equal("Requires Headquarters level 2", ((BuildingUpgradePage)GameFixture.Active(typeof(BuildingUpgradePage))[0]).requirementText.text);
+            game.BackToTown();
+        }
+
+        [Fact]
+        public void VisitedTownShowsItsOwnerAndTheExitReturns()
+        {
+            game.BackToTown();
+            game.WithoutErrors(() =>
+            {
+                UserHelpers.DisplayProfile(2);
+                game.Steps("call ProfilePageController.OnVisitTownClick");
+            });
+            Assert.Equal("Rival", ((TownOwner)game.Find(typeof(TownOwner), 0)).username.text);
+            var exitTown = UiController.headUpDisplay.exitTown;
+            game.WithoutErrors(() => exitTown.GetComponentInChildren<Button>().onClick.Invoke());
+            Assert.False(exitTown.activeSelf);
+            Assert.True(scene.GameController.instance.town.IsActive());
             game.BackToTown();
         }
     }
