@@ -11,6 +11,7 @@ using battle.play;
 using battle.start;
 using Cinemachine;
 using drataVio;
+using drataVio.animations;
 using drataVio.models;
 using drataVio.models.types;
 using drataVio.scene.ui;
@@ -149,6 +150,17 @@ static class Scenes
                 }).ToArray();
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
                 town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
+            // The main camera of each town view (in the town's fights its Cinemachine brain's), with the overlay of a unit's
+            // death; the damage a battle HUD's unit takes, shown by its damage prefab.
+            var mains = game.GetComponentsInChildren<ATownCameraController>(true).Select(c => c.camera.gameObject)
+                .Concat(game.GetComponentsInChildren<drataVio.town.TownController>(true).Select(t => t.cmBrain.gameObject));
+            foreach (var main in mains)
+            {
+                if (!main.GetComponent<Camera>()) main.AddComponent<Camera>();
+                main.AddComponent<DeathOverlay>();
+                main.tag = "MainCamera";
+            }
+            foreach (var actor in game.GetComponentsInChildren<BattleUIActor>(true)) actor.damagePrefab.AddComponent<BattleUiDamage>();
             hud.Show(HUDView.MAIN);
             hud.main.Show(MainHUD.STANDARD_VIEW);
         });
@@ -251,7 +263,9 @@ sealed class SceneLists : MonoBehaviour
         GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart, battleUnits);
         foreach (var party in GetComponentsInChildren<BattlePartyOverlayController>(true)) Items<Image>(party.boosterContainer, "booster", 4);
         var unitPrefabs = con.battleUnits.Concat(con.defenseUnits).Select(u => Resources.Load<GameObject>("units/" + u.type)).ToArray();
-        foreach (var prefab in unitPrefabs) prefab.AddComponent<UnitController>();
+        // each with its Animator, its controller and what its clips do
+        foreach (var prefab in unitPrefabs)
+            foreach (var part in new[] { typeof(Animator), typeof(UnitController), typeof(UnitClips) }) prefab.AddComponent(part);
         foreach (var battle in GetComponentsInChildren<ABattleController>(true)) battle.unitPrefabs = battle.unitNpcPrefabs = unitPrefabs;
         // The units the UI renders, one a unit type; the training's navigation and the recruit page's units, one a battle
         // unit type; the training's unit display is no navigation item (its clicks do nothing).
@@ -284,5 +298,23 @@ sealed class ClipEndEvent : MonoBehaviour
         animator.Play(clip, 0, 1);
         var e = new AnimationEvent { animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0) };
         foreach (var c in GetComponents<MonoBehaviour>()) c.GetType().GetMethod(function, new[] { typeof(AnimationEvent) })?.Invoke(c, new object[] { e });
+    }
+}
+
+// A unit's animation states and clips (the engine's Animator plays no clips), on the unit with its Animator: once the
+// Animator is triggered to attack, the attack clip's event hits the target and the state's exit ends the shot; once it is
+// set to die, the die state has reached its end.
+sealed class UnitClips : MonoBehaviour
+{
+    void LateUpdate()
+    {
+        var animator = GetComponent<Animator>();
+        if (animator.GetBool("attack"))
+        {
+            animator.ResetTrigger("attack");
+            GetComponent<UnitController>().HitTargetWithDamage();
+            new AnimationExitStateMachine().OnStateExit(animator, new AnimatorStateInfo(Animator.StringToHash("attack"), 1), 0);
+        }
+        if (animator.GetBool("die")) new AnimationUpdateStateMachine().OnStateUpdate(animator, new AnimatorStateInfo(Animator.StringToHash("die"), 1), 0);
     }
 }

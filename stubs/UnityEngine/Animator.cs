@@ -32,6 +32,8 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
         public void SetInteger(int id, int value) => _parameters[id] = value;
         public int GetInteger(string name) => Get<int>(StringToHash(name));
+        public bool GetBool(string name) => Get<bool>(StringToHash(name));
+        public void ResetTrigger(string name) => _parameters[StringToHash(name)] = false;
         public void SetFloat(string name, float value) => _parameters[StringToHash(name)] = value;
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)

@@ -1,4 +1,5 @@
 using System.Linq;
+using battle;
 using drataVio.models.profiles;
 using prefabs;
 using prefabs.ui.hud;
@@ -70,6 +71,25 @@ namespace Game.Tests
             game.WithoutErrors(() => exitTown.GetComponentInChildren<Button>().onClick.Invoke());
             Assert.False(exitTown.activeSelf);
             Assert.True(scene.GameController.instance.town.IsActive());
+            game.BackToTown();
+        }
+
+        [Fact]
+        public void BattleAgainstASectorPlaysToItsEnd()
+        {
+            game.BackToTown();
+            UnitController[] units = null;
+            game.WithoutErrors(() =>
+            {
+                game.Steps("call HudSteady.OnToggleMapClick; call MapController.ShowSectorDetails 0; call SectorDetailsPage.OnStartBattleClick; "
+                    + "call BattleStartHud.OnUnitSelectorClick 0; call BattleStartHud.OnConfirmUnitSelectionClick; set BattleStartHud.startButton click");
+                game.Find(typeof(BattlePlayHud), 0);
+                units = GameFixture.Active(typeof(UnitController)).Cast<UnitController>().ToArray();
+                game.Until(() => GameFixture.Active(typeof(BattlePlayHud)).Length == 0, "the battle's end");
+            });
+            Assert.Equal(2, units.Length);
+            Assert.All(units, u => Assert.True(u.model.amount < u.model.startAmount, u.model.type + "'s count did not fall"));
+            Assert.Contains(units, u => u.dead);
             game.BackToTown();
         }
     }
