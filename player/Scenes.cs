@@ -54,7 +54,7 @@ static class Scenes
         // hide their own object on Awake, stand in the UI's content beside each other.
         SceneManager.Register("Game", () =>
         {
-            var game = EngineLoop.Build("Game", false, typeof(BlankArt), typeof(ResourceHolder), typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher));
+            var game = EngineLoop.Build("Game", false, typeof(BlankArt), typeof(ResourceHolder), typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher), typeof(PerformanceController));
             var gc = game.GetComponent<GameController>();
             var ui = game.GetComponent<UiController>();
             var hud = ui._headUpDisplay;

@@ -1,6 +1,9 @@
 using System.Linq;
+using System.Reflection;
 using battle;
+using drataVio;
 using drataVio.models.profiles;
+using Newtonsoft.Json.Linq;
 using prefabs;
 using prefabs.ui.hud;
 using scene.ui;
@@ -74,20 +77,57 @@ namespace Game.Tests
             game.BackToTown();
         }
 
-        [Fact]
-        public void BattleAgainstASectorPlaysToItsEnd()
+        // The battle's start HUD: the first unit type chosen with all its units, the start button pressed.
+        const string Start = "call BattleStartHud.OnUnitSelectorClick 0; call BattleStartHud.OnConfirmUnitSelectionClick; set BattleStartHud.startButton click";
+
+        // A battle plays to its end: both sides' counts fall and a unit dies. answer: merged into the action's served answer.
+        [Theory]
+        [InlineData("call HudSteady.OnToggleMapClick; call MapController.ShowSectorDetails 0; call SectorDetailsPage.OnStartBattleClick; " + Start, null, null)]
+        [InlineData("call HudMainMenu.OnShowFriendlistClick; set FriendlistPageController.searchInput Rival; call FriendlistPageController.OnStartSearchClick; "
+            + "call UnderAttackFeedback.ShowBattle", "searchUsers",
+            "{'events':[{'$type':'battleStartEvent','battleStart':{'battleID':2,'dtEnd':'2099-01-01T00:00:00Z'}}]}")]
+        [InlineData("call HudSidebar.OnShowBattleReportsClick; call ReportsEntry.OnDetailsButtonClick; call BattleReport.OnPlayClick", null, null)]
+        [InlineData("call HudSidebar.OnShowBattleReportsClick; call BattleReportsPageController.ShowRevengePage; call RevengeEntry.OnRevengeButtonClick; "
+            + "call RevengeDetailsPage.OnStartBattleClick; " + Start, "startBattle",
+            "{'result':{'sectorID':501,'defender':{'$type':'user','userID':2,'name':'Rival','image':'1.2.3.0.0.0.4.0.0.100','rank':2}}}")]
+        public void BattlePlaysToItsEnd(string steps, string action, string answer)
         {
             game.BackToTown();
-            UnitController[] units = null;
-            game.WithoutErrors(() =>
+            var served = action == null ? null : game.Data("actions/" + action + ".json");
+            if (action != null)
             {
-                game.Steps("call HudSteady.OnToggleMapClick; call MapController.ShowSectorDetails 0; call SectorDetailsPage.OnStartBattleClick; "
-                    + "call BattleStartHud.OnUnitSelectorClick 0; call BattleStartHud.OnConfirmUnitSelectionClick; set BattleStartHud.startButton click");
-                game.Find(typeof(BattlePlayHud), 0);
-                units = GameFixture.Active(typeof(UnitController)).Cast<UnitController>().ToArray();
-                game.Until(() => GameFixture.Active(typeof(BattlePlayHud)).Length == 0, "the battle's end");
-            });
-            Assert.Equal(2, units.Length);
+                var patched = (JObject)served.DeepClone();
+                patched.Merge(JObject.Parse(answer));
+                game.Answer(action, patched);
+            }
+            UnitController[] units = null;
+            try
+            {
+                game.WithoutErrors(() =>
+                {
+                    // what earlier jobs left: the fullscreen pages closed, the feedbacks queued (the tutorial's) tapped away
+                    var showing = typeof(FeedbackController).GetField("_isShowing", BindingFlags.NonPublic | BindingFlags.Instance);
+                    game.Until(() =>
+                    {
+                        if (Fullscreen.IsVisible()) Fullscreen.Hide();
+                        else if ((bool)showing.GetValue(App.instance.feedback)) Feedback.Next();
+                        else
+                        {
+                            Feedback.Show();
+                            return !(bool)showing.GetValue(App.instance.feedback);
+                        }
+                        return false;
+                    }, "the pages and feedbacks to close", 10);
+                    game.Steps(steps);
+                    game.Find(typeof(BattlePlayHud), 0);
+                    units = GameFixture.Active(typeof(UnitController)).Cast<UnitController>().ToArray();
+                    game.Until(() => GameFixture.Active(typeof(BattlePlayHud)).Length == 0, "the battle's end");
+                });
+            }
+            finally
+            {
+                if (action != null) game.Answer(action, served);
+            }
             Assert.All(units, u => Assert.True(u.model.amount < u.model.startAmount, u.model.type + "'s count did not fall"));
             Assert.Contains(units, u => u.dead);
             game.BackToTown();
