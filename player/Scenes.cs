@@ -54,12 +54,15 @@ static class Scenes
         // hide their own object on Awake, stand in the UI's content beside each other.
         SceneManager.Register("Game", () =>
         {
+            // The subpages, the battle HUDs and the entries of "my range" are prefab instances: each holds its own parts.
+            EngineLoop.HoldAsInstances(typeof(AFullscreenSubpage), typeof(BattleStartHud), typeof(BattlePlayHud), typeof(BattleDefenseHud),
+                typeof(prefabs.rankings.MyRangeEntry));
             var game = EngineLoop.Build("Game", false, typeof(BlankArt), typeof(ResourceHolder), typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher), typeof(PerformanceController));
             var gc = game.GetComponent<GameController>();
             var ui = game.GetComponent<UiController>();
             var hud = ui._headUpDisplay;
             var content = ui._content;
-            var fullscreen = new GameObject("fullscreen");
+            var fullscreen = new GameObject("fullscreen", typeof(RectTransform)); // a UI object, as its pages and their prefabs are
             fullscreen.transform.SetParent(content.transform, false);
             var fs = fullscreen.AddComponent<Fullscreen>();
             if (fs.windows != content.window)
@@ -132,6 +135,14 @@ static class Scenes
                     return nav;
                 }).ToArray());
             }
+            // The shop's detail view: the icon and description under its default view, the effects under its skins view; the coin
+            // items' loading overlay hidden until a purchase shows it.
+            foreach (var detail in game.GetComponentsInChildren<prefabs.shop.ItemDetailView>(true))
+            {
+                foreach (var part in new Component[] { detail.iconImage, detail.iconText, detail.description }) part.transform.SetParent(detail.defaultView.transform, false);
+                foreach (var part in new Component[] { detail.powerText, detail.healthText, detail.medEvacText }) part.transform.SetParent(detail.skinsView.transform, false);
+            }
+            foreach (var coins in game.GetComponentsInChildren<ShopPageCoins>(true)) coins.itemPrefab.loading.gameObject.SetActive(false);
             // The outposts' navigation, one item a trade ware and the reports, tagged as the page selects them.
             foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true))
                 outposts.navigation.navItems = WareTypes.ILLEGAL.Append("reports").Select(t =>
@@ -140,6 +151,26 @@ static class Scenes
                     item.tag = t;
                     return item;
                 }).ToArray();
+            // The rankings' tabs, one a ranking but the happening (the menu opens that).
+            foreach (var nav in game.GetComponentsInChildren<prefabs.rankings.Navigation>(true))
+                nav.navItems = new[] { Ranking.Type.Battle, Ranking.Type.Challenge, Ranking.Type.Town, Ranking.Type.Group, Ranking.Type.Hof, Ranking.Type.HofGroups }.Select(t =>
+                {
+                    var item = Child<prefabs.rankings.RankingNavItem>(nav, t.ToString());
+                    item.type = t;
+                    return item;
+                }).ToArray();
+            // My range's entries in a row, the user's own first, then four of the players around the user (the user's moves
+            // among them); its hint apart from them.
+            foreach (var range in game.GetComponentsInChildren<prefabs.rankings.MyRange>(true))
+            {
+                foreach (var placeholder in range.myRangeOthers.Where(e => e != range.myRangeMe)) Object.DestroyImmediate(placeholder.gameObject);
+                range.myRangeOthers = Enumerable.Range(0, 4).Select(i => Child<prefabs.rankings.MyRangeOther>(range, "myRangeOther" + i)).ToArray();
+                range.noGroupHint.transform.SetAsLastSibling();
+            }
+            // The new message's form, beside the thread list.
+            foreach (var threads in game.GetComponentsInChildren<prefabs.messaging.ThreadListPage>(true)) Child<prefabs.messaging.MessageForm>(threads, "messageForm");
+            // The medal prefab fades by its CanvasGroup.
+            foreach (var medals in game.GetComponentsInChildren<prefabs.profile.MedalsPageController>(true)) medals.medalPrefab.gameObject.AddComponent<CanvasGroup>();
             // The chat's tabs; the town camera's hand-held shake, off until the defense view.
             foreach (var nav in game.GetComponentsInChildren<prefabs.chat.ChatNavigation>(true))
                 nav.navItems = new[] { Chat.Channel.lang, Chat.Channel.global, Chat.Channel.group }.Select(c =>
