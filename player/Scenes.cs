@@ -292,6 +292,7 @@ sealed class SceneLists : MonoBehaviour
             ((FriendlistRowEntity)friends.entryPrefab).friendlistItems = Items<FriendlistItem>(friends.entryPrefab, "friend", 5);
         var battleUnits = con.battleUnits.Select(u => u.type).ToArray();
         GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart, battleUnits);
+        GetComponent<UiController>()._battleDefense.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleDefense, con.defenseUnits.Select(u => u.type));
         foreach (var party in GetComponentsInChildren<BattlePartyOverlayController>(true)) Items<Image>(party.boosterContainer, "booster", 4);
         var unitPrefabs = con.battleUnits.Concat(con.defenseUnits).Select(u => Resources.Load<GameObject>("units/" + u.type)).ToArray();
         // each with its Animator, its controller and what its clips do

@@ -51,12 +51,8 @@ namespace Game.Tests
         public void BuildingPageShowsTheUnmetRequirement()
         {
             game.BackToTown();
-            game.WithoutErrors(() =>
-            {
-                ((HudBuildMenuItem)game.Find(typeof(HudBuildMenuItem), 3)).OnInfoClick();
-                game.Until(() => GameFixture.Active(typeof(BuildingUpgradePage)).Length > 0, "the building page", 10);
-            });
-            Assert.Equal("Requires Headquarters level 2", ((BuildingUpgradePage)GameFixture.Active(typeof(BuildingUpgradePage))[0]).requirementText.text);
+            game.WithoutErrors(() => game.Steps("call HudBuildMenuItem#3.OnInfoClick"));
+            Assert.Equal("Requires Headquarters level 2", ((BuildingUpgradePage)game.Find(typeof(BuildingUpgradePage), 0)).requirementText.text);
             game.BackToTown();
         }
 
@@ -130,6 +126,21 @@ namespace Game.Tests
             }
             Assert.All(units, u => Assert.True(u.model.amount < u.model.startAmount, u.model.type + "'s count did not fall"));
             Assert.Contains(units, u => u.dead);
+            game.BackToTown();
+        }
+
+        [Fact]
+        public void DefendersChosenOnTheDefenseHudAreSaved()
+        {
+            game.BackToTown();
+            var before = game.Received("setTownDefense");
+            game.WithoutErrors(() =>
+            {
+                game.Steps("call HudSidebar.OnDefenseClick; call BattleDefenseHud.OnUnitSelectorClick 0");
+                ((prefabs.battle.UnitAmountSelector)game.Find(typeof(prefabs.battle.UnitAmountSelector), 0)).slider.value = 3;
+                game.Steps("call BattleDefenseHud.OnConfirmUnitSelectionClick; call BattleDefenseHud.OnSaveDefenseClick");
+            });
+            Assert.True(game.Received("setTownDefense") > before, "the server received no setTownDefense");
             game.BackToTown();
         }
     }
