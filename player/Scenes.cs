@@ -293,6 +293,9 @@ sealed class SceneLists : MonoBehaviour
         var battleUnits = con.battleUnits.Select(u => u.type).ToArray();
         GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart, battleUnits);
         GetComponent<UiController>()._battleDefense.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleDefense, con.defenseUnits.Select(u => u.type));
+        // a battle result's remaining units, a row a unit type of each side
+        foreach (var report in GetComponentsInChildren<BattleReport>(true))
+            (report.myRemainingUnits, report.opponentRemainingUnits) = (Items<RemainingUnit>(report, "myRemainingUnit", battleUnits.Length), Items<RemainingUnit>(report, "opponentRemainingUnit", battleUnits.Length));
         foreach (var party in GetComponentsInChildren<BattlePartyOverlayController>(true)) Items<Image>(party.boosterContainer, "booster", 4);
         var unitPrefabs = con.battleUnits.Concat(con.defenseUnits).Select(u => Resources.Load<GameObject>("units/" + u.type)).ToArray();
         // each with its Animator, its controller and what its clips do

@@ -82,7 +82,7 @@ namespace Game.Tests
         [InlineData("call HudMainMenu.OnShowFriendlistClick; set FriendlistPageController.searchInput Rival; call FriendlistPageController.OnStartSearchClick; "
             + "call UnderAttackFeedback.ShowBattle", "searchUsers",
             "{'events':[{'$type':'battleStartEvent','battleStart':{'battleID':2,'dtEnd':'2099-01-01T00:00:00Z'}}]}")]
-        [InlineData("call HudSidebar.OnShowBattleReportsClick; call ReportsEntry.OnDetailsButtonClick; call BattleReport.OnPlayClick", null, null)]
+        [InlineData("call HudSidebar.OnShowBattleReportsClick; call BattleReportsPageController.ShowReportsPage; call ReportsEntry.OnDetailsButtonClick; call BattleReport.OnPlayClick", null, null)]
         [InlineData("call HudSidebar.OnShowBattleReportsClick; call BattleReportsPageController.ShowRevengePage; call RevengeEntry.OnRevengeButtonClick; "
             + "call RevengeDetailsPage.OnStartBattleClick; " + Start, "startBattle",
             "{'result':{'sectorID':501,'defender':{'$type':'user','userID':2,'name':'Rival','image':'1.2.3.0.0.0.4.0.0.100','rank':2}}}")]
@@ -141,6 +141,18 @@ namespace Game.Tests
                 game.Steps("call BattleDefenseHud.OnConfirmUnitSelectionClick; call BattleDefenseHud.OnSaveDefenseClick");
             });
             Assert.True(game.Received("setTownDefense") > before, "the server received no setTownDefense");
+            game.BackToTown();
+        }
+
+        [Fact]
+        public void BattleReportShowsTheRemainingUnitsOfEachSide()
+        {
+            game.BackToTown();
+            game.WithoutErrors(() => game.Steps("call HudSidebar.OnShowBattleReportsClick; call BattleReportsPageController.ShowReportsPage; call ReportsEntry.OnDetailsButtonClick"));
+            var report = (BattleReport)game.Find(typeof(BattleReport), 0);
+            Assert.Equal("0/4", report.myRemainingUnits[0].unitNumbers.text);
+            Assert.Equal("3/5", report.opponentRemainingUnits[0].unitNumbers.text);
+            Assert.False(report.opponentRemainingUnits[1].gameObject.activeSelf);
             game.BackToTown();
         }
     }
