@@ -293,6 +293,10 @@ sealed class SceneLists : MonoBehaviour
         var battleUnits = con.battleUnits.Select(u => u.type).ToArray();
         GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart, battleUnits);
         GetComponent<UiController>()._battleDefense.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleDefense, con.defenseUnits.Select(u => u.type));
+        // the opponent's units on a battle's details page, an image a defense unit type
+        var detailsPages = new[] { typeof(SectorDetailsPage), typeof(PvPDetailsPage), typeof(OutpostDetailsPage), typeof(RevengeDetailsPage) };
+        foreach (var page in GetComponentsInChildren<Page>(true).Where(p => detailsPages.Contains(p.GetType())))
+            page.GetType().GetField("unitImages").SetValue(page, Items<UnitImage>(page, con.defenseUnits.Select(u => u.type)).Select(i => { i.type = i.name; return i; }).ToArray());
         // a battle result's remaining units, a row a unit type of each side
         foreach (var report in GetComponentsInChildren<BattleReport>(true))
             (report.myRemainingUnits, report.opponentRemainingUnits) = (Items<RemainingUnit>(report, "myRemainingUnit", battleUnits.Length), Items<RemainingUnit>(report, "opponentRemainingUnit", battleUnits.Length));

@@ -155,5 +155,19 @@ namespace Game.Tests
             Assert.False(report.opponentRemainingUnits[1].gameObject.activeSelf);
             game.BackToTown();
         }
+
+        // A battle's details page counts the opponent's units over its unit images.
+        [Theory]
+        [InlineData("call HudSteady.OnToggleMapClick; call MapController.ShowSectorDetails 0", typeof(SectorDetailsPage), "txtUnitNum", "5")]
+        [InlineData("call HudSteady.OnPvpClick", typeof(PvPDetailsPage), "_txtUnitNum", "8")]
+        [InlineData("call HudSidebar.OnShowBattleReportsClick; call BattleReportsPageController.ShowRevengePage; call RevengeEntry.OnRevengeButtonClick",
+            typeof(RevengeDetailsPage), "txtUnitNum", "4")]
+        public void DetailsPageCountsTheOpponentsUnits(string steps, System.Type page, string count, string expected)
+        {
+            game.BackToTown();
+            game.WithoutErrors(() => game.Steps(steps));
+            Assert.Equal(expected, ((Text)page.GetField(count).GetValue(game.Find(page, 0))).text);
+            game.BackToTown();
+        }
     }
 }
