@@ -301,6 +301,8 @@ sealed class SceneLists : MonoBehaviour
         foreach (var report in GetComponentsInChildren<BattleReport>(true))
             (report.myRemainingUnits, report.opponentRemainingUnits) = (Items<RemainingUnit>(report, "myRemainingUnit", battleUnits.Length), Items<RemainingUnit>(report, "opponentRemainingUnit", battleUnits.Length));
         foreach (var party in GetComponentsInChildren<BattlePartyOverlayController>(true)) Items<Image>(party.boosterContainer, "booster", 4);
+        // a booster's buttons, one a booster item, named after it
+        foreach (var booster in GetComponentsInChildren<BoosterController>(true)) booster.boosterButtons = Items<BoosterButtonController>(booster, con.boosterItems.Keys);
         var unitPrefabs = con.battleUnits.Concat(con.defenseUnits).Select(u => Resources.Load<GameObject>("units/" + u.type)).ToArray();
         // each with its Animator, its controller and what its clips do
         foreach (var prefab in unitPrefabs)

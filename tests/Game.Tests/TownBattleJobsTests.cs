@@ -73,12 +73,14 @@ namespace Game.Tests
             game.BackToTown();
         }
 
-        // The battle's start HUD: the first unit type chosen with all its units, the start button pressed.
-        const string Start = "call BattleStartHud.OnUnitSelectorClick 0; call BattleStartHud.OnConfirmUnitSelectionClick; set BattleStartHud.startButton click";
+        // A sector's battle start; the battle's start HUD: the first unit type chosen with all its units, the start button pressed.
+        const string Sector = "call HudSteady.OnToggleMapClick; call MapController.ShowSectorDetails 0; call SectorDetailsPage.OnStartBattleClick";
+        const string Units = "call BattleStartHud.OnUnitSelectorClick 0; call BattleStartHud.OnConfirmUnitSelectionClick";
+        const string Start = Units + "; set BattleStartHud.startButton click";
 
         // A battle plays to its end: both sides' counts fall and a unit dies. answer: merged into the action's served answer.
         [Theory]
-        [InlineData("call HudSteady.OnToggleMapClick; call MapController.ShowSectorDetails 0; call SectorDetailsPage.OnStartBattleClick; " + Start, null, null)]
+        [InlineData(Sector + "; " + Start, null, null)]
         [InlineData("call HudMainMenu.OnShowFriendlistClick; set FriendlistPageController.searchInput Rival; call FriendlistPageController.OnStartSearchClick; "
             + "call UnderAttackFeedback.ShowBattle", "searchUsers",
             "{'events':[{'$type':'battleStartEvent','battleStart':{'battleID':2,'dtEnd':'2099-01-01T00:00:00Z'}}]}")]
@@ -167,6 +169,26 @@ namespace Game.Tests
             game.BackToTown();
             game.WithoutErrors(() => game.Steps(steps));
             Assert.Equal(expected, ((Text)page.GetField(count).GetValue(game.Find(page, 0))).text);
+            game.BackToTown();
+        }
+
+        [Fact]
+        public void BoosterChosenBeforeABattleIsSent()
+        {
+            game.BackToTown();
+            const string sent = "startBattle(?=.*powerOffensive)";
+            var before = game.Received(sent);
+            game.WithoutErrors(() =>
+            {
+                game.Steps(Sector + "; " + Units);
+                var button = GameFixture.Active(typeof(BoosterButtonController)).Cast<BoosterButtonController>().Single(b => b.name == "powerOffensive");
+                button.OnPointerDown(null);
+                button.OnPointerUp(null);
+                game.Steps("set BattleStartHud.startButton click");
+                game.Find(typeof(BattlePlayHud), 0);
+                game.Until(() => GameFixture.Active(typeof(BattlePlayHud)).Length == 0, "the battle's end");
+            });
+            Assert.True(game.Received(sent) > before, "the server received no startBattle with the booster");
             game.BackToTown();
         }
     }
