@@ -15,7 +15,8 @@ using Xunit;
 namespace Game.Tests
 {
     // Jobs in the town and in battle in the started program (see GameFixture), done as the player does them with the scene's
-    // controls: the town's buildings and their signs.
+    // controls: the town's buildings and their signs, a visited town, battles played to their end, the defense HUD, a battle's
+    // report and details pages, a booster chosen.
     public class TownBattleJobsTests : IClassFixture<GameFixture>
     {
         readonly GameFixture game;
