@@ -12,6 +12,8 @@ using battle.start;
 using Cinemachine;
 using drataVio;
 using drataVio.animations;
+using drataVio.core;
+using drataVio.map;
 using drataVio.models;
 using drataVio.models.types;
 using drataVio.scene.ui;
@@ -171,6 +173,15 @@ static class Scenes
             foreach (var threads in game.GetComponentsInChildren<prefabs.messaging.ThreadListPage>(true)) Child<prefabs.messaging.MessageForm>(threads, "messageForm");
             // The medal prefab fades by its CanvasGroup.
             foreach (var medals in game.GetComponentsInChildren<prefabs.profile.MedalsPageController>(true)) medals.medalPrefab.gameObject.AddComponent<CanvasGroup>();
+            // The outposts' transport and sell sections in the box the page hides; the sector's and the duel's ad buttons in their
+            // ads box.
+            foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true)) Into(outposts.transportAndSell, outposts.transport, outposts.sell);
+            foreach (var page in game.GetComponentsInChildren<SectorDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
+            foreach (var page in game.GetComponentsInChildren<PvPDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
+            // The group war registration's text in a box of its own, which the page hides.
+            foreach (var page in game.GetComponentsInChildren<GroupWarRegistrationPage>(true)) Into(Child<RectTransform>(page, "registration").gameObject, page.regText);
+            // The group-war sector page's start button fades with a canvas group.
+            foreach (var page in game.GetComponentsInChildren<GroupWarSectorDetailsPage>(true)) page.startBattle.gameObject.AddComponent<CanvasGroup>();
             // The chat's tabs; the town camera's hand-held shake, off until the defense view.
             foreach (var nav in game.GetComponentsInChildren<prefabs.chat.ChatNavigation>(true))
                 nav.navItems = new[] { Chat.Channel.lang, Chat.Channel.global, Chat.Channel.group }.Select(c =>
@@ -201,11 +212,17 @@ static class Scenes
     // A new child of the parent with that name, carrying the component.
     internal static T Child<T>(Component parent, string name) where T : Component => (T)Child(parent, name, typeof(T));
 
-    static Component Child(Component parent, string name, Type type)
+    internal static Component Child(Component parent, string name, Type type)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
         return go.AddComponent(type);
+    }
+
+    // The parts moved into the box.
+    static void Into(GameObject box, params Component[] parts)
+    {
+        foreach (var part in parts) part.transform.SetParent(box.transform, false);
     }
 
     static AFullscreenSubpage Subpage(FullscreenWindow window, Type type)
@@ -229,6 +246,7 @@ sealed class BlankArt : MonoBehaviour
         holder.buildings = Blanks(con.buildings.Keys);
         holder.resources = holder.resourcesGold = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
         holder.groupMemberStatus = Blanks(new[] { "online", "offline", "applicant" });
+        holder.logoGroupSigns = Blanks(Enumerable.Range(1, 10).Select(sign => sign.ToString())); // a group logo's signs, numbered from 1
         foreach (var sell in GetComponentsInChildren<OutpostSectionSell>(true)) sell.resources = Blanks(con.tradeWares.Keys);
         foreach (var ranking in GetComponentsInChildren<prefabs.rankings.RankingScroller>(true))
             ((prefabs.rankings.RankingEntry)ranking.entryPrefab).rewardSprites = Blanks(new[] { "first", "second", "third", "other" });
@@ -318,7 +336,55 @@ sealed class SceneLists : MonoBehaviour
             skills.unitDisplay.unit.parent = null;
         }
         foreach (var recruit in GetComponentsInChildren<RecruitUnitsPage>(true)) Items<RawImage>(recruit.unitContainer, battleUnits);
+        // The challenge's ranking: the podium's three entries and five of the nearby players; a unit a defense unit; its
+        // level slider calls OnSliderChanged.
+        foreach (var challenge in GetComponentsInChildren<Challenge>(true))
+        {
+            challenge.rankingTopThree = Items<RankingChallengeEntry>(challenge.rankingContainer.transform, "top", 3);
+            challenge.rankingMyRange = Items<RankingChallengeEntry>(challenge.rankingContainer.transform, "range", 5);
+            challenge.units = Items<ChallengeUnit>(challenge, con.defenseUnits.Select(u => u.type));
+            challenge.levelSlider.onValueChanged.AddListener(_ => challenge.OnSliderChanged());
+        }
+        // The map's regions, one an iteration (where an outpost lies, its outpost region), each with a square a town sector;
+        // the group war's region, a square a group-war sector; the transports' icons, one a trade ware, their paths (four
+        // points), each holding its display, one an outpost. Squares, icons and displays hidden, as the scene is saved.
+        foreach (var map in GetComponentsInChildren<MapController>(true))
+        {
+            map.mapRegions.regions = Enumerable.Range(1, Map.ITERATIONS_PER_MAP).Select(id =>
+            {
+                var region = (RegionController)Scenes.Child(map.mapRegions, "region" + id, con.outposts.ContainsKey(id) ? typeof(OutpostRegionController) : typeof(RegionController));
+                region.regionID = id;
+                region.sectors = Squares(region, "sector", Constants.Sector.TOWN_SECTOR_END_ID - Constants.Sector.TOWN_SECTOR_START_ID + 1);
+                return region;
+            }).ToArray();
+            map.groupWarRegion.sectors = Squares(map.groupWarRegion, "groupWarSector", Constants.Sector.GROUPWAR_SECTOR_END_ID - Constants.Sector.GROUPWAR_SECTOR_START_ID + 1);
+            map.mapOutposts.outposts = map.mapRegions.regions.OfType<OutpostRegionController>().ToArray();
+            var transports = map.mapTransports;
+            transports.transportIcons = Items<TransportIcon>(transports, WareTypes.ILLEGAL);
+            foreach (var icon in transports.transportIcons)
+            {
+                icon.type = icon.name;
+                icon.SetActive(false);
+            }
+            transports.transportPaths = Items<vTween>(transports, con.outposts.Keys.Select(id => id.ToString()));
+            transports.transportPathDisplay = transports.transportPaths.Select(path =>
+            {
+                path.controlPoints = new Vector3[4];
+                var display = new GameObject(path.name);
+                display.transform.SetParent(path.transform, false);
+                display.SetActive(false);
+                return display;
+            }).ToArray();
+        }
     }
+
+    // A region's squares, tagged as touches find them, hidden.
+    static Sector[] Squares(Component region, string tag, int n) => Items<Sector>(region, "sector", n).Select(sector =>
+    {
+        sector.tag = tag;
+        sector.SetActive(false);
+        return sector;
+    }).ToArray();
 
     static T[] Items<T>(Component owner, string name, int n) where T : Component => Items<T>(owner, Enumerable.Range(0, n).Select(i => name + i));
 
