@@ -100,6 +100,7 @@ namespace Game.Tests
                 game.Answer(action, patched);
             }
             UnitController[] units = null;
+            string[] plates = null;
             try
             {
                 game.WithoutErrors(() =>
@@ -118,7 +119,8 @@ namespace Game.Tests
                         return false;
                     }, "the pages and feedbacks to close", 10);
                     game.Steps(steps);
-                    game.Find(typeof(BattlePlayHud), 0);
+                    var hud = (BattlePlayHud)game.Find(typeof(BattlePlayHud), 0);
+                    plates = new[] { hud.myNamePlate.username.text, hud.opponentNameplate.username.text };
                     units = GameFixture.Active(typeof(UnitController)).Cast<UnitController>().ToArray();
                     game.Until(() => GameFixture.Active(typeof(BattlePlayHud)).Length == 0, "the battle's end");
                 });
@@ -127,6 +129,7 @@ namespace Game.Tests
             {
                 if (action != null) game.Answer(action, served);
             }
+            Assert.True(plates[0] != "" && plates[1] != "" && plates[0] != plates[1], "the plates show " + string.Join(" and ", plates));
             Assert.All(units, u => Assert.True(u.model.amount < u.model.startAmount, u.model.type + "'s count did not fall"));
             Assert.Contains(units, u => u.dead);
             game.BackToTown();
