@@ -11,6 +11,7 @@ using battle.play;
 using battle.start;
 using Cinemachine;
 using drataVio;
+using drataVio.animations;
 using drataVio.core;
 using drataVio.map;
 using drataVio.models;
@@ -63,7 +64,7 @@ static class Scenes
             // The subpages, the battle HUDs and the entries of "my range" are prefab instances: each holds its own parts.
             EngineLoop.HoldAsInstances(typeof(AFullscreenSubpage), typeof(BattleStartHud), typeof(BattlePlayHud), typeof(BattleDefenseHud),
                 typeof(prefabs.rankings.MyRangeEntry));
-            var game = EngineLoop.Build("Game", false, typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher), typeof(BlankArt), typeof(ResourceHolder));
+            var game = EngineLoop.Build("Game", false, typeof(BlankArt), typeof(ResourceHolder), typeof(SceneLists), typeof(UiController), typeof(GameController), typeof(Switcher), typeof(PerformanceController));
             var gc = game.GetComponent<GameController>();
             var ui = game.GetComponent<UiController>();
             var hud = ui._headUpDisplay;
@@ -89,6 +90,9 @@ static class Scenes
             var targets = Child<prefabs.ui.overlay.animated.AnimatedOverlayTarget>(gc.animatedOverlay, "targets");
             foreach (var spot in typeof(prefabs.ui.overlay.animated.AnimatedOverlayTarget).GetFields().Where(f => f.FieldType == typeof(RectTransform)))
                 ((RectTransform)spot.GetValue(targets)).gameObject.SetActive(false);
+            // A visited town's HUD: its owner, and the exit button going back to the last view.
+            Child<TownOwner>(hud.exitTown.transform, "townOwner");
+            Child<Button>(hud.exitTown.transform, "exitButton").onClick.AddListener(gc.OnLastViewInstantClick);
             // The main HUD's parts that only the scene holds (their buttons call them).
             foreach (var part in new[] { typeof(HudAvatar), typeof(HudMainMenu), typeof(HudAnimationLeft), typeof(HudAnimationRight), typeof(HudChat), typeof(HudSpecials), typeof(HudBuildMenuScroller) })
             {
@@ -96,6 +100,10 @@ static class Scenes
                 go.transform.SetParent(hud.main.transform, false);
                 go.SetActive(true);
             }
+            // The wares' flight from a building to the HUD's resources, with its fade (it hides itself on Start).
+            var transferWares = EngineLoop.Build(nameof(HudTransferWaresAni), false, typeof(CanvasGroup), typeof(HudTransferWaresAni));
+            transferWares.transform.SetParent(hud.transform, false);
+            transferWares.SetActive(true);
             // A window's subpages, hidden children of it: the one of the window's namespace named after a nav item shows with it
             // (myGroupButton: MyGroupPage); a subpage navigation lists an item for each, the one named as the window first.
             var subpages = typeof(AFullscreenSubpage).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(AFullscreenSubpage)) && !t.IsAbstract).ToArray();
@@ -266,6 +274,17 @@ static class Scenes
                 }).ToArray();
             foreach (var town in game.GetComponentsInChildren<drataVio.town.TownController>(true))
                 town.cameraController.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
+            // The main camera of each town view (in the town's fights its Cinemachine brain's), with the overlay of a unit's
+            // death; the damage a battle HUD's unit takes, shown by its damage prefab.
+            var mains = game.GetComponentsInChildren<ATownCameraController>(true).Select(c => c.camera.gameObject)
+                .Concat(game.GetComponentsInChildren<drataVio.town.TownController>(true).Select(t => t.cmBrain.gameObject));
+            foreach (var main in mains)
+            {
+                if (!main.GetComponent<Camera>()) main.AddComponent<Camera>();
+                main.AddComponent<DeathOverlay>();
+                main.tag = "MainCamera";
+            }
+            foreach (var actor in game.GetComponentsInChildren<BattleUIActor>(true)) actor.damagePrefab.AddComponent<BattleUiDamage>();
             hud.Show(HUDView.MAIN);
             hud.main.Show(MainHUD.STANDARD_VIEW);
         });
@@ -311,7 +330,7 @@ sealed class BlankArt : MonoBehaviour
         var con = Models.con;
         holder.ranks = Blanks(Enumerable.Range(1, con.ranks.Length + 1).Select(r => r.ToString()));
         holder.buildings = Blanks(con.buildings.Keys);
-        holder.resources = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
+        holder.resources = holder.resourcesGold = Blanks(new[] { "money", "energy", "coin", "rankpoints" }.Concat(con.tradeWares.Keys));
         holder.groupMemberStatus = Blanks(new[] { "online", "offline", "applicant" });
         holder.logoGroupSigns = Blanks(Enumerable.Range(1, 10).Select(sign => sign.ToString())); // a group logo's signs, numbered from 1
         foreach (var sell in GetComponentsInChildren<OutpostSectionSell>(true)) sell.resources = Blanks(con.tradeWares.Keys);
@@ -332,20 +351,30 @@ sealed class BlankArt : MonoBehaviour
 }
 
 // What the scene holds one of for each building, battle position and unit type of the constants, given to it when the
-// Game scene starts (this Awake runs first), once the constants have arrived.
+// Game scene starts (this Awake runs first after the art's), once the constants have arrived.
 sealed class SceneLists : MonoBehaviour
 {
     void Awake()
     {
         var con = Models.con;
         var town = GetComponent<GameController>().town;
+        // A building: an object named after its type holding its controller and handlers (the wares' for a production
+        // building, the transport's for a ware building), its stage and construction stage renderers children of it; its
+        // signs as their prefab holds them: the resource sign hidden, the mesh with two materials.
         town.buildingControllers = con.buildings.Keys.Select(type =>
         {
-            var stage = Items<MeshRenderer>(town, "stage", 1)[0];
+            var handler = con.buildings[type].clazz == "production" ? typeof(BuildingWaresHandler) : Constants.Outpost.SHOP_TO_WARETYPE[type] != null ? typeof(BuildingTransportHandler) : null;
+            var building = EngineLoop.Build(type, false, new[] { typeof(BuildingController), typeof(BuildingStageHandler), typeof(BuildingConstructionHandler), handler }.Where(t => t != null).ToArray());
+            building.transform.SetParent(town.transform, false);
+            var stage = Scenes.Child<MeshRenderer>(building.transform, "stage");
             stage.gameObject.AddComponent<RenderCamDefinition>();
-            stage.gameObject.AddComponent<BuildingStageHandler>().stages = new Renderer[] { stage };
-            stage.name = type;
-            return stage.gameObject.AddComponent<BuildingController>();
+            building.GetComponent<BuildingStageHandler>().stages = new Renderer[] { stage };
+            building.GetComponent<BuildingConstructionHandler>().stages = new Renderer[] { Scenes.Child<MeshRenderer>(building.transform, "constructionStage") };
+            var signs = building.GetComponent<BuildingController>().buildingSignsPrefab;
+            signs.resourceSign.gameObject.SetActive(false);
+            signs.meshRenderer.sharedMaterials = new[] { new Material((Shader)null), new Material((Shader)null) };
+            building.SetActive(true);
+            return building.GetComponent<BuildingController>();
         }).ToArray();
         foreach (var start in GetComponentsInChildren<BattleStartController>(true))
         {
@@ -367,9 +396,21 @@ sealed class SceneLists : MonoBehaviour
             ((FriendlistRowEntity)friends.entryPrefab).friendlistItems = Items<FriendlistItem>(friends.entryPrefab, "friend", 5);
         var battleUnits = con.battleUnits.Select(u => u.type).ToArray();
         GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart, battleUnits);
+        GetComponent<UiController>()._battleDefense.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleDefense, con.defenseUnits.Select(u => u.type));
+        // the opponent's units on a battle's details page, an image a defense unit type
+        var detailsPages = new[] { typeof(SectorDetailsPage), typeof(PvPDetailsPage), typeof(OutpostDetailsPage), typeof(RevengeDetailsPage) };
+        foreach (var page in GetComponentsInChildren<Page>(true).Where(p => detailsPages.Contains(p.GetType())))
+            page.GetType().GetField("unitImages").SetValue(page, Items<UnitImage>(page, con.defenseUnits.Select(u => u.type)).Select(i => { i.type = i.name; return i; }).ToArray());
+        // a battle result's remaining units, a row a unit type of each side
+        foreach (var report in GetComponentsInChildren<BattleReport>(true))
+            (report.myRemainingUnits, report.opponentRemainingUnits) = (Items<RemainingUnit>(report, "myRemainingUnit", battleUnits.Length), Items<RemainingUnit>(report, "opponentRemainingUnit", battleUnits.Length));
         foreach (var party in GetComponentsInChildren<BattlePartyOverlayController>(true)) Items<Image>(party.boosterContainer, "booster", 4);
+        // a booster's buttons, one a booster item, named after it
+        foreach (var booster in GetComponentsInChildren<BoosterController>(true)) booster.boosterButtons = Items<BoosterButtonController>(booster, con.boosterItems.Keys);
         var unitPrefabs = con.battleUnits.Concat(con.defenseUnits).Select(u => Resources.Load<GameObject>("units/" + u.type)).ToArray();
-        foreach (var prefab in unitPrefabs) prefab.AddComponent<UnitController>();
+        // each with its Animator, its controller and what its clips do
+        foreach (var prefab in unitPrefabs)
+            foreach (var part in new[] { typeof(Animator), typeof(UnitController), typeof(UnitClips) }) prefab.AddComponent(part);
         foreach (var battle in GetComponentsInChildren<ABattleController>(true)) battle.unitPrefabs = battle.unitNpcPrefabs = unitPrefabs;
         // The units the UI renders, one a unit type; the training's navigation and the recruit page's units, one a battle
         // unit type; the training's unit display is no navigation item (its clicks do nothing).
@@ -450,5 +491,23 @@ sealed class ClipEndEvent : MonoBehaviour
         animator.Play(clip, 0, 1);
         var e = new AnimationEvent { animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0) };
         foreach (var c in GetComponents<MonoBehaviour>()) c.GetType().GetMethod(function, new[] { typeof(AnimationEvent) })?.Invoke(c, new object[] { e });
+    }
+}
+
+// A unit's animation states and clips (the engine's Animator plays no clips), on the unit with its Animator: once the
+// Animator is triggered to attack, the attack clip's event hits the target and the state's exit ends the shot; once it is
+// set to die, the die state has reached its end.
+sealed class UnitClips : MonoBehaviour
+{
+    void LateUpdate()
+    {
+        var animator = GetComponent<Animator>();
+        if (animator.GetBool("attack"))
+        {
+            animator.ResetTrigger("attack");
+            GetComponent<UnitController>().HitTargetWithDamage();
+            new AnimationExitStateMachine().OnStateExit(animator, new AnimatorStateInfo(Animator.StringToHash("attack"), 1), 0);
+        }
+        if (animator.GetBool("die")) new AnimationUpdateStateMachine().OnStateUpdate(animator, new AnimatorStateInfo(Animator.StringToHash("die"), 1), 0);
     }
 }
