@@ -216,6 +216,24 @@ namespace Game.Tests
             return all[n];
         }
 
+        // The game's own ways on: the fullscreen page hidden, the feedbacks (the queued ones too) shown and tapped on until none
+        // is left.
+        public void EndFeedbacks()
+        {
+            var showing = typeof(FeedbackController).GetField("_isShowing", BindingFlags.NonPublic | BindingFlags.Instance);
+            Until(() =>
+            {
+                if (Fullscreen.IsVisible()) Fullscreen.Hide();
+                else if ((bool)showing.GetValue(App.instance.feedback)) Feedback.Next();
+                else
+                {
+                    Feedback.Show();
+                    return !(bool)showing.GetValue(App.instance.feedback);
+                }
+                return false;
+            }, "the pages and feedbacks to end", 10);
+        }
+
         // The game's own ways back to the start: the dialogs confirmed, the fullscreen page and the window closed, the town in
         // view under the main HUD.
         public void BackToTown()

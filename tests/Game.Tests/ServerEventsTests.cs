@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 using drataVio;
 using drataVio.core.actions;
 using drataVio.models.chat;
@@ -117,18 +116,10 @@ namespace Game.Tests
             }
         }
 
-        // The game's own ways on: fullscreen pages hidden, the feedbacks shown on until none is left, a popup closed.
+        // The game's own ways on (GameFixture.EndFeedbacks), then a popup closed.
         void Clear(Type shown)
         {
-            var feedback = App.instance.feedback;
-            var showing = typeof(FeedbackController).GetField("_isShowing", BindingFlags.NonPublic | BindingFlags.Instance);
-            game.Until(() =>
-            {
-                if (Fullscreen.IsVisible()) Fullscreen.Hide();
-                else if ((bool)showing.GetValue(feedback)) Feedback.Next();
-                else return true;
-                return false;
-            }, "the feedbacks to end", 10);
+            game.EndFeedbacks();
             if (shown != null) foreach (var left in GameFixture.Active(shown)) Object.Destroy(((UnityEngine.Component)left).gameObject);
             game.Until(() => shown == null || GameFixture.Active(shown).Length == 0, "the popup to close", 10);
         }

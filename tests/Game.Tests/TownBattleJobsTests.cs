@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using battle;
 using drataVio;
 using drataVio.models.profiles;
@@ -105,19 +104,7 @@ namespace Game.Tests
             {
                 game.WithoutErrors(() =>
                 {
-                    // what earlier jobs left: the fullscreen pages closed, the feedbacks queued (the tutorial's) tapped away
-                    var showing = typeof(FeedbackController).GetField("_isShowing", BindingFlags.NonPublic | BindingFlags.Instance);
-                    game.Until(() =>
-                    {
-                        if (Fullscreen.IsVisible()) Fullscreen.Hide();
-                        else if ((bool)showing.GetValue(App.instance.feedback)) Feedback.Next();
-                        else
-                        {
-                            Feedback.Show();
-                            return !(bool)showing.GetValue(App.instance.feedback);
-                        }
-                        return false;
-                    }, "the pages and feedbacks to close", 10);
+                    game.EndFeedbacks(); // what earlier jobs left: the fullscreen pages, the feedbacks queued (the tutorial's)
                     game.Steps(steps);
                     var hud = (BattlePlayHud)game.Find(typeof(BattlePlayHud), 0);
                     plates = new[] { hud.myNamePlate.username.text, hud.opponentNameplate.username.text };
