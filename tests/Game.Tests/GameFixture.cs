@@ -155,6 +155,20 @@ namespace Game.Tests
 
         static int probes;
 
+        // Gives the client the models patched (each patch's fields over the served model's, one version newer than the client's),
+        // as an action's answer carries the models it changed; an empty patch gives the served model again.
+        public void GiveModels(JObject patches)
+        {
+            foreach (var (name, patch) in patches)
+            {
+                var held = typeof(drataVio.models.Models).GetProperty(name).GetValue(null);
+                patch["version"] = (int)held.GetType().GetField("version").GetValue(held) + 1;
+            }
+            Answer("markNewsRead", new JObject { ["models"] = patches });
+            Run(new MarkNewsRead());
+            Answer("markNewsRead", null);
+        }
+
         // How many requests of the action the server received so far.
         public int Received(string action) => Regex.Matches(ServerLog(), "^httpRequest [A-Z]+ " + action + " ", RegexOptions.Multiline).Count;
 

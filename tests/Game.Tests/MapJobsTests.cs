@@ -151,21 +151,9 @@ namespace Game.Tests
         // client's, as an action's answer carries the models it changed), then gives it the served ones again.
         void WithModels(string patch, Action act)
         {
-            void Give(JObject models)
-            {
-                foreach (var (name, model) in models)
-                {
-                    var held = typeof(Models).GetProperty(name).GetValue(null);
-                    model["version"] = (int)held.GetType().GetField("version").GetValue(held) + 1;
-                }
-                game.Answer(Action, new JObject { ["models"] = models });
-                game.Run(new MarkNewsRead());
-                game.Answer(Action, null);
-            }
-
             var patched = JObject.Parse(patch);
             game.BackToTown();
-            Give(patched);
+            game.GiveModels(patched);
             try
             {
                 act();
@@ -173,7 +161,7 @@ namespace Game.Tests
             finally
             {
                 game.BackToTown();
-                Give(new JObject(patched.Properties().Select(p => new JProperty(p.Name, new JObject()))));
+                game.GiveModels(new JObject(patched.Properties().Select(p => new JProperty(p.Name, new JObject()))));
                 // the feedbacks it queued (the group war region's hint) tapped on until none is left
                 game.Until(() => !App.instance.feedback.gameObject.activeSelf || Tap(), "the feedbacks to end", 10);
             }

@@ -182,7 +182,7 @@ namespace Game.Tests
         {
             game.BackToTown();
             var before = game.Received("reportTutorialFinished");
-            ServeUser("");
+            game.GiveModels(JObject.Parse("{'user': {'name': ''}}")); // a new user, without a name
             try
             {
                 game.WithoutErrors(() =>
@@ -202,7 +202,7 @@ namespace Game.Tests
             }
             finally
             {
-                ServeUser(null);
+                game.GiveModels(JObject.Parse("{'user': {}}")); // the served user again
             }
             game.BackToTown();
         }
@@ -234,17 +234,6 @@ namespace Game.Tests
             if (App.instance.feedback.gameObject.activeSelf) App.instance.feedback.OnNextClick();
             return until == null && !App.instance.feedback.gameObject.activeSelf;
         }, until?.Name ?? "the feedbacks to end");
-
-        // Sends the served user, with that name (null: as served), as a newer model.
-        void ServeUser(string name)
-        {
-            var user = (JObject)game.Data("models.json")["user"];
-            if (name != null) user["name"] = name;
-            user["version"] = drataVio.models.Models.user.version + 1;
-            game.Answer("markNewsRead", new JObject { ["events"] = new JArray(new JObject { ["$type"] = "modelsEvent", ["user"] = user }) });
-            game.Run(new MarkNewsRead());
-            game.Answer("markNewsRead", null);
-        }
 
         // The sound controller's audio source of that music track.
         static AudioSource Music(string track) => ((SoundController)GameFixture.Active(typeof(SoundController))[0]).musicSources.Single(s => s.name == track);
