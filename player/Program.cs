@@ -11,7 +11,9 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 static class Program
 {
@@ -44,21 +46,12 @@ static class Program
     // Runs one command; returns how many seconds of frames are to run before the next.
     static double Run(string line)
     {
-        var words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
-        if (words.Length == 0 || words[0].StartsWith("#")) return 0;
+        if (line.Length == 0 || line.StartsWith("#")) return 0;
         Console.WriteLine("> " + line);
         try
         {
-            switch (words[0])
-            {
-                case "wait": return double.Parse(words[1], CultureInfo.InvariantCulture);
-                case "screen": Console.Write(EngineLoop.DumpHierarchy()); break;
-                case "quit": EngineLoop.Quit(); break;
-                case "call": Call(words[1], words.Skip(2).ToArray()); break;
-                case "set": Set(words[1], string.Join(" ", words.Skip(2))); break;
-                case "key": Input.pressedKey = Enum.Parse<KeyCode>(words[1], true); break;
-                default: throw new ArgumentException("unknown command (wait, call, set, key, screen, quit)");
-            }
+            if (line.StartsWith("wait ")) return double.Parse(line.Substring(5), CultureInfo.InvariantCulture);
+            Do(line);
         }
         catch (Exception e)
         {
@@ -67,10 +60,25 @@ static class Program
         return 0;
     }
 
-    // TYPE[#N].MEMBER[<TYPE>]: the type, N, the member's name and its type argument.
+    // Runs one command but wait; throws what fails (the tests run their steps through it).
+    static void Do(string line)
+    {
+        var words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
+        switch (words[0])
+        {
+            case "screen": Console.Write(EngineLoop.DumpHierarchy()); break;
+            case "quit": EngineLoop.Quit(); break;
+            case "call": Call(words[1], words.Skip(2).ToArray()); break;
+            case "set": Set(words[1], string.Join(" ", words.Skip(2))); break;
+            case "key": Input.pressedKey = Enum.Parse<KeyCode>(words[1], true); break;
+            default: throw new ArgumentException("unknown command (wait, call, set, key, screen, quit)");
+        }
+    }
+
+    // TYPE[#N].MEMBER[<TYPE>] (set: TYPE[#N].FIELD[.FIELD…]): the type, N, the member's name and its type argument.
     static (Type type, int n, string member, Type typeArgument) Parse(string target)
     {
-        var m = Regex.Match(target, @"^(\w+)(?:#(\d+))?\.(\w+)(?:<(\w+)>)?$");
+        var m = Regex.Match(target, @"^(\w+)(?:#(\d+))?\.([\w.]+)(?:<(\w+)>)?$");
         if (!m.Success) throw new ArgumentException("expected TYPE[#N].MEMBER[<TYPE>]");
         return (Named(m.Groups[1].Value), m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0, m.Groups[3].Value, m.Groups[4].Success ? Named(m.Groups[4].Value) : null);
     }
@@ -98,27 +106,46 @@ static class Program
         if (method.ReturnType != typeof(void)) Console.WriteLine("= " + (result ?? "null"));
     }
 
+    // An argument: a component by its index N, or one by its object's path as `screen` writes it (as is a GameObject); a
+    // PointerEventData a touch on the object at the path.
     static object Convert(string text, Type type) =>
         type.IsEnum ? Enum.Parse(type, text, true)
-        : typeof(Component).IsAssignableFrom(type) ? Find(type, int.Parse(text))
+        : type == typeof(PointerEventData) ? Touch(At(text))
+        : type == typeof(GameObject) ? At(text)
+        : typeof(Component).IsAssignableFrom(type) ? (int.TryParse(text, out var n) ? Find(type, n) : At(text).GetComponent(type) ?? throw new ArgumentException("no " + type.Name + " at " + text))
         : type == typeof(string) || type == typeof(object) ? text
         : System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+
+    // The active object at the path (Game/town/farmer/…), the first so named.
+    static GameObject At(string path) =>
+        Object.FindObjectsOfType<Transform>().FirstOrDefault(t => PathOf(t) == path)?.gameObject ?? throw new ArgumentException("nothing active at " + path);
+
+    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+    // A touch on the object, as the event system hands it to a handler: its raycast hits the object, pressed where it is.
+    static PointerEventData Touch(GameObject touched)
+    {
+        var hit = new RaycastResult { gameObject = touched, worldPosition = touched.transform.position };
+        return new PointerEventData(null) { pointerCurrentRaycast = hit, pointerPressRaycast = hit, position = touched.transform.position, pressPosition = touched.transform.position };
+    }
 
     // What typing or tapping into the UI element held in that field does, with its change events.
     static void Set(string target, string value)
     {
         var (type, n, name, _) = Parse(target);
-        var owner = Find(type, n);
+        object ui = Find(type, n);
         const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-        var ui = type.GetField(name, all)?.GetValue(owner) ?? type.GetProperty(name, all)?.GetValue(owner)
-            ?? throw new ArgumentException(type.Name + "." + name + " holds nothing");
+        foreach (var field in name.Split('.'))
+            ui = ui.GetType().GetField(field, all)?.GetValue(ui) ?? ui.GetType().GetProperty(field, all)?.GetValue(ui)
+                ?? throw new ArgumentException(type.Name + "." + name + " holds nothing");
         switch (ui)
         {
             case InputField f: f.text = value; f.onEndEdit.Invoke(f.text); break;
             case Toggle t: t.isOn = bool.Parse(value); break;
             case Slider s: s.value = float.Parse(value, CultureInfo.InvariantCulture); break;
             case Dropdown d: d.value = int.Parse(value); break;
-            case Button b: if (b.isActiveAndEnabled && b.interactable) b.onClick.Invoke(); break;
+            case Button b when b.isActiveAndEnabled && b.interactable: b.onClick.Invoke(); break;
+            case Button: throw new ArgumentException(type.Name + "." + name + " is hidden or not interactable");
             default: throw new ArgumentException(type.Name + "." + name + " is a " + ui.GetType().Name + ", not an InputField, Toggle, Slider, Dropdown or Button");
         }
     }

@@ -86,6 +86,8 @@ static class Scenes
             foreach (var placeholder in new[] { hud.battleStart, hud.battlePlay, hud.battleDefence }) Object.DestroyImmediate(placeholder);
             (hud.battleStart, hud.battlePlay, hud.battleDefence) = (ui._battleStart.gameObject, ui._battlePlay.gameObject, ui._battleDefense.gameObject);
             foreach (var hidden in new Component[] { ui._battleStart, ui._battlePlay, ui._battleDefense, ui._fader, gc.animatedOverlay, ui.renderUnitsContainer }) hidden.gameObject.SetActive(false);
+            // A unit amount selector's slider calls OnSliderChange.
+            foreach (var selector in game.GetComponentsInChildren<prefabs.battle.UnitAmountSelector>(true)) selector.slider.onValueChanged.AddListener(_ => selector.OnSliderChange());
             // The animated overlay's targets, where its items fly to, each hidden until one flies there.
             var targets = Child<prefabs.ui.overlay.animated.AnimatedOverlayTarget>(gc.animatedOverlay, "targets");
             foreach (var spot in typeof(prefabs.ui.overlay.animated.AnimatedOverlayTarget).GetFields().Where(f => f.FieldType == typeof(RectTransform)))
@@ -146,14 +148,18 @@ static class Scenes
                     return nav;
                 }).ToArray());
             }
-            // The shop's detail view: the icon and description under its default view, the effects under its skins view; the coin
-            // items' loading overlay hidden until a purchase shows it.
+            // The shop's detail view: the icon and description under its default view, the effects under its skins view, the
+            // button's label on it; an item's highlight hidden until it is chosen; the coin items' loading overlay and indicator
+            // hidden until a purchase shows them.
             foreach (var detail in game.GetComponentsInChildren<prefabs.shop.ItemDetailView>(true))
             {
                 foreach (var part in new Component[] { detail.iconImage, detail.iconText, detail.description }) part.transform.SetParent(detail.defaultView.transform, false);
                 foreach (var part in new Component[] { detail.powerText, detail.healthText, detail.medEvacText }) part.transform.SetParent(detail.skinsView.transform, false);
+                Into(detail.button.gameObject, detail.buttonText);
             }
-            foreach (var coins in game.GetComponentsInChildren<ShopPageCoins>(true)) coins.itemPrefab.loading.gameObject.SetActive(false);
+            foreach (var item in game.GetComponentsInChildren<prefabs.shop.item.AShopItem>(true)) item.highlightImage.gameObject.SetActive(false);
+            foreach (var coins in game.GetComponentsInChildren<ShopPageCoins>(true))
+                foreach (var hidden in new[] { coins.itemPrefab.loading.gameObject, coins.itemPrefab.highlightImage.gameObject, coins.itemPrefab.loadingIndicator }) hidden.SetActive(false);
             // The outposts' navigation, one item a trade ware and the reports, tagged as the page selects them.
             foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true))
                 outposts.navigation.navItems = WareTypes.ILLEGAL.Append("reports").Select(t =>
@@ -182,11 +188,12 @@ static class Scenes
             foreach (var threads in game.GetComponentsInChildren<prefabs.messaging.ThreadListPage>(true)) Child<prefabs.messaging.MessageForm>(threads, "messageForm");
             // The medal prefab fades by its CanvasGroup.
             foreach (var medals in game.GetComponentsInChildren<prefabs.profile.MedalsPageController>(true)) medals.medalPrefab.gameObject.AddComponent<CanvasGroup>();
-            // The outposts' transport and sell sections in the box the page hides; the sector's and the duel's ad buttons in their
-            // ads box.
+            // The outposts' transport and sell sections in the box the page hides; the sector's, the duel's and the building
+            // page's ad buttons in their ads box.
             foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true)) Into(outposts.transportAndSell, outposts.transport, outposts.sell);
             foreach (var page in game.GetComponentsInChildren<SectorDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
             foreach (var page in game.GetComponentsInChildren<PvPDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
+            foreach (var page in game.GetComponentsInChildren<BuildingUpgradePage>(true)) Into(page.adsContainer, page.adsFreeCompleteButton, page.adsFreeCompleteText);
             // The group war registration's text in a box of its own, which the page hides.
             foreach (var page in game.GetComponentsInChildren<GroupWarRegistrationPage>(true)) Into(Child<RectTransform>(page, "registration").gameObject, page.regText);
             // The group-war sector page's start button fades with a canvas group.
@@ -240,9 +247,13 @@ static class Scenes
                 typeof(prefabs.intro.IntroController).GetField("battleStartController", nonPublic).SetValue(intro, gc.npc.battleController.battleStart);
                 typeof(prefabs.intro.IntroController).GetField("battlePlayController", nonPublic).SetValue(intro, gc.npc.battleController.battlePlay);
             }
-            // A quest entry's objective rows.
+            // A quest entry's objective rows; its progress text on its progress slider.
             foreach (var quests in game.GetComponentsInChildren<QuestScroller>(true))
-                ((QuestEntry)quests.entryPrefab).objectives = Enumerable.Range(0, 3).Select(i => Child<QuestObjective>(quests.entryPrefab, "objective" + i)).ToArray();
+            {
+                var entry = (QuestEntry)quests.entryPrefab;
+                entry.objectives = Enumerable.Range(0, 3).Select(i => Child<QuestObjective>(entry, "objective" + i)).ToArray();
+                Into(entry.progress.gameObject, entry.progressText);
+            }
             // The Advent calendar's doors, one a day, and its reward in a box hidden until one is claimed; the Advent handler shows
             // the HUD's Advent button.
             foreach (var advent in game.GetComponentsInChildren<prefabs.specialEvents.AdventPage>(true))
@@ -398,7 +409,7 @@ sealed class SceneLists : MonoBehaviour
         GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart, battleUnits);
         GetComponent<UiController>()._battleDefense.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleDefense, con.defenseUnits.Select(u => u.type));
         // the opponent's units on a battle's details page, an image a defense unit type
-        var detailsPages = new[] { typeof(SectorDetailsPage), typeof(PvPDetailsPage), typeof(OutpostDetailsPage), typeof(RevengeDetailsPage) };
+        var detailsPages = new[] { typeof(SectorDetailsPage), typeof(PvPDetailsPage), typeof(OutpostDetailsPage), typeof(RevengeDetailsPage), typeof(GroupWarSectorDetailsPage) };
         foreach (var page in GetComponentsInChildren<Page>(true).Where(p => detailsPages.Contains(p.GetType())))
             page.GetType().GetField("unitImages").SetValue(page, Items<UnitImage>(page, con.defenseUnits.Select(u => u.type)).Select(i => { i.type = i.name; return i; }).ToArray());
         // a battle result's remaining units, a row a unit type of each side
@@ -433,16 +444,20 @@ sealed class SceneLists : MonoBehaviour
         }
         // The map's regions, one an iteration (where an outpost lies, its outpost region), each with a square a town sector;
         // the group war's region, a square a group-war sector; the transports' icons, one a trade ware, their paths (four
-        // points), each holding its display, one an outpost. Squares, icons and displays hidden, as the scene is saved.
+        // points), each holding its display, one an outpost. Squares, icons and displays hidden, as the scene is saved. Each
+        // region's art (its Region) and each icon tagged as touches tell them apart.
         foreach (var map in GetComponentsInChildren<MapController>(true))
         {
             map.mapRegions.regions = Enumerable.Range(1, Map.ITERATIONS_PER_MAP).Select(id =>
             {
                 var region = (RegionController)Scenes.Child(map.mapRegions, "region" + id, con.outposts.ContainsKey(id) ? typeof(OutpostRegionController) : typeof(RegionController));
                 region.regionID = id;
+                region.region.tag = "region";
                 region.sectors = Squares(region, "sector", Constants.Sector.TOWN_SECTOR_END_ID - Constants.Sector.TOWN_SECTOR_START_ID + 1);
                 return region;
             }).ToArray();
+            foreach (var (region, tag) in new (ARegionController, string)[] { (map.challengeRegion, "challengeRegion"), (map.happeningRegion, "happeningRegion"), (map.groupWarRegion, "groupWarRegion") })
+                region.region.tag = tag;
             map.groupWarRegion.sectors = Squares(map.groupWarRegion, "groupWarSector", Constants.Sector.GROUPWAR_SECTOR_END_ID - Constants.Sector.GROUPWAR_SECTOR_START_ID + 1);
             map.mapOutposts.outposts = map.mapRegions.regions.OfType<OutpostRegionController>().ToArray();
             var transports = map.mapTransports;
@@ -450,6 +465,7 @@ sealed class SceneLists : MonoBehaviour
             foreach (var icon in transports.transportIcons)
             {
                 icon.type = icon.name;
+                icon.tag = "transportIcon";
                 icon.SetActive(false);
             }
             transports.transportPaths = Items<vTween>(transports, con.outposts.Keys.Select(id => id.ToString()));

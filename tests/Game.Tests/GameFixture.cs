@@ -176,51 +176,26 @@ namespace Game.Tests
         public static UnityEngine.Object[] Active(Type type) =>
             (UnityEngine.Object[])typeof(UnityEngine.Object).GetMethod(nameof(UnityEngine.Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
 
-        // Runs the player's commands, "; " between them, each followed by 30 frames: call TYPE[#N].METHOD[<TYPE>] ARGS (a public
-        // static method or one of the N-th active component, waited for; a component argument given by its index) or
-        // set TYPE[#N].FIELD[.FIELD…] VALUE (typed into the InputField or chosen in the Dropdown, with its events, or "click" on
-        // the Button) or key NAME (pressed for a frame).
+        // Runs the player's commands (its Program.Do, see the README), "; " between them, each once the component it names is
+        // active (unless the method is static) and followed by 30 frames: call TYPE[#N].METHOD[<TYPE>] ARGS, set
+        // TYPE[#N].FIELD[.FIELD…] VALUE, key NAME.
         public void Steps(string steps)
         {
             foreach (var step in steps.Split("; "))
             {
-                Do(step.Split(' '));
+                if (!step.StartsWith("key "))
+                {
+                    var (type, n, member, _) = ((Type, int, string, Type))Player("Parse", step.Split(' ')[1]);
+                    if (!type.GetMethods().Any(m => m.Name == member && m.IsStatic)) Find(type, n);
+                }
+                Player("Do", step);
                 var frames = 0;
                 Until(() => ++frames > 30, "frames after " + step);
             }
         }
 
-        void Do(string[] words)
-        {
-            if (words[0] == "key")
-            {
-                Input.pressedKey = Enum.Parse<KeyCode>(words[1]);
-                return;
-            }
-            var m = Regex.Match(words[1], @"^(\w+)(?:#(\d+))?\.([\w.]+)(?:<(\w+)>)?$");
-            var types = new[] { typeof(App).Assembly, typeof(GameObject).Assembly }.SelectMany(a => a.GetTypes());
-            var type = types.First(t => t.Name == m.Groups[1].Value);
-            var name = m.Groups[3].Value;
-            var n = m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0;
-            if (words[0] == "call")
-            {
-                var method = type.GetMethods().First(x => x.Name == name && (m.Groups[4].Success ? x.GetGenericArguments().Length == 1 : !x.ContainsGenericParameters)
-                    && x.GetParameters().Length == words.Length - 2);
-                if (m.Groups[4].Success) method = method.MakeGenericMethod(types.First(t => t.Name == m.Groups[4].Value));
-                method.Invoke(method.IsStatic ? null : Find(type, n), method.GetParameters().Select((p, i) => typeof(Component).IsAssignableFrom(p.ParameterType)
-                    ? Find(p.ParameterType, int.Parse(words[i + 2])) : Convert.ChangeType(words[i + 2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
-                return;
-            }
-            object ui = Find(type, n);
-            foreach (var field in name.Split('.')) ui = ui.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui);
-            switch (ui)
-            {
-                case InputField f: f.text = words[2]; f.onEndEdit.Invoke(f.text); break;
-                case Dropdown d: d.value = int.Parse(words[2]); break;
-                case Button b: b.onClick.Invoke(); break;
-                default: throw new ArgumentException(type.Name + "." + name + " is a " + ui);
-            }
-        }
+        static object Player(string method, string argument) =>
+            Assembly.Load("Player").GetType("Program", true).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { argument });
 
         // The n-th (from 0) active component of the type, once there is one.
         public UnityEngine.Object Find(Type type, int n)
