@@ -177,9 +177,9 @@ namespace Game.Tests
             (UnityEngine.Object[])typeof(UnityEngine.Object).GetMethod(nameof(UnityEngine.Object.FindObjectsOfType), Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
 
         // Runs the player's commands (its Program.Do, see the README), "; " between them, each once the component it names is
-        // active (unless the method is static) and followed by 30 frames: call TYPE[#N].METHOD[<TYPE>] ARGS, set
+        // active (unless the method is static) and followed by that many frames: call TYPE[#N].METHOD[<TYPE>] ARGS, set
         // TYPE[#N].FIELD[.FIELD…] VALUE, key NAME.
-        public void Steps(string steps)
+        public void Steps(string steps, int frames = 30)
         {
             foreach (var step in steps.Split("; "))
             {
@@ -189,8 +189,8 @@ namespace Game.Tests
                     if (!type.GetMethods().Any(m => m.Name == member && m.IsStatic)) Find(type, n);
                 }
                 Player("Do", step);
-                var frames = 0;
-                Until(() => ++frames > 30, "frames after " + step);
+                var run = 0;
+                Until(() => ++run > frames, "frames after " + step);
             }
         }
 
@@ -223,8 +223,8 @@ namespace Game.Tests
             }, "the pages and feedbacks to end", 10);
         }
 
-        // The game's own ways back to the start: the dialogs confirmed, the fullscreen page and the window closed, the town in
-        // view under the main HUD.
+        // The game's own ways back to the start: the dialogs confirmed, the fullscreen page and the window closed, the map
+        // zoomed out (as a touch beside its sectors does), the town in view under the main HUD.
         public void BackToTown()
         {
             Until(() =>
@@ -240,7 +240,9 @@ namespace Game.Tests
             Until(() =>
             {
                 if ((bool)transitioning.GetValue(gc)) return false;
-                if (gc.map.IsActive()) gc.ToggleMap();
+                var zoomedOut = gc._stateHistory.Any(s => s is drataVio.map.MapState.Default);
+                if (gc.map.IsActive() && !zoomedOut) scene.transitions.Transitions.PanReplace(new drataVio.map.MapState.Default());
+                else if (gc.map.IsActive() || !zoomedOut && gc._stateHistory.Count == 2) gc.ToggleMap();
                 else if (gc._stateHistory.Count > 2) gc.ViewBackInstant();
                 else return gc.town.IsActive() && scene.ui.UiController.headUpDisplay.main.gameObject.activeSelf;
                 return false;

@@ -12,7 +12,7 @@ using Xunit;
 namespace Game.Tests
 {
     // Jobs on the map and its pages in the started program (see GameFixture), done as the player does them with the scene's
-    // controls; a touch on the map is the map's ProcessTouch of what was touched.
+    // controls; a touch on the map is the map's ProcessTouch of what was touched, given by its path.
     public class MapJobsTests : IClassFixture<GameFixture>
     {
         const string Action = "markNewsRead";
@@ -33,11 +33,12 @@ namespace Game.Tests
         public void MapShowsTheSectorsInTheirStatesAndASectorsDetails()
         {
             game.BackToTown();
-            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.ShowIterationRegion"));
+            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.ProcessTouch Game/map/mapRegions/region1/region")); // the user's
             var sectors = Map().mapRegions.CurrentRegion.sectors;
+            Assert.True(sectors[0].gameObject.activeInHierarchy);
             Assert.Equal(MapColors.freeSector, sectors[0].mesh.sharedMaterial.color);
             Assert.Equal(MapColors.conqueredSector, sectors[9].mesh.sharedMaterial.color); // liberated in the map model
-            game.WithoutErrors(() => game.Steps("call MapController.ProcessTouch " + Touch(sectors[0])));
+            game.WithoutErrors(() => game.Steps("call MapController.ProcessTouch Game/map/mapRegions/region1/sector0"));
             var details = (SectorDetailsPage)game.Find(typeof(SectorDetailsPage), 0);
             Assert.False(details.adsFreeChangeButton.gameObject.activeInHierarchy); // too few units to change the opponent: no ad
             game.BackToTown();
@@ -59,7 +60,12 @@ namespace Game.Tests
         [InlineData("reports")]
         public void OutpostsPageShowsOnlyTheWaresSections(string tab) => WithModels(Transport, () =>
         {
-            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call TransportIcon.OnClick")); // the transport's ware
+            game.WithoutErrors(() =>
+            {
+                game.Steps("call HudSteady.OnToggleMapClick");
+                game.Until(() => GameFixture.Active(typeof(TransportIcon)).Length > 0, "the transport to be placed", 5);
+                game.Steps("call MapController.ProcessTouch Game/map/mapTransports/amber"); // the transport's ware
+            });
             var page = (OutpostsPageController)game.Find(typeof(OutpostsPageController), 0);
             Assert.True(page.transport.gameObject.activeInHierarchy && page.sell.gameObject.activeInHierarchy);
             game.WithoutErrors(() => page.navigation.OnNavItemClick(Array.Find(page.navigation.navItems, i => i.CompareTag(tab)))); // its tab pressed
@@ -83,11 +89,11 @@ namespace Game.Tests
         [Fact]
         public void GroupWarShowsItsSectorsAndASectorsDetails() => WithModels("{'group':{" + Group + ",'numMembers':3," + War + "}}", () =>
         {
-            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.OpenGroupWarRegion"));
+            game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.ProcessTouch Game/map/groupWarRegion/region"));
             var sectors = Map().groupWarRegion.sectors;
             Assert.Equal(10, sectors.Count(s => s.gameObject.activeInHierarchy));
-            game.WithoutErrors(() => game.Steps("call MapController.ProcessTouch " + Touch(sectors[0])));
-            Assert.NotEmpty(GameFixture.Active(typeof(GroupWarSectorDetailsPage)));
+            game.WithoutErrors(() => game.Steps("call MapController.ProcessTouch Game/map/groupWarRegion/sector0"));
+            Assert.Equal("5", ((GroupWarSectorDetailsPage)game.Find(typeof(GroupWarSectorDetailsPage), 0)).unitCount.text);
         });
 
         [Theory]
@@ -137,9 +143,6 @@ namespace Game.Tests
         }
 
         MapController Map() => (MapController)game.Find(typeof(MapController), 0);
-
-        // The index of what is touched among the active transforms, as the player gives it.
-        static int Touch(Component touched) => Array.IndexOf(GameFixture.Active(typeof(Transform)), touched.transform);
 
         static bool Tap()
         {

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using drataVio.models;
 using prefabs;
 using prefabs.group;
@@ -46,9 +47,14 @@ namespace Game.Tests
             });
             Assert.Contains("App/dialog/message \"#group.create.nameLengthError\"", EngineLoop.DumpHierarchy());
             var before = game.Received("createGroup");
-            game.WithoutErrors(() => game.Steps("set Dialog.btn1 click; set GroupEditForm.nameInput Clan Of Tests; set GroupEditForm.tagInput CoT; " +
-                "call GroupCreatePage.OnRandomLogoClick; call GroupCreatePage.OnSubmitClick"));
-            Assert.Equal(before + 1, game.Received("createGroup"));
+            string logo = null;
+            game.WithoutErrors(() =>
+            {
+                game.Steps("set Dialog.btn1 click; set GroupEditForm.nameInput Clan Of Tests; set GroupEditForm.tagInput CoT; call GroupCreatePage.OnRandomLogoClick");
+                logo = ((GroupCreatePage)game.Find(typeof(GroupCreatePage), 0)).logoEditor.GetCurrentImage();
+                game.Steps("call GroupCreatePage.OnSubmitClick");
+            });
+            Assert.Equal(before + 1, game.Received("createGroup(?=.*\"name\":\"Clan Of Tests\")(?=.*\"tag\":\"CoT\")(?=.*\"image\":\"" + Regex.Escape(logo) + "\")"));
             Assert.Contains("MyGroupPage/profileInfo/groupName \"[CoT] Clan Of Tests\"", EngineLoop.DumpHierarchy());
             game.BackToTown();
         }

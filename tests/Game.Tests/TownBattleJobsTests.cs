@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using battle;
 using drataVio;
@@ -7,7 +8,6 @@ using prefabs;
 using prefabs.ui.hud;
 using scene.ui;
 using town.building;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -41,8 +41,8 @@ namespace Game.Tests
         {
             game.BackToTown();
             var before = game.Received("transferWares");
-            var signs = Building("farmer").Signs;
-            game.WithoutErrors(() => signs.OnPointerClick(new PointerEventData(null) { pointerCurrentRaycast = new RaycastResult { gameObject = signs.resourceSign.gameObject } }));
+            var signs = Array.IndexOf(GameFixture.Active(typeof(BuildingSignsHandler)), Building("farmer").Signs);
+            game.WithoutErrors(() => game.Steps("call BuildingSignsHandler#" + signs + ".OnPointerClick Game/town/farmer/buildingSignsPrefab(Clone)/resourceSign"));
             Assert.True(game.Received("transferWares") > before, "the server received no transferWares");
             game.BackToTown();
         }
@@ -52,7 +52,9 @@ namespace Game.Tests
         {
             game.BackToTown();
             game.WithoutErrors(() => game.Steps("call HudBuildMenuItem#3.OnInfoClick"));
-            Assert.Equal("Requires Headquarters level 2", ((BuildingUpgradePage)game.Find(typeof(BuildingUpgradePage), 0)).requirementText.text);
+            var page = (BuildingUpgradePage)game.Find(typeof(BuildingUpgradePage), 0);
+            Assert.Equal("Requires Headquarters level 2", page.requirementText.text);
+            Assert.False(page.adsFreeCompleteButton.gameObject.activeInHierarchy); // nothing to complete
             game.BackToTown();
         }
 
@@ -129,8 +131,8 @@ namespace Game.Tests
             var before = game.Received("setTownDefense");
             game.WithoutErrors(() =>
             {
-                game.Steps("call HudSidebar.OnDefenseClick; call BattleDefenseHud.OnUnitSelectorClick 0");
-                ((prefabs.battle.UnitAmountSelector)game.Find(typeof(prefabs.battle.UnitAmountSelector), 0)).slider.value = 3;
+                game.Steps("call HudSidebar.OnDefenseClick; call BattleDefenseHud.OnUnitSelectorClick 0; set UnitAmountSelector.slider 3");
+                Assert.Equal("3", ((prefabs.battle.UnitAmountSelector)game.Find(typeof(prefabs.battle.UnitAmountSelector), 0)).unitsNum.text);
                 game.Steps("call BattleDefenseHud.OnConfirmUnitSelectionClick; call BattleDefenseHud.OnSaveDefenseClick");
             });
             Assert.True(game.Received("setTownDefense") > before, "the server received no setTownDefense");
@@ -172,9 +174,10 @@ namespace Game.Tests
             game.WithoutErrors(() =>
             {
                 game.Steps(Sector + "; " + Units);
-                var button = GameFixture.Active(typeof(BoosterButtonController)).Cast<BoosterButtonController>().Single(b => b.name == "powerOffensive");
-                button.OnPointerDown(null);
-                button.OnPointerUp(null);
+                // a tap on the booster: pressed and released within the frame (held half a second, its page would open)
+                var button = Array.FindIndex(GameFixture.Active(typeof(BoosterButtonController)), b => b.name == "powerOffensive");
+                const string booster = "Game/_battleStart/booster/powerOffensive";
+                game.Steps("call BoosterButtonController#" + button + ".OnPointerDown " + booster + "; call BoosterButtonController#" + button + ".OnPointerUp " + booster, 0);
                 game.Steps("set BattleStartHud.startButton click");
                 game.Find(typeof(BattlePlayHud), 0);
                 game.Until(() => GameFixture.Active(typeof(BattlePlayHud)).Length == 0, "the battle's end");
