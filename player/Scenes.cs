@@ -128,7 +128,8 @@ static class Scenes
                         return item;
                     }).ToArray();
             }
-            // The shop's pages, one a page type, keyed as the code shows them (ShopPageCoins: "coins"), each with its nav button.
+            // The shop's pages, one a page type, keyed as the code shows them (ShopPageCoins: "coins"), each with its nav button; an
+            // item prefab's highlight hidden until its item is chosen.
             const BindingFlags nonPublic = BindingFlags.NonPublic | BindingFlags.Instance;
             var shopPages = typeof(AShopPage).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(AShopPage))).OrderBy(t => t.Name).ToArray();
             foreach (var shop in game.GetComponentsInChildren<prefabs.shop.Shop>(true))
@@ -138,6 +139,7 @@ static class Scenes
                 {
                     var page = (AShopPage)Child(shop, t.Name, t);
                     typeof(AShopPage).GetField("_key", nonPublic).SetValue(page, keys[i]);
+                    foreach (var item in t.GetFields(BindingFlags.Public | nonPublic).Select(f => f.GetValue(page)).OfType<prefabs.shop.item.AShopItem>()) item.highlightImage.gameObject.SetActive(false);
                     page.gameObject.SetActive(false);
                     return page;
                 }).ToArray());
@@ -149,15 +151,14 @@ static class Scenes
                 }).ToArray());
             }
             // The shop's detail view: the icon and description under its default view, the effects under its skins view, the
-            // button's label on it; an item's highlight hidden until it is chosen; the coin items' loading overlay and indicator
-            // hidden until a purchase shows them.
+            // button's label on it; the coin item's highlight hidden until it is chosen, its loading overlay and indicator until a
+            // purchase shows them.
             foreach (var detail in game.GetComponentsInChildren<prefabs.shop.ItemDetailView>(true))
             {
                 foreach (var part in new Component[] { detail.iconImage, detail.iconText, detail.description }) part.transform.SetParent(detail.defaultView.transform, false);
                 foreach (var part in new Component[] { detail.powerText, detail.healthText, detail.medEvacText }) part.transform.SetParent(detail.skinsView.transform, false);
                 Into(detail.button.gameObject, detail.buttonText);
             }
-            foreach (var item in game.GetComponentsInChildren<prefabs.shop.item.AShopItem>(true)) item.highlightImage.gameObject.SetActive(false);
             foreach (var coins in game.GetComponentsInChildren<ShopPageCoins>(true))
                 foreach (var hidden in new[] { coins.itemPrefab.loading.gameObject, coins.itemPrefab.highlightImage.gameObject, coins.itemPrefab.loadingIndicator }) hidden.SetActive(false);
             // The outposts' navigation, one item a trade ware and the reports, tagged as the page selects them.

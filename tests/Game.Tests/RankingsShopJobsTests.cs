@@ -92,7 +92,8 @@ namespace Game.Tests
             game.BackToTown();
         }
 
-        // The shop's detail view shows only the texts of the item its page chose, not those of the page before.
+        // The shop's detail view shows only the texts of the item its page chose, not those of the page before; only that item
+        // is highlighted.
         [Theory]
         [InlineData("premium", "skins", "+10% -- -- #buy")]
         [InlineData("skins", "decorations", "#buy")]
@@ -103,10 +104,11 @@ namespace Game.Tests
             var detail = (ItemDetailView)GameFixture.Active(typeof(ItemDetailView))[0];
             var shown = string.Join(" ", detail.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != ""));
             Assert.Equal(texts, shown.Replace(0.1.ToString("P0"), "10%")); // the skin's +10 % as the culture writes it
+            Assert.Single(GameFixture.Active(typeof(AShopItem)), i => ((AShopItem)i).highlightImage.gameObject.activeSelf);
             game.BackToTown();
         }
 
-        // A coin item's loading overlay shows once it is bought, not before.
+        // A coin item's loading overlay shows once it is bought, not before; its indicator stays hidden.
         [Fact]
         public void CoinItemLoadsOnceBought()
         {
@@ -116,6 +118,7 @@ namespace Game.Tests
             Assert.False(item.loading.gameObject.activeSelf);
             game.WithoutErrors(() => game.Steps("call ShopItemCoins.Action"));
             Assert.True(item.loading.gameObject.activeSelf);
+            Assert.False(item.loadingIndicator.activeSelf);
             game.BackToTown();
         }
     }
