@@ -102,6 +102,8 @@ static class Scenes
                 go.transform.SetParent(hud.main.transform, false);
                 go.SetActive(true);
             }
+            // The build menu item's upgrade button beside its upgrade box (the code shows the button while it hides the box).
+            foreach (var item in hud.main.GetComponentsInChildren<HudBuildMenuScroller>(true).Select(s => (HudBuildMenuItem)s.entryPrefab)) Into(item.gameObject, item.upgradeButton);
             // The wares' flight from a building to the HUD's resources, with its fade (it hides itself on Start).
             var transferWares = EngineLoop.Build(nameof(HudTransferWaresAni), false, typeof(CanvasGroup), typeof(HudTransferWaresAni));
             transferWares.transform.SetParent(hud.transform, false);
@@ -189,12 +191,9 @@ static class Scenes
             foreach (var threads in game.GetComponentsInChildren<prefabs.messaging.ThreadListPage>(true)) Child<prefabs.messaging.MessageForm>(threads, "messageForm");
             // The medal prefab fades by its CanvasGroup.
             foreach (var medals in game.GetComponentsInChildren<prefabs.profile.MedalsPageController>(true)) medals.medalPrefab.gameObject.AddComponent<CanvasGroup>();
-            // The outposts' transport and sell sections in the box the page hides; the sector's, the duel's and the building
-            // page's ad buttons in their ads box.
+            // The outposts' transport and sell sections in the box the page hides; the building page's costs in theirs.
             foreach (var outposts in game.GetComponentsInChildren<OutpostsPageController>(true)) Into(outposts.transportAndSell, outposts.transport, outposts.sell);
-            foreach (var page in game.GetComponentsInChildren<SectorDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
-            foreach (var page in game.GetComponentsInChildren<PvPDetailsPage>(true)) Into(page.adsContainer, page.adsChangeButton, page.adsFreeChangeButton);
-            foreach (var page in game.GetComponentsInChildren<BuildingUpgradePage>(true)) Into(page.adsContainer, page.adsFreeCompleteButton, page.adsFreeCompleteText);
+            foreach (var page in game.GetComponentsInChildren<BuildingUpgradePage>(true)) Into(page.costsContainer, page.money, page.time);
             // The group war registration's text in a box of its own, which the page hides.
             foreach (var page in game.GetComponentsInChildren<GroupWarRegistrationPage>(true)) Into(Child<RectTransform>(page, "registration").gameObject, page.regText);
             // The group-war sector page's start button fades with a canvas group.
@@ -265,7 +264,6 @@ static class Scenes
                     door.day = day;
                     return door;
                 }).ToArray();
-                Into(advent.rewardContainer, advent.rewardTitle, advent.rewardIcon, advent.rewardAmount);
                 advent.rewardContainer.SetActive(false);
             }
             foreach (var advent in game.GetComponentsInChildren<AdventHandler>(true))
@@ -407,8 +405,8 @@ sealed class SceneLists : MonoBehaviour
         foreach (var friends in GetComponentsInChildren<FriendlistScroller>(true))
             ((FriendlistRowEntity)friends.entryPrefab).friendlistItems = Items<FriendlistItem>(friends.entryPrefab, "friend", 5);
         var battleUnits = con.battleUnits.Select(u => u.type).ToArray();
-        GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart, battleUnits);
-        GetComponent<UiController>()._battleDefense.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleDefense, con.defenseUnits.Select(u => u.type));
+        GetComponent<UiController>()._battleStart.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleStart.attackers.transform, battleUnits);
+        GetComponent<UiController>()._battleDefense.unitSelectors = Items<UnitSelector>(GetComponent<UiController>()._battleDefense.defenders.transform, con.defenseUnits.Select(u => u.type));
         // the opponent's units on a battle's details page, an image a defense unit type
         var detailsPages = new[] { typeof(SectorDetailsPage), typeof(PvPDetailsPage), typeof(OutpostDetailsPage), typeof(RevengeDetailsPage), typeof(GroupWarSectorDetailsPage) };
         foreach (var page in GetComponentsInChildren<Page>(true).Where(p => detailsPages.Contains(p.GetType())))

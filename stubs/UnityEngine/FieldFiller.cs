@@ -17,7 +17,10 @@ namespace UnityEngine
     // prefab asset is, with a RectTransform under a UI object); an array or List of an abstract component type gets one child of
     // each concrete subtype in the game's assembly (the one already on the owner's object or below, if any: lists are
     // filled after single references), and a single reference to an abstract component type the one concrete subtype,
-    // where there is exactly one.
+    // where there is exactly one; a box the code shows and hides by the name its parts share (a GameObject x or xContainer)
+    // holds the parts named x… (x, or x and a capital) made for the component in its section of the inspector (no [Header]
+    // between them), not a part that is itself a box (…Container) nor those beside a box that lists a prefab's instances
+    // (xPrefab).
     // New children are filled alike, down to MaxDepth levels.
     internal static class FieldFiller
     {
@@ -28,7 +31,30 @@ namespace UnityEngine
         static readonly Dictionary<Transform, Component> prefabOwners = new Dictionary<Transform, Component>();
         internal static readonly List<Type> instanceTypes = new List<Type>();
 
-        internal static void Fill(Component c, int depth) => Fill(c, c.GetType(), c, depth, 0);
+        internal static void Fill(Component c, int depth)
+        {
+            var made = Fields(c.GetType()).Where(f => f.GetValue(c) == null).ToArray();
+            Fill(c, c.GetType(), c, depth, 0);
+            foreach (var box in made.Where(f => f.FieldType == typeof(GameObject)))
+            {
+                var x = box.Name.EndsWith("Container") ? box.Name.Substring(0, box.Name.Length - "Container".Length) : box.Name;
+                if (!(box.GetValue(c) is GameObject b) || made.Any(f => f.Name == x + "Prefab")) continue;
+                foreach (var part in made.Where(f => f != box && f.Name.StartsWith(x, StringComparison.Ordinal) && !f.Name.EndsWith("Container")
+                    && (f.Name.Length == x.Length || char.IsUpper(f.Name[x.Length])) && !Apart(box, f)))
+                {
+                    var t = part.GetValue(c) is GameObject go ? go.transform : (part.GetValue(c) as Component)?.transform;
+                    if (t != null && t.parent == c.transform) t.SetParent(b.transform, false);
+                }
+            }
+        }
+
+        // Whether the inspector shows the two fields in different sections (a [Header] between them).
+        static bool Apart(FieldInfo a, FieldInfo b)
+        {
+            var all = a.DeclaringType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).ToList();
+            int i = all.IndexOf(a), j = all.IndexOf(b);
+            return j < 0 || all.Skip(Math.Min(i, j) + 1).Take(Math.Abs(i - j)).Any(f => f.IsDefined(typeof(HeaderAttribute)));
+        }
 
         static void Fill(object target, Type type, Component owner, int depth, int nesting)
         {

@@ -18,13 +18,13 @@ namespace Game.Tests
         const string Action = "markNewsRead";
         // an amber transport under way
         const string Transport = "{'map':{'transports':{'amber':{'outpostID':1,'wareType':'amber','status':'active','dtStart':'2020-01-01T00:00:00Z','dtEnd':'2099-01-01T00:00:00Z','amount':500}}}}";
-        // the user's group (the user its boss with every right), and its war: ten sectors held by an NPC
+        // the user's group (the user its boss with every right), and its war: ten sectors held by an NPC, each with a unit more
         const string Group = "'groupID':1,'name':'Testers','tag':'TST','image':'1.2.3','bossName':'Tester','userRights':31,"
             + "'members':{'1':{'userID':1,'name':'Tester','image':'1.2.3.0.0.0.4.0.0.100','rank':1,'groupRank':1}}";
         static readonly string War = "'groupWar':{'warID':1,'dtStart':'2020-01-01T00:00:00Z','points':0,'opponentPoints':0,"
             + "'opponent':{'$type':'group','groupID':2,'name':'Rivals','tag':'RIV','image':'1.1.1','bossName':'Rival','numMembers':3},'sectors':["
             + string.Join(",", Enumerable.Range(200, 10).Select(id => "{'sectorID':" + id + ",'owner':{'$type':'npc','faction':'harald','region':0},"
-                + "'skin':'default','points':0,'units':{'trooper2':5},'positions':{'trooper2':0},'dtConquer':'2020-01-01T00:00:00Z'}")) + "]}";
+                + "'skin':'default','points':0,'units':{'trooper2':" + (id - 195) + "},'positions':{'trooper2':0},'dtConquer':'2020-01-01T00:00:00Z'}")) + "]}";
         readonly GameFixture game;
 
         public MapJobsTests(GameFixture game) => this.game = game;
@@ -92,8 +92,11 @@ namespace Game.Tests
             game.WithoutErrors(() => game.Steps("call HudSteady.OnToggleMapClick; call MapController.ProcessTouch Game/map/groupWarRegion/region"));
             var sectors = Map().groupWarRegion.sectors;
             Assert.Equal(10, sectors.Count(s => s.gameObject.activeInHierarchy));
-            game.WithoutErrors(() => game.Steps("call MapController.ProcessTouch Game/map/groupWarRegion/sector0"));
-            Assert.Equal("5", ((GroupWarSectorDetailsPage)game.Find(typeof(GroupWarSectorDetailsPage), 0)).unitCount.text);
+            foreach (var (sector, count) in new[] { (0, "5"), (1, "6") })
+            {
+                game.WithoutErrors(() => game.Steps("call MapController.ProcessTouch Game/map/groupWarRegion/sector" + sector));
+                Assert.Equal(count, ((GroupWarSectorDetailsPage)game.Find(typeof(GroupWarSectorDetailsPage), 0)).unitCount.text);
+            }
         });
 
         [Theory]
