@@ -90,6 +90,7 @@ namespace prefabs.rankings
 
             //Rewards...
             SetRewardText(Ranking.GetGroupHofReward(profile.position));
+            _button.onClick.RemoveAllListeners();
         }
 
         private void ShowProfile(UserRankProfile profile)
