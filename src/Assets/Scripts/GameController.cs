@@ -222,15 +222,13 @@ namespace scene {
 
 		private void DoRunTransition(ITransition transition, IViewState origin, IViewState target, Action doneHandler = null) {
 			var torun = transition.Run(origin, target);
-			if (target.Updated != null) {
-				torun = torun.Then(() => { ReplaceUpdated(target); });
-			}
 			if (doneHandler != null) {
 				torun = torun.Then(doneHandler);
 			}
-			if (UpdateViewDeferred != null) {
-				torun = torun.Then(UpdateViewDeferred);
+			if (target.Updated != null) {
+				torun = torun.Then(() => ReplaceUpdated(target));
 			}
+			torun = torun.Then(() => UpdateViewDeferred != null ? UpdateViewDeferred() : Promise.Resolved());
 			torun.Done(() => _transitionIsRunning = false);
 		}
 
