@@ -16,6 +16,11 @@ namespace prefabs.ui.hud
 			User.Changed += OnUserChanged;
 		}
 
+		private void OnDestroy()
+		{
+			User.Changed -= OnUserChanged;
+		}
+
 		
 		public void OnClick()
 		{
