@@ -62,6 +62,16 @@ namespace prefabs.ui.hud
 		}
 
 
+		private void OnDestroy()
+		{
+			if (_timer != null)
+			{
+				TimerController.DeregisterTimer(_timer);
+				_timer = null;
+			}
+		}
+
+
 		private void Refresh()
 		{
 			if (_timer != null)
