@@ -78,7 +78,7 @@ namespace scene.audio {
 		}
 
 		public static void PlayAmbient(AmbientSound ambient) {
-			if (_instance != null && Settings.SOUND.IsEnabled()) {
+			if (_instance != null && Settings.AMBIENCE.IsEnabled()) {
 				_instance.DoPlayAmbient(ambient);
 			}
 		}
@@ -134,8 +134,7 @@ namespace scene.audio {
 			if (isEnabled) {
 				AmbientSound.DEFAULT.Play();
 			} else {
-				ambientSource.Stop();
-				soundSource.Stop();
+				_currentAmbient.Stop();
 			}
 			SetChannelVolume(SoundChannel.AMBIENCE, AmbienceSetting.GetVolume());
 		}
@@ -144,7 +143,7 @@ namespace scene.audio {
 			if (isEnabled) {
 				MusicTrack.DEFAULT.Play();
 			} else {
-				musicSource.Stop();
+				_currentMusic.Stop();
 			}
 			SetChannelVolume(SoundChannel.MUSIC, MusicSetting.GetVolume());
 		}
