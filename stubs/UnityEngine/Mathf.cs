@@ -17,6 +17,14 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        // Along the shorter way round the circle, as Unity's.
+        public static float LerpAngle(float a, float b, float t)
+        {
+            float delta = (b - a) % 360f;
+            if (delta < 0f) delta += 360f;
+            if (delta > 180f) delta -= 360f;
+            return a + delta * Clamp01(t);
+        }
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Log(float f) => (float)Math.Log(f);

@@ -32,7 +32,7 @@ namespace drataVio.cutscene.camera
 				return App.promiseTimer.WaitUntil(timeData =>
 				{
 					var t = timeData.elapsedTime / animationSeconds;
-					cam.transform.localEulerAngles = Vector3.Lerp(startAngles, endAngles, t);
+					cam.transform.localEulerAngles = new Vector3(Mathf.LerpAngle(startAngles.x, endAngles.x, t), Mathf.LerpAngle(startAngles.y, endAngles.y, t), Mathf.LerpAngle(startAngles.z, endAngles.z, t));
 
 					return !_parent.isRunning || (t >= 1);
 				});
