@@ -43,7 +43,10 @@ namespace drataVio.cutscene.camera
 					var t = animationTime / animationSeconds;
 
 						cam.transform.position = Vector3.Lerp(startPos, endPos, t);
-						cam.transform.localEulerAngles = Vector3.Lerp(startOrientation, endOrientation, t);
+						cam.transform.localEulerAngles = new Vector3(
+							Mathf.LerpAngle(startOrientation.x, endOrientation.x, t),
+							Mathf.LerpAngle(startOrientation.y, endOrientation.y, t),
+							Mathf.LerpAngle(startOrientation.z, endOrientation.z, t));
 						cam.fieldOfView = Mathf.Lerp(startFov, endFov, t);
 
 						camDof.focalSize = Mathf.Lerp(startFocalSize, fSize, t);
