@@ -13,9 +13,14 @@ namespace drataVio.cutscene.unit
 		{
 			return App.promiseTimer.WaitUntil(timeData =>
 			{
-				return _parent.isRunning && timeData.elapsedTime > startTime;
+				return !_parent.isRunning || timeData.elapsedTime > startTime;
 			}).Then(() =>
 			{
+				if (!_parent.isRunning)
+				{
+					return Promise.Resolved();
+				}
+
 				var actions = new List<System.Func<IPromise>>();
 				foreach (var waypoint in waypoints)
 				{
