@@ -30,7 +30,7 @@ namespace drataVio.cutscene.unit
 
 				return App.promiseTimer.WaitUntil(timeData =>
 				{
-					return !_parent.isRunning || (timeData.elapsedTime >= startTime + seconds);
+					return !_parent.isRunning || (timeData.elapsedTime >= seconds);
 				});
 			});
 		}
