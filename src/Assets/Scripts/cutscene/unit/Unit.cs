@@ -154,6 +154,14 @@ namespace drataVio.cutscene.unit
             StartCoroutine(RotateCoroutine(Quaternion.LookRotation(target.position - transform.position)));
             shooting = true;
             UpdateAnimator();
+            StartCoroutine(StopShootingCoroutine(shootTime));
+        }
+
+        private IEnumerator StopShootingCoroutine(float shootTime)
+        {
+            yield return new WaitForSeconds(shootTime);
+            shooting = false;
+            UpdateAnimator();
         }
 
         public void LookAt(Transform target)
