@@ -84,7 +84,7 @@ namespace prefabs
                 return;
 
             _requestRunning = true;
-            new GetFriendList(data.Length * ROW_LENGTH).Run(result =>
+            new GetFriendList(IsEmpty() ? 0 : data[0].friends.Length).Run(result =>
                 {
                     HandleNewData(result.friends.Length, result.chunkSize);
                     if (result.friends.Length > 0)
