@@ -58,7 +58,7 @@ namespace battle.visualization
 			if(state.layerIndex < 0){
 				animator.CrossFade(state.stateName, 0.1f);
 			}else{
-				animator.CrossFade(state.stateName, 0.1f, layerIndex);
+				animator.CrossFade(state.stateName, 0.1f, state.layerIndex);
 			}
 			
 		}
