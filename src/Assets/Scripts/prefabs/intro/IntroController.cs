@@ -388,12 +388,12 @@ namespace prefabs.intro
 			{
 				float progress = timeData.elapsedTime / 0.85f;
                 _introGuide.Fade(progress);
-                if (progress <= 0f)
+                if (progress >= 1f)
                 {					
 					_introHud.HideCurrentOverlay();
-					return false;
+					return true;
 				}
-				return true;
+				return false;
 			});
 		}
 	}
