@@ -15,12 +15,14 @@ namespace prefabs.profile {
      public Sprite goldFrame;
 
      int _prevRankPoints = -1;
+     string _prevImage;
 
      public void SetData(IUserProfile profile)
      {
-       if (profile.rank == _prevRankPoints)
+       if (profile.rank == _prevRankPoints && profile.image == _prevImage)
          return;
        _prevRankPoints = profile.rank;
+       _prevImage = profile.image;
        Refresh(profile);
      }
 
