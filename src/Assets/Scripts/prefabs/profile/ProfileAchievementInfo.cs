@@ -40,7 +40,7 @@ namespace prefabs.profile {
            continue;
 
          var g = _acvPool.AddTo(acvContainer);
-         g.SetData(_defaultAcv[currentlyActive], 1, 0.35f);
+         g.SetData(acvID, 1, 0.35f);
          currentlyActive += 1;
        }
 
