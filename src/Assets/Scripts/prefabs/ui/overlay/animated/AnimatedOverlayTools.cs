@@ -30,8 +30,8 @@ namespace prefabs.ui.overlay.animated
         public static IEnumerator FadeScale(Transform target, float start, float end, float duration)
         {
             float invDuration = 1.0f/duration;
-            Vector2 startVector = new Vector2(start, start);
-            Vector2 endVector = new Vector2(end, end);
+            Vector3 startVector = new Vector3(start, start, target.localScale.z);
+            Vector3 endVector = new Vector3(end, end, target.localScale.z);
             float currentTime = 0.0f;
             while (currentTime < duration)
             {
