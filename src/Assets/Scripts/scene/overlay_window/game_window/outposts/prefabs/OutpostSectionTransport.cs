@@ -111,6 +111,10 @@ namespace prefabs {
             theSmallButtonCaption.text = coins.ToString("N0") + " " + Models.i18n.Get("coin");
 
             if (VideoReward.IsAvailableInTime(VideoReward.Type.FinishTransport, remaining)) {
+                videoAdsButton.onClick.RemoveAllListeners();
+                videoAdsButton.onClick.AddListener(() => {
+                    VideoReward.PlayForFinishTransport(videoAdsButton, _type, () => Refresh());
+                });
                 videoAdsContainer.SetActive(true);
                 button.SetActive(false);
             } else {
