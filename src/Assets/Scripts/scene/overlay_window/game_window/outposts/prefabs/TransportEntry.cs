@@ -77,7 +77,7 @@ namespace prefabs {
         }
 
         private void SetStateIcon() {
-            if (_result == "razzia") {
+            if (_result == "razzia" || !Models.map.transports.ContainsKey(_wareType)) {
                 stateIcon.sprite = ResourceHolder.mapImagesNamed[0];
             } else {
                 stateIcon.sprite = ResourceHolder.mapImagesNamed[Models.map.transports[_wareType].outpostID];
