@@ -16,6 +16,11 @@ namespace prefabs.shop.item
 			Constants.Changed += OnConstantsChanged;
 		}
 
+		void OnDestroy()
+		{
+			Constants.Changed -= OnConstantsChanged;
+		}
+
 		private void OnConstantsChanged()
 		{
 			_amount.text = Models.con.game.videoRewardCoins.ToString("N0") + " " + Models.i18n.Get("coin");
