@@ -288,7 +288,8 @@ namespace drataVio.map
 
         public void HideIterationRegionDetails()
         {
-            _iterationRegionShown = !mapRegions.HideCurrentSectors();
+            mapRegions.HideCurrentSectors();
+            _iterationRegionShown = false;
             mapOutposts.SetIconsActive(!_iterationRegionShown);
         }
 
