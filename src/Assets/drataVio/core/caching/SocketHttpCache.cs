@@ -222,7 +222,7 @@ namespace drataVio.core.caching
                     {
                         cache[identifier] = new SocketHttpCacheEntity(this, cacheIdx, lastAccess, etag, expires);
                     }
-                    else
+                    else if (existingCacheEntity == null)
                     {
                         cache.Add(identifier, new SocketHttpCacheEntity(this, cacheIdx, lastAccess, etag, expires));
                     }
