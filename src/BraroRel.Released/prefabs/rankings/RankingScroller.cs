@@ -10,12 +10,16 @@ namespace prefabs.rankings
         private int _yearMonthIndex;
         private bool _eod;
         private bool _requestRunning;
+        private bool _discardPending;
 
         public void SetData(Ranking ranking, int yearMonthIndex, IRankProfile[] profiles, int chunkSize)
         {
             _ranking = ranking;
             _yearMonthIndex = yearMonthIndex;
+            bool running = _requestRunning;
             HandleNewData(profiles.Length, chunkSize);
+            _requestRunning = running;
+            _discardPending = running;
             SetDataAndReset(profiles);
         }
 
@@ -52,7 +56,7 @@ namespace prefabs.rankings
             }
         }
 
-        void OnFetchSuccess<T>(T result) where T : Result { HandleNewData(result.ranking.Length, result.chunkSize); if (result.ranking.Length > 0) AddData(result.ranking); }
-        void OnFetchError<T>(T result) where T : Result { _requestRunning = false; }
+        void OnFetchSuccess<T>(T result) where T : Result { if (_discardPending) { _discardPending = false; _requestRunning = false; return; } HandleNewData(result.ranking.Length, result.chunkSize); if (result.ranking.Length > 0) AddData(result.ranking); }
+        void OnFetchError<T>(T result) where T : Result { _discardPending = false; _requestRunning = false; }
     }
 }
