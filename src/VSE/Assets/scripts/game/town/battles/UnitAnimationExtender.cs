@@ -28,7 +28,7 @@ namespace battle {
                 return;
             }
             var sum = attackVariations.Sum();
-            var nextAttack = _random.Next(1, sum);
+            var nextAttack = _random.Next(0, sum);
             int i = 0, j = 0;
             while (i < attackVariations.Length && j <= nextAttack) {
                 j+= attackVariations[i];
