@@ -72,9 +72,9 @@ namespace prefabs.group {
 
             if(myWar == null || myWar.warID != _groupWar.warID) {
                 UnregisterForRefresh();
-                new GetGroupWarInfo(_groupWar.warID).Run(result => Init(result.warInfo));
+                new GetGroupWarInfo(_groupWar.warID).Run(result => Init(result.warInfo, _useFeedbackController));
             } else if(myWar.points != _groupWar.points || myWar.opponentPoints != _groupWar.opponentPoints) {
-                new GetGroupWarInfo(_groupWar.warID).Run(result => Init(result.warInfo));
+                new GetGroupWarInfo(_groupWar.warID).Run(result => Init(result.warInfo, _useFeedbackController));
             }
         }
 
