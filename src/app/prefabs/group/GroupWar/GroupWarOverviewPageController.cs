@@ -120,6 +120,7 @@ namespace prefabs.group {
         private void Refresh() {
             if(!Models.user.hasGroup) {
                 Hide();
+                return;
             }
 
             var myWar = Models.group.groupWar;
@@ -137,6 +138,7 @@ namespace prefabs.group {
 
             if(!_groupWar.dtEnd.HasValue) {
                 time.text = Models.i18n.Get("groupWar.since", "since", start.GetNaturalTime(false));
+                ClearTimer();
                 _timer = TimerController.RegisterUpTimer(_groupWar.dtStart, SetDuration);
                 duration.text = "(" + Utilities.FormatTime(App.ServerNow - _groupWar.dtStart) + ")";
             } else {
