@@ -26,6 +26,7 @@ namespace prefabs {
         private int _parsingColored = -1;
         private int _parsingSized = -1;
         private int _parsingListEntry = -1;
+        private bool _listMarkerPending;
         private string _linkUrl = string.Empty;
 
         private void OnEnable() {
@@ -131,20 +132,24 @@ namespace prefabs {
                         _parsedListIsNumbered = tag == "ol";
                     } else if (tag == "li") {
                         _parsingListEntry += 1;
+                        _listMarkerPending = true;
                     } else if (tag == "span") {
                         _spanCount += 1;
                         System.Collections.Specialized.StringDictionary attributes = GetAttributes(chunk);
                         if (attributes.ContainsKey("style")) {
                             if (attributes["style"].Contains("color")) {
-                                string color = Regex.Match(attributes["style"], "color: ([^;]*);").Result("$1");
+                                string color = Regex.Match(attributes["style"], "color: ([^;]*)").Result("$1");
                                 html += "<color=" + color + ">";
                                 _parsingColored = _spanCount;
                             }
 
                             if (attributes["style"].Contains("font-size")) {
-                                string fontSize = Regex.Match(attributes["style"], "font-size: ([^;]*);").Result("$1");
-                                html += "<size=" + FONT_SIZES[fontSize] + ">";
-                                _parsingSized = _spanCount;
+                                string fontSize = Regex.Match(attributes["style"], "font-size: ([^;]*)").Result("$1");
+                                int size;
+                                if (FONT_SIZES.TryGetValue(fontSize, out size)) {
+                                    html += "<size=" + size + ">";
+                                    _parsingSized = _spanCount;
+                                }
                             }
                         }
                     }
@@ -181,8 +186,10 @@ namespace prefabs {
                 case HTMLchunkType.Text:
                     if (parser.bCompressWhiteSpaceBeforeTag && chunk.oHTML.Trim().Length == 0) {
                     } else {
-                        if (_parsingListEntry > 0)
+                        if (_parsingListEntry > 0 && _listMarkerPending) {
                             html += "  " + (_parsedListIsNumbered ? _parsingListEntry + ". " : "- ");
+                            _listMarkerPending = false;
+                        }
 
                         html += chunk.oHTML;
                     }
