@@ -52,11 +52,13 @@ namespace town.citizens
 
         public void Show(IUserProfileable profileable, int numSideBuildings)
         {
+            var wasActive = isActiveAndEnabled;
             CleanUp();
 
             _profileable = profileable;
             _numSideBuildings = numSideBuildings;
             gameObject.SetActive(true);
+            if (wasActive) Init(_profileable, _numSideBuildings);
         }
 
         public void Hide()
