@@ -10,6 +10,8 @@ namespace UnityEngine
         private Vector3[] _vertices = new Vector3[0];
         private int[][] _subMeshes = new int[0][];
 
+        public Rendering.IndexFormat indexFormat { get; set; }
+
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes)
         {
             var vertices = new List<Vector3>();

@@ -22,12 +22,12 @@ namespace town.environment
                     mesh = f.sharedMesh,
                     transform = toLocal * f.transform.localToWorldMatrix
                 }).ToArray();
-                var subMesh = new Mesh();
+                var subMesh = new Mesh { indexFormat = UnityEngine.Rendering.IndexFormat.UInt32 };
                 subMesh.CombineMeshes(parts, true);
                 subMeshes[i] = new CombineInstance { mesh = subMesh, transform = Matrix4x4.identity };
             }
 
-            var mesh = new Mesh();
+            var mesh = new Mesh { indexFormat = UnityEngine.Rendering.IndexFormat.UInt32 };
             mesh.CombineMeshes(subMeshes, false);
 
             var filter = GetComponent<MeshFilter>();
