@@ -29,7 +29,7 @@ namespace prefabs {
 
             buildingName.text = building.GetName();
             levelText.text = (building.level > 0) ? building.level.ToString() : "-";
-            productionDisplay.text = (production > 0) ?
+            if (wares != maxWares || building.level == 0) productionDisplay.text = (production > 0) ?
                 Models.i18n.Get("outpost.resourceData.text", "prod", production.ToString("N0")) :
                 "-";
             storageDisplay.SetActive(building.level > 0);
