@@ -283,6 +283,7 @@ namespace drataVio.models {
             foreach (var quest in quests) {
                 if(quest.HasOpenClientObjective(obj)) {
                     (new AddQuestProgress(obj)).Run();
+                    break;
                 }
             }
         }
