@@ -10,7 +10,7 @@ namespace prefabs.shop.item
 
 		private TimerController.Timer _timer;
 
-		private void OnDisable()
+		private void OnDestroy()
 		{
 			if (_timer != null)
 			{
@@ -27,7 +27,7 @@ namespace prefabs.shop.item
 				_timer = null;
 			}
 
-			TimerController.RegisterTimer(App.ServerNow.AddSeconds(ShopItemCoinsLoading.TIME), OnTimeDone);
+			_timer = TimerController.RegisterTimer(App.ServerNow.AddSeconds(ShopItemCoinsLoading.TIME), OnTimeDone);
 			gameObject.SetActive(true);
 		}
 
