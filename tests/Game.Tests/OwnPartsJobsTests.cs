@@ -23,7 +23,10 @@ namespace Game.Tests
         [InlineData("call HudMainMenu.OnShowRankingsClick; set RankingEntry.logo.button click", "ProfilePageController/profileUser/usernameText \"Rival\"")]
         [InlineData("call HudMainMenu.OnShowRankingsClick; call RankingPageController.ShowHappening",
             "previewProfile0/player/top \"Rival\"|previewProfile1/player/top \"Runner\"|previewProfile2/player/top \"Tester\"")]
-        [InlineData("call HudMainMenu.OnShowNewsClick", "NewsPageController/newsContent/imagePrefab(Clone)")]
+        [InlineData("call HudMainMenu.OnShowNewsClick",
+            "NewsPageController/newsContent/imagePrefab(Clone)|<color=#ff0000>Red</color>and a list:  1. one <b>bold</b> entry\\n  2. two\\n")]
+        [InlineData("call HudSidebar.OnOutpostClick; call NavItemGroup.OnNavItemClick Game/_content/fullscreen/OutpostsPageController/navigation/reports",
+            "transportScroller/entryPrefab(Clone)/resultText \"#outpost.list.result.patrol\"")]
         public void JobShowsItsResult(string steps, string shown)
         {
             game.BackToTown(); // after a failed case
