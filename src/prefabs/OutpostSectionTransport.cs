@@ -111,16 +111,20 @@ namespace prefabs {
             theSmallButtonCaption.text = coins.ToString("N0") + " " + Models.i18n.Get("coin");
 
             if (VideoReward.IsAvailableInTime(VideoReward.Type.FinishTransport, remaining)) {
-                videoAdsButton.onClick.RemoveAllListeners();
-                videoAdsButton.onClick.AddListener(() => {
-                    VideoReward.PlayForFinishTransport(videoAdsButton, _type, () => Refresh());
-                });
-                videoAdsContainer.SetActive(true);
-                button.SetActive(false);
+                ShowVideoAds();
             } else {
                 videoAdsContainer.SetActive(false);
                 button.SetActive(true);
             }
+        }
+
+        private void ShowVideoAds() {
+            videoAdsButton.onClick.RemoveAllListeners();
+            videoAdsButton.onClick.AddListener(() => {
+                VideoReward.PlayForFinishTransport(videoAdsButton, _type, () => Refresh());
+            });
+            videoAdsContainer.SetActive(true);
+            button.SetActive(false);
         }
 
         private void SetDirection(Transport transport) {
@@ -166,12 +170,7 @@ namespace prefabs {
             } else if (transport.IsMoving()) {
                 var remaining = (transport.dtEnd.Value - App.ServerNow).TotalSeconds;
                 if (remaining > 0 && VideoReward.IsAvailableInTime(VideoReward.Type.FinishTransport, remaining)) {
-                    videoAdsButton.onClick.RemoveAllListeners();
-                    videoAdsButton.onClick.AddListener(() => {
-                        VideoReward.PlayForFinishTransport(videoAdsButton, _type, () => Refresh());
-                    });
-                    videoAdsContainer.SetActive(true);
-                    button.SetActive(false);
+                    ShowVideoAds();
                 } else {
                     button.interactable = remaining > 0;
                     button.image.color = BraretiaColor.GOLD;
