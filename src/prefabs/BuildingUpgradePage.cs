@@ -282,9 +282,9 @@ public class BuildingUpgradePage : Page {
                 OnSecondTick(remaining);
                 _timer = TimerController.RegisterTimer(_nextBuilding.dtEnd, OnSecondTick);
 
+                adsFreeCompleteButton.onClick.RemoveAllListeners();
+                adsFreeCompleteButton.onClick.AddListener(() => VideoReward.PlayForConstruction(adsFreeCompleteButton, _nextBuilding.nextID, Refresh));
                 if (VideoReward.IsAvailableInTime(VideoReward.Type.Construction, remaining)) {
-                    adsFreeCompleteButton.onClick.RemoveAllListeners();
-                    adsFreeCompleteButton.onClick.AddListener(() => VideoReward.PlayForConstruction(adsFreeCompleteButton, _nextBuilding.nextID, Refresh));
                     adsContainer.SetActive(true);
                 }
 

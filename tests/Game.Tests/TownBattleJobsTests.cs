@@ -58,6 +58,35 @@ namespace Game.Tests
             game.BackToTown();
         }
 
+        // A running upgrade's page: once the user's video tokens come (a user-only change, the page isn't refreshed), the
+        // countdown's tick shows the ads box, and its free-complete button claims the reward.
+        [Fact]
+        public void BuildingPageCompletesAnUpgradeByVideoOnceTokensCome()
+        {
+            game.BackToTown();
+            game.GiveModels(JObject.Parse("{'town': {'next': {'7': {'nextID': 7, 'clazz': 'building', 'type': 'barracks', 'num': 1, 'total': 1, "
+                + "'dtStart': '2020-01-01T00:00:00Z', 'dtEnd': '2099-01-01T00:00:00Z'}}}}"));
+            try
+            {
+                var before = game.Received("claimVideoRewardConstruction");
+                game.WithoutErrors(() =>
+                {
+                    game.Steps("call HudBuildMenuItem#1.OnInfoClick");
+                    var page = (BuildingUpgradePage)game.Find(typeof(BuildingUpgradePage), 0);
+                    Assert.False(page.adsContainer.activeInHierarchy); // no token yet
+                    game.GiveModels(JObject.Parse("{'user': {'rewardedVideoToken': 2}}"));
+                    game.Until(() => page.adsContainer.activeInHierarchy, "the ads box");
+                    game.Steps("set BuildingUpgradePage.adsFreeCompleteButton click");
+                });
+                Assert.Equal(before + 1, game.Received("claimVideoRewardConstruction"));
+            }
+            finally
+            {
+                game.BackToTown();
+                game.GiveModels(JObject.Parse("{'town': {}, 'user': {}}"));
+            }
+        }
+
         [Fact]
         public void VisitedTownShowsItsOwnerAndTheExitReturns()
         {
